@@ -1838,7 +1838,7 @@ public class roleEnemy : roleBase
 				}
 				// Cards 4005 to 4010 test a path of 1 to 6 steps, from cardSno - 4004.
 				beginPathFind((uint)((cardSno - 4004)), false);
-				foreach (var item in m_destTileMove)
+				foreach (tileBlock item in m_destTileMove)
 				{
 					if (item.owner == this)
 					{

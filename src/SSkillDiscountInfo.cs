@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class SSkillDiscountInfo
 {
+    public const int SPECIAL_SKILL_NEGOTIATE = 2;
+
     public int discountType;
     public roleBase seller;
     public roleBase buyer;

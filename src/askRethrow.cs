@@ -123,7 +123,7 @@ public class askRethrow : MonoBehaviour {
         switch (btn.name) 
         {
             case "btnOK":
-                globalObject.Instance.playSnd(snd.SE_click__enter1, 0);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
                 runResult();
                 break;
 
@@ -132,7 +132,7 @@ public class askRethrow : MonoBehaviour {
                 // rerolls.
                 if (m_diceLeft > 0)
                 {
-                    globalObject.Instance.playSnd(snd.SE_click__enter1, 0);
+                    globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
                     //暫停移除
                     foreach (var atgList in roleBase.curActRole.allMovePath)
                     {

@@ -191,7 +191,7 @@ public class buildingDetailWg : MonoBehaviour
 		switch(btn.name)
 		{
 		case "btnCancel":
-			globalObject.Instance.playSnd((int)SND_TYPE.BTN_CANCEL);
+			globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
 			// When game logic exists it owns closing the panel so its own state stays consistent;
 			// otherwise the panel hides itself and the preview.
 			if( globalObject.Instance.mainGameLogic != null )

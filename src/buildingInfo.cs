@@ -11,7 +11,11 @@ public enum BUILDING_TYPE{
 	SERVICE,			//服务类
 	LOGISTICS,			//物流类
 	PRODUCE,			//生产类
-	LAND_ASSET			//地产
+	LAND_ASSET,		//地产
+	SPEC = LAND_ASSET,
+	ALL,				// any type; also the type of buildings.land, the bare land
+	NONE = ALL,			// the bare land entry (buildings.land)
+	TYPE_MAX
 }
 
 

@@ -52,14 +52,14 @@ public class buildingSellSelectWg : MonoBehaviour {
                 }
                 break;
             case "btnOK":
-                globalObject.Instance.playSnd(snd.SE_click__enter1, 0);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
                 // Passes whether the land is included. DontRequireReceiver keeps this from
                 // erroring if nothing handles the message.
                 globalObject.Instance.mainGameLogic.SendMessage("onSellCurBuilding", m_landSelect.activeSelf,SendMessageOptions.DontRequireReceiver);
                 NGUITools.SetActive(gameObject, false);
                 break;
             case "btnCancel":
-                globalObject.Instance.playSnd(snd.SE_click__cancle1, 0);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL, 0);
                 // On cancel, the control panel of the type saved in showWg is shown again.
                 globalObject.Instance.mainGameLogic.showPlCtrlActAfterWg(m_plCtrlType);
                 NGUITools.SetActive(gameObject, false);

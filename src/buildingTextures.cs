@@ -26,7 +26,7 @@ public class buildingTextures : MonoBehaviour {
 				if ( !m_buildingTextureDictionary.ContainsKey(script.name) ) {
 	        		m_buildingTextureDictionary.Add(script.name, script);
 				}
-				else debug.LogError("建物貼圖中的 "+script.name+" 重複");
+				else Debug.LogError("建物貼圖中的 "+script.name+" 重複");
 			}
         }
 		

@@ -297,14 +297,14 @@ public class cardEquipTable : MonoBehaviour
                 if (!m_page1.activeSelf)
                 {
                     changeInnerPage(0);
-                    globalObject.Instance.playSnd(snd.SFX_SYSTEM_CLICK);
+                    globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 }
                 break;
             case "btnTab2":
                 if (!m_page2.activeSelf)
                 {
                     changeInnerPage(1);
-                    globalObject.Instance.playSnd(snd.SFX_SYSTEM_CLICK);
+                    globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 }
                 break;
         }
@@ -379,7 +379,7 @@ public class cardEquipTable : MonoBehaviour
         {
             case 111:
             case 112:
-                globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANT_DO);
+                globalObject.Instance.playSnd(GAME_SOUND.CANT_DO);
                 return;
         }
 
@@ -396,7 +396,7 @@ public class cardEquipTable : MonoBehaviour
             // other package does not (11).
             if (m_cardCntsBuyed + 1 > globalObject.Instance.cardsMax)
             {
-                globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANT_DO);
+                globalObject.Instance.playSnd(GAME_SOUND.CANT_DO);
                 return;
             }
         }
@@ -404,14 +404,14 @@ public class cardEquipTable : MonoBehaviour
         {
             if (m_cardCntsBuyed + 3 > globalObject.Instance.cardsMax)
             {
-                globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANT_DO);
+                globalObject.Instance.playSnd(GAME_SOUND.CANT_DO);
                 return;
             }
         }
 
         if (m_cardpackageOwn.Count >= 3)
         {
-            globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANT_DO);
+            globalObject.Instance.playSnd(GAME_SOUND.CANT_DO);
             return;
         }
 
@@ -460,7 +460,7 @@ public class cardEquipTable : MonoBehaviour
         if (globalObject.isTeachMode)
             globalObject.Instance.mainLobbyLogic.setMainStep(LOBBY_STEP.TEACH_STEP_3);
 
-        globalObject.Instance.playSnd(snd.SFX_SYSTEM_FIN);
+        globalObject.Instance.playSnd(GAME_SOUND.BUY);
     }
 
     void onCardPackageBuyedClick(GameObject obj)
@@ -469,12 +469,12 @@ public class cardEquipTable : MonoBehaviour
         {
             case 111:
             case 112:
-                globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANT_DO);
+                globalObject.Instance.playSnd(GAME_SOUND.CANT_DO);
                 return;
         }
 
         removeCardPackageBuyed(obj);
-        globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANCEL);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
     }
 
     /// <summary>
@@ -540,7 +540,7 @@ public class cardEquipTable : MonoBehaviour
 
     void onDescBtnClick(GameObject btn)
     {
-        globalObject.Instance.playSnd(snd.SFX_SYSTEM_CLICK);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
         m_cardPackageDetailWgCtrl.setPackageInfo(btn.transform.parent.GetComponent<cardPackageSellItem>().info);
         NGUITools.SetActive(m_cardPackageDetailWgCtrl.gameObject, true);
         m_cardPackageDetailWgCtrl.ListReposition();

@@ -169,7 +169,7 @@ public class cardPackageDetailInfo : MonoBehaviour
 
     void onBtnClick(GameObject btn)
     {
-        globalObject.Instance.playSnd(snd.SFX_SYSTEM_CANCEL);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
         NGUITools.SetActive(gameObject, false);
     }
 

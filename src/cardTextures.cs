@@ -30,7 +30,7 @@ public class cardTextures : MonoBehaviour {
 				if ( !m_trickCardsTextureDictionary.ContainsKey(sno) ) {
 	        		m_trickCardsTextureDictionary.Add(sno, script);
 				}
-	            else debug.LogError("卡片道具之ID重複:"+sno.ToString());
+	            else Debug.LogError("卡片道具之ID重複:"+sno.ToString());
 			}
         }
 
@@ -41,7 +41,7 @@ public class cardTextures : MonoBehaviour {
 				if ( !m_detinyCardsTextureDictionary.ContainsKey(sno) ) {
 	        		m_detinyCardsTextureDictionary.Add(sno, script);
 				}
-	            else debug.LogError("卡片骰子之ID重複:"+sno.ToString());
+	            else Debug.LogError("卡片骰子之ID重複:"+sno.ToString());
 			}
         }
 

@@ -275,7 +275,7 @@ public class destinyLogic
 		{
 			this.runDestinyLogic(worldEffect.Value, false);
 		}
-		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr;
+		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr.ToArray();
 		for (int i = 0; i < allRolesArr.Length; i++)
 		{
 			roleBase role = allRolesArr[i];
@@ -287,7 +287,7 @@ public class destinyLogic
 			{
 				this.runDestinyLogic(roleEffect.Value, false);
 			}
-			buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr;
+			buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr.ToArray();
 			for (int j = 0; j < ownBuildingsArr.Length; j++)
 			{
 				buildingCtrl building = ownBuildingsArr[j];
@@ -336,11 +336,11 @@ public class destinyLogic
 			this.m_destinySaveData.Remove(serNum.ToString());
 			this.saveCurWorldDestinyData();
 		}
-		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr;
+		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr.ToArray();
 		for (int i = 0; i < allRolesArr.Length; i++)
 		{
 			roleBase role = allRolesArr[i];
-			buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr;
+			buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr.ToArray();
 			for (int j = 0; j < ownBuildingsArr.Length; j++)
 			{
 				buildingCtrl building = ownBuildingsArr[j];
@@ -354,7 +354,7 @@ public class destinyLogic
 	}
 	private void clearAllBuildingDestinyProfitBuf()
 	{
-		Transform[] allTileList = tileBlock.allTileList;
+		Transform[] allTileList = tileBlock.allTileList.ToArray();
 		for (int i = 0; i < allTileList.Length; i++)
 		{
 			Transform tile = allTileList[i];
@@ -386,7 +386,7 @@ public class destinyLogic
 		case 1:
 		{
 			bool hasDefenceCard = false;
-			card[] cardsOwn = roleBase.curActRole.cardsOwn;
+			card[] cardsOwn = roleBase.curActRole.cardsOwn.ToArray();
 			for (int i = 0; i < cardsOwn.Length; i++)
 			{
 				card ownedCard = cardsOwn[i];
@@ -450,7 +450,7 @@ public class destinyLogic
 			if (roleBase.curActRole.ownStoreCnts > 0)
 			{
 				this.m_curPlayEffectItemList = new ArrayList();
-				buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+				buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 				for (int j = 0; j < ownBuildingsArr.Length; j++)
 				{
 					buildingCtrl building = ownBuildingsArr[j];
@@ -482,7 +482,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -542,7 +542,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -582,7 +582,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -613,7 +613,7 @@ public class destinyLogic
 				else
 				{
 					bool hasDefenceCard = false;
-					card[] cardsOwn = roleBase.curActRole.cardsOwn;
+					card[] cardsOwn = roleBase.curActRole.cardsOwn.ToArray();
 					for (int i = 0; i < cardsOwn.Length; i++)
 					{
 						card ownedCard = cardsOwn[i];
@@ -647,7 +647,7 @@ public class destinyLogic
 						strikeType = (BUILDING_TYPE)((int)ownedTypes[0]);
 						this.m_buficonDestinyInfo = null;
 						buildingList = new List<buildingCtrl>();
-						buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+						buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 						for (int k = 0; k < ownBuildingsArr.Length; k++)
 						{
 							buildingCtrl building = ownBuildingsArr[k];
@@ -706,7 +706,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -738,7 +738,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -782,7 +782,7 @@ public class destinyLogic
 					}
 					if (!roleBase.curActRole.isIndemnity)
 					{
-						card[] cardsOwn = roleBase.curActRole.cardsOwn;
+						card[] cardsOwn = roleBase.curActRole.cardsOwn.ToArray();
 						for (int i = 0; i < cardsOwn.Length; i++)
 						{
 							card ownedCard = cardsOwn[i];
@@ -794,7 +794,7 @@ public class destinyLogic
 						}
 					}
 					ArrayList candidates = new ArrayList();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -823,7 +823,7 @@ public class destinyLogic
 				int argIdx = 0;
 				ArrayList tipArgs = new ArrayList();
 				this.m_curPlayEffectItemList = new ArrayList();
-				roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr;
+				roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr.ToArray();
 				for (int i = 0; i < allRolesArr.Length; i++)
 				{
 					roleBase role = allRolesArr[i];
@@ -844,7 +844,7 @@ public class destinyLogic
 							argIdx++;
 						}
 						ArrayList candidates = new ArrayList();
-						buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr;
+						buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr.ToArray();
 						for (int j = 0; j < ownBuildingsArr.Length; j++)
 						{
 							buildingCtrl building = ownBuildingsArr[j];
@@ -862,7 +862,7 @@ public class destinyLogic
 						argIdx++;
 						if (!role.isIndemnity)
 						{
-							card[] cardsOwn = role.cardsOwn;
+							card[] cardsOwn = role.cardsOwn.ToArray();
 							for (int j = 0; j < cardsOwn.Length; j++)
 							{
 								card ownedCard = cardsOwn[j];
@@ -896,13 +896,13 @@ public class destinyLogic
 		case 20:
 			if (isFirstTime)
 			{
-				roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr;
+				roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr.ToArray();
 				for (int i = 0; i < allRolesArr.Length; i++)
 				{
 					roleBase role = allRolesArr[i];
 					if (!role.isIndemnity)
 					{
-						card[] cardsOwn = role.cardsOwn;
+						card[] cardsOwn = role.cardsOwn.ToArray();
 						for (int j = 0; j < cardsOwn.Length; j++)
 						{
 							card ownedCard = cardsOwn[j];
@@ -953,7 +953,7 @@ public class destinyLogic
 			if (roleBase.curActRole.cash < fine)
 			{
 				bool hasDefenceCard = false;
-				card[] cardsOwn = roleBase.curActRole.cardsOwn;
+				card[] cardsOwn = roleBase.curActRole.cardsOwn.ToArray();
 				for (int i = 0; i < cardsOwn.Length; i++)
 				{
 					card ownedCard = cardsOwn[i];
@@ -1009,7 +1009,7 @@ public class destinyLogic
 				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("沒有對手，無法獲得卡片", 1.6f, 0, 0);
 				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.AFTER_ROLE_MOVE, 1.7f);
 			}
-			else if (roleBase.curActRole.otherRole.cardsOwn.Length == 0)
+			else if (roleBase.curActRole.otherRole.cardsOwn.Count == 0)
 			{
 				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText(destiny.tipInfo2, roleBase.curActRole.otherRole.nickname, 1.6f, 0, 0);
 				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.AFTER_ROLE_MOVE, 1.7f);
@@ -1055,7 +1055,7 @@ public class destinyLogic
 					}
 				}
 				this.m_curPlayEffectItemList = new ArrayList();
-				buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+				buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 				for (int j = 0; j < ownBuildingsArr.Length; j++)
 				{
 					buildingCtrl building = ownBuildingsArr[j];
@@ -1095,7 +1095,7 @@ public class destinyLogic
 				{
 					this.m_occurCnts[destiny.serNum] += 1;
 				}
-				card[] cardsOwn = roleBase.curActRole.cardsOwn;
+				card[] cardsOwn = roleBase.curActRole.cardsOwn.ToArray();
 				for (int i = 0; i < cardsOwn.Length; i++)
 				{
 					card ownedCard = cardsOwn[i];
@@ -1117,7 +1117,7 @@ public class destinyLogic
 				{
 					this.m_occurCnts[destiny.serNum] += 1;
 				}
-				card[] cardsOwn = roleBase.curActRole.cardsOwn;
+				card[] cardsOwn = roleBase.curActRole.cardsOwn.ToArray();
 				for (int i = 0; i < cardsOwn.Length; i++)
 				{
 					card ownedCard = cardsOwn[i];
@@ -1165,7 +1165,7 @@ public class destinyLogic
 				otherRole = otherRole.otherRole;
 			}
 			bool hasDefenceCard = false;
-			card[] cardsOwn = otherRole.cardsOwn;
+			card[] cardsOwn = otherRole.cardsOwn.ToArray();
 			for (int i = 0; i < cardsOwn.Length; i++)
 			{
 				card ownedCard = cardsOwn[i];
@@ -1212,7 +1212,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -1244,7 +1244,7 @@ public class destinyLogic
 				{
 					this.m_buficonDestinyInfo = null;
 					buildingList = new List<buildingCtrl>();
-					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr;
+					buildingCtrl[] ownBuildingsArr = roleBase.curActRole.ownBuildingsArr.ToArray();
 					for (int j = 0; j < ownBuildingsArr.Length; j++)
 					{
 						buildingCtrl building = ownBuildingsArr[j];
@@ -1457,11 +1457,11 @@ public class destinyLogic
 				}
 			}
 		}
-		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr;
+		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr.ToArray();
 		for (int i = 0; i < allRolesArr.Length; i++)
 		{
 			roleBase role = allRolesArr[i];
-			buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr;
+			buildingCtrl[] ownBuildingsArr = role.ownBuildingsArr.ToArray();
 			for (int j = 0; j < ownBuildingsArr.Length; j++)
 			{
 				buildingCtrl building = ownBuildingsArr[j];
@@ -1602,7 +1602,7 @@ public class destinyLogic
 			this.m_destinySaveData.Remove(destiny.rmEffectID.ToString());
 			this.saveCurWorldDestinyData();
 		}
-		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr;
+		roleBase[] allRolesArr = globalObject.Instance.mainGameLogic.allRolesArr.ToArray();
 		for (int i = 0; i < allRolesArr.Length; i++)
 		{
 			roleBase role = allRolesArr[i];

@@ -78,7 +78,7 @@ public partial class gameScnLogic : MonoBehaviour
                 
 				// Only building blocks get a popularity info label. Every tile, whatever its type,
 				// is bound to the small map.
-				if(t.GetComponent<tileBlock>().blockType == TILE_BLOCK_TYPE.BUILDING_BLOCK)
+				if(t.GetComponent<tileBlock>().blockType == BLOCK_TYPE.BT_NORMAL)
 				{
 					t.GetComponent<tileBlock>().initInfoText(popWg.addToTile(t.gameObject));
 				}
@@ -307,7 +307,7 @@ public partial class gameScnLogic : MonoBehaviour
                 globalObject.isOnInitLoading = true;
                 foreach (Transform t in tileBlock.allTileList)
                 {
-                    if (t.GetComponent<tileBlock>().blockType == TILE_BLOCK_TYPE.BUILDING_BLOCK)
+                    if (t.GetComponent<tileBlock>().blockType == BLOCK_TYPE.BT_NORMAL)
                     {
                         t.GetComponent<tileBlock>().popular = m_curMapInfo.initPopular;
 						

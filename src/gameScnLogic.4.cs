@@ -14,7 +14,7 @@ public partial class gameScnLogic : MonoBehaviour
 			// card, a fixed trick card 4010. No destiny cards are placed here.
 			foreach (Transform t in tileBlock.allTileList) 
 			{
-				if (t.GetComponent<tileBlock>().blockType == BLOCK_TYPE.SPACE) 
+				if (t.GetComponent<tileBlock>().blockType == BLOCK_TYPE.BT_NORMAL) 
 				{
 					trickCardInfo tci = null;
 					//in street 1, add a trick card
@@ -144,7 +144,7 @@ public partial class gameScnLogic : MonoBehaviour
 		}
 		// A non-space or occupied tile is skipped by calling again, which moves the cursor on.
 		// This only ends once some space tile has no role on it.
-		if (tile == null && t.GetComponent<tileBlock>().blockType != BLOCK_TYPE.SPACE) 
+		if (tile == null && t.GetComponent<tileBlock>().blockType != BLOCK_TYPE.BT_NORMAL) 
 		{
 			addNewCardOnMap(cardType);
 		}

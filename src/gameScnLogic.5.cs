@@ -3,7 +3,6 @@ using UnityEngine;
 #pragma warning disable
 public partial class gameScnLogic : MonoBehaviour
 {
-    private int m_subStep;
     private void runInitAddPopular()
     {
         if (m_subStep == 0)
@@ -12,7 +11,7 @@ public partial class gameScnLogic : MonoBehaviour
             {
                 foreach (Transform tile in tileBlock.allTileList)
                 {
-                    if (tile.GetComponent<tileBlock>().blockType == TILEBLOCK_TYPE.LAND)
+                    if (tile.GetComponent<tileBlock>().blockType == BLOCK_TYPE.BT_NORMAL)
                     {
                         if (tile.GetComponent<tileBlock>().isInitAddPopular)
                         {
@@ -23,7 +22,7 @@ public partial class gameScnLogic : MonoBehaviour
                         }
                     }
                 }
-                globalObject.Instance.playSnd((int)GAME_SOUND.FIRST_ADD, 0.0f);
+                globalObject.Instance.playSnd((int)GAME_SOUND.POPULAR_ADD, 0.0f);
                 m_delayTimer = Time.time + 2.0f;
                 m_subStep++;
             }
@@ -631,7 +630,7 @@ public partial class gameScnLogic : MonoBehaviour
                         {
                             // The next card to run after OK is forced to the rebuy card for the
                             // indemnified role that was found.
-                            m_trickCardIdxAfterOK = (int)TRICK_CARD_SNO.SNO_REBUY;
+                            m_trickCardIdxAfterOK = (int)TRICK_EFFECT_TYPE.SNO_REBUY;
                             m_roleWhoUseCard.cameraFocusOn();
                             useDefenceCard();
                         }
@@ -675,7 +674,7 @@ public partial class gameScnLogic : MonoBehaviour
                     if (role.isIndemnity)
                     {
                         m_trickCardLogic.curEffectRole = role;
-                        m_trickCardIdxAfterOK = (int)TRICK_CARD_SNO.SNO_REBUY;
+                        m_trickCardIdxAfterOK = (int)TRICK_EFFECT_TYPE.SNO_REBUY;
                         m_roleWhoUseCard = role;
                         m_roleWhoUseCard.cameraFocusOn();
                         useDefenceCard();
@@ -832,7 +831,7 @@ public partial class gameScnLogic : MonoBehaviour
                 {
                     switch (teachStep)
                     {
-                        case (int)TEACH_STEP.TEACH_PLAYCARD:
+                        case (int)TEACH_UI_CTRL.TEACH_PLAYCARD:
                             teachStep++;
                             // In teach mode a sub-step of 999 matches no branch, so the step stops
                             // here until the tutorial moves it on.
@@ -872,7 +871,7 @@ public partial class gameScnLogic : MonoBehaviour
                 {
                     switch (teachStep)
                     {
-                        case (int)TEACH_STEP.TEACH_CARDRUN:
+                        case (int)TEACH_UI_CTRL.TEACH_CARDRUN:
                             teachStep++;
                             m_subStep = 999;
                             return;

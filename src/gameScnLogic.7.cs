@@ -10,7 +10,7 @@ public partial class gameScnLogic : MonoBehaviour
 		switch( obj.name )
 		{
 			case "btnThrowDice1":
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 				throwDice( 1 );
 				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_BEFORE , false );
 				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_AFTER , false );
@@ -19,7 +19,7 @@ public partial class gameScnLogic : MonoBehaviour
 				break;
 
 			case "btnThrowDice2":
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 				throwDice( 2 );
 				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_BEFORE , false );
 				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_AFTER , false );
@@ -37,7 +37,7 @@ public partial class gameScnLogic : MonoBehaviour
 							break;
 
 						default:
-							attachteachArrowOn();
+							attachteachArrowOn( null );
 							break;
 					}
 				}
@@ -62,7 +62,7 @@ public partial class gameScnLogic : MonoBehaviour
 					m_uiPlControlWg.GetComponent<plCtrlWg>().getBtnBuy().GetComponent<BoxCollider>().enabled = false;
 				}
 
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 				break;
 
 			case "btnBuy_negotiate":
@@ -89,7 +89,7 @@ public partial class gameScnLogic : MonoBehaviour
 							payCash *= 2;
 						}
 
-						if( roleBase.curActRole.checkIsSpecialSkillFlag( (int)SPECIAL_SKILL_TYPE.DISCOUNT_BUY ) == true )
+						if( roleBase.curActRole.checkIsSpecialSkillFlag( (int)CHARACTER_IDX.STRONG_NEGOTIATION ) == true )
 						{							
 							SSkillDiscountInfo _discountInfo = new SSkillDiscountInfo();
 
@@ -97,7 +97,7 @@ public partial class gameScnLogic : MonoBehaviour
 							_discountInfo.seller = roleBase.curActRole.curBlock.owner;
 							_discountInfo.spend = payCash;
 							
-							_discountInfo.discountType = (int)DISCOUNT_TYPE.LAND_NEGOTIATE;
+							_discountInfo.discountType = SSkillDiscountInfo.SPECIAL_SKILL_NEGOTIATE;
 							_discountInfo.buildInfo = null;
 							_discountInfo.curTileOn = roleBase.curActRole.curBlock;
 
@@ -124,7 +124,7 @@ public partial class gameScnLogic : MonoBehaviour
 				}
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 				break;
 
 			case "btnBuy_rebuild":
@@ -133,7 +133,7 @@ public partial class gameScnLogic : MonoBehaviour
 				m_uiPlControlWg.GetComponent<plCtrlWg>().showWidget( "buyEstate_wgR" , true , true );
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 
 				break;
 
@@ -146,7 +146,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
 
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 
 				break;
 
@@ -156,7 +156,7 @@ public partial class gameScnLogic : MonoBehaviour
 				roleBase.curActRole.curBlock.runInvest();
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 
 				break;
 
@@ -177,7 +177,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
 					
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 
 				break;
 
@@ -189,7 +189,7 @@ public partial class gameScnLogic : MonoBehaviour
 				delaySetGameStep( GAME_STEP.NEXT_ROLE , 0.2f );
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.BTN_CANCEL );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
 				break;
 
 			case "btnSMapClose":
@@ -206,7 +206,7 @@ public partial class gameScnLogic : MonoBehaviour
 						NGUITools.SetActive( m_uiPlControlWg.GetComponent<plCtrlWg>().getWidget( "actBeforeWg" ).transform.FindChild( "btnCancelCheck" ).gameObject , true );
 					}
 
-					globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.BTN_CANCEL );
+					globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
 				}
 				break;
 
@@ -241,7 +241,7 @@ public partial class gameScnLogic : MonoBehaviour
 		if( m_comboEffectList.Count > 0 )
 		{
 			// 效果文字有兩種, number 的和非number的
-			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > (int)PART_INFO_EFFECT.ONLY_NUM )
+			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP )
 			{
 				m_nextStepAfterZoomInOut = GAME_STEP.COMBOEFFECT_WORD;
 			}
@@ -279,7 +279,7 @@ public partial class gameScnLogic : MonoBehaviour
 		if( m_comboEffectList.Count > 0 )
 		{
 			// 效果文字有兩種, number 的和非number的
-			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > (int)PART_INFO_EFFECT.ONLY_NUM )
+			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP )
 			{
 				delaySetGameStep( GAME_STEP.COMBOEFFECT_WORD , delayTimer );
 			}
@@ -371,12 +371,12 @@ public partial class gameScnLogic : MonoBehaviour
 			case "btnUse":
 				// For KAFUKA the skill is refused while a move-blocking trick effect is active,
 				// and the widget closes without spending any points.
-				if( globalObject.Instance.leadingRole.selCharacterInfo.idx == (int)CHARACTER.KAFUKA )
+				if( globalObject.Instance.leadingRole.selCharacterInfo.idx == (int)CHARACTER_IDX.KAFUKA )
 				{
 					if( globalObject.Instance.leadingRole.trickEffects.ContainsKey( (int)TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE ) )
 					{
 						globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText( "強力黏膠效果作用中，無法使用此技能" , 1.6f );
-						globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.NEGTIVE );
+						globalObject.Instance.playSnd( (int)GAME_SOUND.CANT_DO );
 						
 						hideSpecialskillUseWg();
 						
@@ -385,7 +385,7 @@ public partial class gameScnLogic : MonoBehaviour
 					else if( globalObject.Instance.leadingRole.trickEffects.ContainsKey( (int)TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY ) )
 					{
 						globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText( "捕獸夾效果作用中，無法使用此技能" , 1.6f );
-						globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.NEGTIVE );
+						globalObject.Instance.playSnd( (int)GAME_SOUND.CANT_DO );
 						
 						hideSpecialskillUseWg();
 						
@@ -393,7 +393,7 @@ public partial class gameScnLogic : MonoBehaviour
 					}
 				}
 
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 
 				NGUITools.SetActive( m_specialskillUseWg , false );
 				NGUITools.SetActive( m_popUpAlphaBG , false );
@@ -417,7 +417,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 			case "btnCancel":
 
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.BTN_CANCEL );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
 				hideSpecialskillUseWg();
 				break;
 
@@ -434,7 +434,7 @@ public partial class gameScnLogic : MonoBehaviour
 		switch( btn.name )
 		{
 			case "btnOK":
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.ENTERY_FUNC_COMMON );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
 
 				// The callback runs before the popup is hidden, so a callback that opens a new
 				// popup will have that popup closed straight away.
@@ -447,7 +447,7 @@ public partial class gameScnLogic : MonoBehaviour
 				break;
 
 			case "btnCancel":
-				globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.BTN_CANCEL );
+				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
 
 				if( m_delegateFuncAfterCancel != null )
 				{
@@ -627,7 +627,7 @@ public partial class gameScnLogic : MonoBehaviour
 					break;
 			}
 
-			globalObject.Instance.playSnd( (int)COMMON_SOUND_INDEX.METEOR );
+			globalObject.Instance.playSnd( (int)GAME_SOUND.METEOR );
 
 			globalObject.Instance.mainGameLogic.removeBuffIcon( roleBase.curActRole , ICON_TYPE.DESTINY , (int)DESTINY_TYPE.METEOR );
 		}
@@ -717,7 +717,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 				hidesystemMenuWg( false );
 				
-				if( roleBase.curActRole.checkIsSpecialSkillOn( (int)SPECIAL_SKILL_TYPE.HUMAN_LIGHT ) )
+				if( roleBase.curActRole.checkIsSpecialSkillOn( (int)CHARACTER_IDX.HUMAN_LIGHT ) )
 				{
 					// A count of 3 on the rethrow widget is treated as a first prompt in this
 					// turn; any other count means a rethrow has already been used, and only the
@@ -874,7 +874,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 		if( role.curBlock.GetComponent<tileBlock>().blockType == BLOCK_TYPE.BT_NORMAL )
 		{
-			globalObject.Instance.playSnd( (int)COMMON_SOUND_INDEX.ROLE_POPULAR_ADD );
+			globalObject.Instance.playSnd( (int)GAME_SOUND.POPULAR_ADD );
 			
 			role.curBlock.addPopular( (int)PART_INFO_POPULAR_ADD.BY_SELF_MOVE );
 
@@ -911,7 +911,7 @@ public partial class gameScnLogic : MonoBehaviour
 		{
 			card _cardOn = role.curBlock.cardOn.GetComponent<card>();
 
-			globalObject.Instance.playSnd( (int)CLICK_SOUND_INDEX.CARD_TAKE_UP );
+			globalObject.Instance.playSnd( (int)GAME_SOUND.CARD_TAKE_UP );
 			
 			if( _cardOn.type == CARD_TYPE.DESTINY )
 			{

@@ -1,15 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using cardInfoWithGet = globalObject.cardInfoWithGet;
-using templeLifeInfo = globalObject.templeLifeInfo;
-using COMBO_EFFECT_OBJECT = globalObject.COMBO_EFFECT_OBJECT;
-using TRICK_CARD_TYPE = globalObject.TRICK_CARD_TYPE;
-using PL_CTRL_TYPE = globalObject.PL_CTRL_TYPE;
-using PROFIT_COMBO_FLAG = globalObject.PROFIT_COMBO_FLAG;
-using EFFECTS = globalObject.EFFECTS;
-using MISSION_COMPLATE_TYPE = globalObject.MISSION_COMPLATE_TYPE;
-using ICON_TYPE = globalObject.ICON_TYPE;
 
 public partial class gameScnLogic : MonoBehaviour
 {
@@ -70,7 +61,7 @@ public partial class gameScnLogic : MonoBehaviour
 					// An extra action happens only when the next block is a building that is
 					// unowned, or owned by this role with nothing built on it. A special building
 					// or a level of 2 or more keeps isFastRoll false.
-					if (tmpTileBlock != null && tmpTileBlock.blockType == TILE_BLOCK_TYPE.BUILDING)
+					if (tmpTileBlock != null && tmpTileBlock.blockType == BLOCK_TYPE.BT_NORMAL)
 					{
 						if (tmpTileBlock.owner == null)
 						{
@@ -355,13 +346,13 @@ public partial class gameScnLogic : MonoBehaviour
 			// invisible-button popup.
 			if (m_roleWhoRest == globalObject.Instance.leadingRole)
 			{
-				showPopupMsg(true, describe + roundRestTimes.ToString() + " 回合", MSG_BUTTON_TYPE.VISUAL, afterMsgBtnFunc, null);
+				showPopupMsg(true, describe + roundRestTimes.ToString() + " 回合", POPUP_MSG_MODE.ONE_BTN, afterMsgBtnFunc, null);
 				NGUITools.SetActive(m_popUpAlphaBG, false);
 				NGUITools.SetActive(m_blackMask, true);
 			}
 			else
 			{
-				showPopupMsg(true, describe + roundRestTimes.ToString() + " 回合", MSG_BUTTON_TYPE.INVISIBLE, afterMsgBtnFunc, null);
+				showPopupMsg(true, describe + roundRestTimes.ToString() + " 回合", POPUP_MSG_MODE.NO_BTN, afterMsgBtnFunc, null);
 			}
 
 			// The first round only shows the message; passes are counted from the second round on.

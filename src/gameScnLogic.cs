@@ -357,7 +357,7 @@ public partial class gameScnLogic : MonoBehaviour {
 		
 		//dice handle
 		m_dicePlane = transform.FindChild("commonGO").FindChild("dice_plane").gameObject;
-		UnityEngine.NGUITools.SetActive(m_dicePlane, false);	
+		NGUITools.SetActive(m_dicePlane, false);	
 		m_diceCamera = transform.FindChild("commonGO/dice_plane/diceCamera").GetComponent<Camera>();
 		// The orthographic size is reduced only for the narrower layout; in the wide layout the
 		// dice camera keeps its scene value.

@@ -265,7 +265,7 @@ public partial class gameScnLogic : MonoBehaviour {
 				else if( !roleBase.curActRole.curBlock.owner )
 				{//地塊沒主人
 					m_uiPlControlWg.GetComponent<plCtrlWg>().setActAfterWgType( false,false );	
-					onControlUIVisible( 1 );
+					onControlUIVisible( 1,true );
 					setGameStep( GAME_STEP.GAME_STEP_MAX );
 				}//地塊沒主人
 				else if( roleBase.curActRole.curBlock.owner == m_systemRole )
@@ -273,12 +273,12 @@ public partial class gameScnLogic : MonoBehaviour {
 					if( roleBase.curActRole.curBlock.buildingCtrlOnBlk != null &&
 					    roleBase.curActRole.curBlock.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC )
 					{
-						onControlUIVisible( 3 );
+						onControlUIVisible( 3,true );
 					}
 					else
 					{		
 						m_uiPlControlWg.GetComponent<plCtrlWg>().setActAfterWgType( false,false );
-						onControlUIVisible( 1 );
+						onControlUIVisible( 1,true );
 					}
 					setGameStep( GAME_STEP.GAME_STEP_MAX );
 				}//地塊是系統的
@@ -290,22 +290,22 @@ public partial class gameScnLogic : MonoBehaviour {
 						// building opens panel 7 for SPEC buildings, panel 4 below level 2, and
 						// panel 6 at level 2 or higher.
 						m_uiPlControlWg.GetComponent<plCtrlWg>().setActAfterWgType( true,false );
-						onControlUIVisible( 5 );
+						onControlUIVisible( 5,true );
 						setGameStep( GAME_STEP.GAME_STEP_MAX );
 					}
 					else
 					{
 						if( roleBase.curActRole.curBlock.buildingCtrlOnBlk.info.type == BUILDING_TYPE.SPEC )
 						{
-							onControlUIVisible( 7 );
+							onControlUIVisible( 7,true );
 						}
 						else if( roleBase.curActRole.curBlock.buildingCtrlOnBlk.curLevel < 2 )
 						{
-							onControlUIVisible( 4 );
+							onControlUIVisible( 4,true );
 						}
 						else
 						{
-							onControlUIVisible( 6 );
+							onControlUIVisible( 6,true );
 						}
 						setGameStep( GAME_STEP.GAME_STEP_MAX );
 					}
@@ -314,7 +314,7 @@ public partial class gameScnLogic : MonoBehaviour {
 				{
 					// Any remaining case, a block owned by another role, opens the same panel 3
 					// used for system-owned blocks with a non-SPEC building.
-					onControlUIVisible( 3 );
+					onControlUIVisible( 3,true );
 					setGameStep( GAME_STEP.GAME_STEP_MAX );
 				}
 				// Tutorial steps 1, 8, 24 and 27 advance by one. Steps 19 and 20 both jump to 21,
@@ -515,7 +515,7 @@ public partial class gameScnLogic : MonoBehaviour {
 		case "btnCancelAll":
 			globalObject.Instance.playSnd( 2 );
 			cancelCardUseState();
-			onControlUIVisible( 0 );
+			onControlUIVisible( 0,true );
 			NGUITools.SetActive( m_cardUseDesc,false ) ;
 			setGameStep( GAME_STEP.GAME_STEP_MAX );
 			break ;

@@ -27,7 +27,7 @@ public class lightBall : MonoBehaviour {
             m_rndDelayTimer = 0;
             m_moveStep = 1;
             
-            globalObject.Instance.playSnd( SOUND_TYPE.SOUND_LIGHTING_SHOOT, 0.0f);
+            globalObject.Instance.playSnd( GAME_SOUND.LIGHTING_SHOOT, 0.0f);
             gameObject.GetComponent<Animation>().enabled = true;
         }
 

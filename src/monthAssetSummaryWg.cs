@@ -150,7 +150,7 @@ public class monthAssetSummaryWg : MonoBehaviour {
 		switch( step ){
 		
 		case ACT_STEP.BG_MOVE:
-			globalObject.Instance.playSnd(globalEvents.ET_PUSH_ASSERT_WIN);
+			globalObject.Instance.playSnd(GAME_SOUND.PUSH_ASSET_WIN);
 			m_infoPanel.GetComponent<TweenPosition>().PlayForward();
 			break;
 			

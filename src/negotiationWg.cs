@@ -155,7 +155,7 @@ public class negotiationWg : MonoBehaviour {
 		// doubling is applied again when the payment is made in runFadeout.
 		int payView=m_curPay;
 		if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT.PURCHODBL)){
+				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 			payView*=2;
 			m_double.SetActive(true);
 		}else{
@@ -230,12 +230,12 @@ public class negotiationWg : MonoBehaviour {
 			}
 		}
 		if(roleBase.curActRole.checkIsSpecialSkillFlag(
-				SPECIAL_SKILL_FLAG.STRONG_NEGOTIATION)){//強制斡旋
+				CHARACTER_IDX.STRONG_NEGOTIATION)){//強制斡旋
 			globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("使用《暴力斡旋法》消去3個反對者",
 					1.7f);
 			NGUITools.SetActive(m_frontPanel,true);
 			onDiceStop(3);
-		}else if (roleBase.curActRole.checkIsSpecialSkillOn(SPECIAL_SKILL.SPEC5)) {
+		}else if (roleBase.curActRole.checkIsSpecialSkillOn(CHARACTER_IDX.SPEC5)) {
 			globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("使用《不擇手段》消去一半反對者",
 					3f);
 			NGUITools.SetActive(m_frontPanel,true);
@@ -346,7 +346,7 @@ public class negotiationWg : MonoBehaviour {
 			if(0==m_breakCnts && 0==m_diceLeftTimes && -1<m_curOpppsitionIdx){
 				utilityFunc.btnEnableStaus(transform.FindChild("detail").FindChild("btnCancel").gameObject,false);
 				if(roleBase.curActRole.checkIsSpecialSkillFlag(
-					SPECIAL_SKILL_FLAG.STRONG_NEGOTIATION)){//強制斡旋
+					CHARACTER_IDX.STRONG_NEGOTIATION)){//強制斡旋
 					roleBase.curActRole.isSpecialSkillFlag=false;
 					globalObject.Instance.mainGameLogic.removeBuffIcon(roleBase.curActRole,
 							ICON_TYPE.SPECIIALSKILL,99999);
@@ -455,7 +455,7 @@ public class negotiationWg : MonoBehaviour {
 					payOut=m_spendAfterDiscount;
 				}
 				if(roleBase.curActRole.trickEffects.ContainsKey(
-						(int)TRICK_EFFECT.PURCHODBL)){
+						(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 					payOut*=2;
 				}
 				// The same amount is added to the seller and taken from the buyer, so the cash
@@ -498,7 +498,7 @@ public class negotiationWg : MonoBehaviour {
 		if(tile.buildingCtrlOnBlk==null){
 			payOut=tile.landCost;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
-					(int)TRICK_EFFECT.PURCHODBL)){
+					(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 				payOut*=2;
 			}
 			if(roleBase.curActRole.cash<payOut){
@@ -508,7 +508,7 @@ public class negotiationWg : MonoBehaviour {
 		}
 		payOut=(int)(tile.buildingCtrlOnBlk.info.cost[tile.buildingCtrlOnBlk.curLevel]*1.5f);
 		if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT.PURCHODBL)){
+				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 			payOut*=2;
 		}
 		if(roleBase.curActRole.cash<payOut){
@@ -532,7 +532,7 @@ public class negotiationWg : MonoBehaviour {
 
 			int payView=curPayAdd;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT.PURCHODBL)){
+				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 				payView*=2;
 				m_double.SetActive(true);
 			}else{
@@ -568,7 +568,7 @@ public class negotiationWg : MonoBehaviour {
 	public void onBtnBuyClick(){
 		NGUITools.SetActive(m_frontPanel,true);
 		if(roleBase.curActRole.checkIsSpecialSkillFlag(
-			SPECIAL_SKILL_FLAG.STRONG_NEGOTIATION)){
+			CHARACTER_IDX.STRONG_NEGOTIATION)){
 			SSkillDiscountInfo ssiTpm=new SSkillDiscountInfo();
 			ssiTpm.buyer=roleBase.curActRole;
 			ssiTpm.seller=roleBase.curActRole.curBlock.owner;

@@ -161,8 +161,8 @@ public class plCtrlWg : MonoBehaviour {
         globalObject.Instance.mainGameLogic.diceStopCnts = 0;        
         globalObject.Instance.mainGameLogic.SendMessage("onDiceStop", diceValue, SendMessageOptions.DontRequireReceiver);
         globalObject.Instance.mainGameLogic.SendMessage("runCardInOut", false, SendMessageOptions.DontRequireReceiver);
-        globalObject.Instance.mainGameLogic.onControlUIVisible((int)INTERFACE_UI.GAME_WIDGET, false);        
-        globalObject.Instance.mainGameLogic.onControlUIVisible((int)INTERFACE_UI.PLAYER_SKILLBTN, false);  
+        globalObject.Instance.mainGameLogic.onControlUIVisible((int)ACTION_BAR_POSITION.ROLE_ACT_AFTER, false);        
+        globalObject.Instance.mainGameLogic.onControlUIVisible((int)ACTION_BAR_POSITION.ROLE_ACT_BEFORE, false);  
         NGUITools.SetActive(m_uiPlControls["actBeforeWg"], false);
     }
 
@@ -245,7 +245,7 @@ public class plCtrlWg : MonoBehaviour {
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnCancelCheck").gameObject, true);
                 NGUITools.SetActive(m_btnSmallMap, true);
                 globalObject.Instance.mainGameLogic.showHandCards(false);
-                globalObject.Instance.mainGameLogic.cameraZoomout();
+                globalObject.Instance.mainGameLogic.cameraZoomout(-1);
                 break;
             // Both map buttons share this path; btnSmallMap2 lies inside the buy-estate widget.
             case "btnSmallMap":

@@ -313,7 +313,7 @@ public class roleBase : MonoBehaviour
     {
         isSpecialSkillFlag = false;
         m_curSSkillDiscountInfo = curSSkillDiscountInfo;
-        globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.SPECIIALSKILL);
+        globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.SPECIIALSKILL, 99999);
         globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("擲骰決定折扣數", 1.7f, 0, 0);
         setActStep(ROLE_ACT_STEP.ROLE_RUN_SKILL_DISCOUNT);
     }
@@ -514,19 +514,19 @@ public class roleBase : MonoBehaviour
             {
                 case "0":
                     isAfterMove = false;
-                    globalObject.Instance.mainGameLogic.cameraZoomin();
+                    globalObject.Instance.mainGameLogic.cameraZoomin(-1);
                     globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 0f);
                     break;
                 case "1":
-                    globalObject.Instance.mainGameLogic.cameraZoomin();
+                    globalObject.Instance.mainGameLogic.cameraZoomin(-1);
                     globalObject.Instance.mainGameLogic.runDiceResult(PlayerPrefs.GetInt("gameDiceTotalPt", -1));
                     break;
                 case "2":
-                    globalObject.Instance.mainGameLogic.cameraZoomin();
+                    globalObject.Instance.mainGameLogic.cameraZoomin(-1);
                     globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.AFTER_ROLE_MOVE, 0f);
                     break;
                 case "3":
-                    globalObject.Instance.mainGameLogic.cameraZoomin();
+                    globalObject.Instance.mainGameLogic.cameraZoomin(-1);
                     globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.NEXT_ROLE, 0.3f);
                     break;
             }
@@ -1956,7 +1956,7 @@ public class roleBase : MonoBehaviour
                     passSkillAdd += 5;
                 }
 
-                if (roleType == ROLE_TYPE.PLAYER)
+                if (roleType == ROLE_TYPE.USER)
                 {
                     passCashAdd += 100;
                 }
@@ -1973,7 +1973,7 @@ public class roleBase : MonoBehaviour
                 arrayList3.Add(passSkillAdd.ToString());
                 arrayList3.Add(passCashAdd.ToString());
                 globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，共獲得{1}技數點以及{2}資金", arrayList3);
-                globalObject.Instance.mainGameLogic.removeBuffIcon(curActRole, ICON_TYPE.SPECIIALSKILL);
+                globalObject.Instance.mainGameLogic.removeBuffIcon(curActRole, ICON_TYPE.SPECIIALSKILL, 99999);
             }
 
             isAfterMove = true;

@@ -139,7 +139,7 @@ public class roleBoss1 : roleEnemy
         isSpecialSkillFlag = true;
         m_isSpecialSkillOn = false;
 
-        globalObject.Instance.mainGameLogic.addBuffIcon<System.Object>(this, ICON_TYPE.SPECIIALSKILL);
+        globalObject.Instance.mainGameLogic.addBuffIcon<System.Object>(this, ICON_TYPE.SPECIIALSKILL, null);
         // The card id is offset by the tile index found in tryCastSpecialSkill, so the card
         // follows the chosen tile.
         bossUseCard(4005 + m_targetTileIdx);

@@ -73,7 +73,7 @@ public class roleUser : roleBase
             case ROLE_ACT_STEP.ROLE_WAIT_SELECT_BEFORE:
                 // Only the seat whose order matches the local player gets the control UI, so other
                 // players' roles never open it on this client.
-                if (m_order == (ulong)globalObject.Instance.selfOrder)
+                if (m_order == (int)globalObject.Instance.selfOrder)
                 {
                     onControlUIVisible(0, true);
                 }

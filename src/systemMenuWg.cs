@@ -105,7 +105,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
         switch (btn.name)
         {
             case "menuItem1":	// 游戏设置
-                globalObject.Instance.playSnd(eSndType.SND_BTNOPEN);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 NGUITools.SetActive(m_condDescWg.gameObject, false);
                 NGUITools.SetActive(m_ruleDescWg.gameObject, false);
                 NGUITools.SetActive(m_roleStatusWg.gameObject, false);
@@ -113,7 +113,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
                 NGUITools.SetActive(m_optSetWg.gameObject, true);
                 break;
             case "menuItem2":	// 游戏条件
-                globalObject.Instance.playSnd(eSndType.SND_BTNOPEN);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 NGUITools.SetActive(m_optSetWg.gameObject, false);
                 NGUITools.SetActive(m_ruleDescWg.gameObject, false);
                 NGUITools.SetActive(m_roleStatusWg.gameObject, false);
@@ -132,7 +132,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
                 }
                 break;
             case "menuItem3":	// 游戏规则
-                globalObject.Instance.playSnd(eSndType.SND_BTNOPEN);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 NGUITools.SetActive(m_optSetWg.gameObject, false);
                 NGUITools.SetActive(m_condDescWg.gameObject, false);
                 NGUITools.SetActive(m_roleStatusWg.gameObject, false);
@@ -141,7 +141,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
                 m_ruleDescWg.initState();
                 break;
             case "menuItem4":	// 角色状态
-                globalObject.Instance.playSnd(eSndType.SND_BTNOPEN);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 NGUITools.SetActive(m_optSetWg.gameObject, false);
                 NGUITools.SetActive(m_condDescWg.gameObject, false);
                 NGUITools.SetActive(m_ruleDescWg.gameObject, false);
@@ -150,7 +150,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
                 NGUITools.SetActive(m_roleStatusWg.gameObject, true);
                 break;
             case "menuItem5":	// 退出游戏
-                globalObject.Instance.playSnd(eSndType.SND_BTNOPEN);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 
                 NGUITools.SetActive(m_condDescWg.gameObject, false);
                 NGUITools.SetActive(m_optSetWg.gameObject, false);
@@ -225,7 +225,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
             return;
         }
 
-        globalObject.Instance.playSnd(eSndType.SND_BTNOPEN);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
         m_isMainMenuOut = true;
 
         m_isOnMove = true;
@@ -266,7 +266,7 @@ public class systemMenuWg : UnityEngine.MonoBehaviour
             return;
         }
 
-        globalObject.Instance.playSnd(eSndType.SND_BTNCLOSE);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
         m_isMainMenuOut = false;
 
         m_isOnMove = true;

@@ -140,7 +140,7 @@ public class tileBlock : MonoBehaviour {
 				if( Time.time > m_endRndColorTime)
 				{
 					m_nextRndColorTime = 0;
-					if( m_owner.roleType == ROLE_TYPE.PLAYER_1)
+					if( m_owner.roleType == ROLE_TYPE.USER)
 					{
 						m_sheet.transform.GetComponent<Renderer>().material.SetColor("_Color", new Color32( 0, 162, 232, 58));
 					}
@@ -492,7 +492,7 @@ public class tileBlock : MonoBehaviour {
 					role.passSkillAdd += 5;
 				}
 
-				if( role.roleType == ROLE_TYPE.PLAYER_1)
+				if( role.roleType == ROLE_TYPE.USER)
 				{
 					role.passCashAdd += 100;
 				}
@@ -508,7 +508,7 @@ public class tileBlock : MonoBehaviour {
 	{
 		// Stopping on start grants 30 skill points only when the role is not resting; a direct
 		// move does not count as passing.
-		if( role.actStep != ACT_STEP.OPERAT && m_blockType == BLOCK_TYPE.BT_START)
+		if( role.actStep != ROLE_ACT_STEP.ROLE_DIRECT_MOVE && m_blockType == BLOCK_TYPE.BT_START)
 		{
 			if( role.restTimes == 0)
 			{
@@ -2560,11 +2560,11 @@ public class tileBlock : MonoBehaviour {
 				NGUITools.SetActive( m_sheet, true);
 				NGUITools.SetActive( m_frame, true);
 
-				// Roles with order -1 are shown yellow; for other orders only PLAYER_1 and ENEMY
+				// Roles with order -1 are shown yellow; for other orders only USER and ENEMY
 				// change the colour.
 				if( m_owner.order != -1)
 				{
-					if( m_owner.roleType == ROLE_TYPE.PLAYER_1)
+					if( m_owner.roleType == ROLE_TYPE.USER)
 					{
 						m_sheet.transform.GetComponent<Renderer>().material.SetColor("_Color", new Color32( 0, 162, 232, 58));
 					}

@@ -321,7 +321,7 @@ public class trickCardLogic
 				}
 				// When roleType is neither PLAYER nor ENEMY, no card can break out of this loop,
 				// so the loop never ends.
-				if(roleType == ROLE_TYPE.PLAYER)
+				if(roleType == ROLE_TYPE.USER)
 				{
 					if(globalObject.Instance.plInfo.cardsCanGet.Contains(theTrickCard.serNum))
 					{
@@ -359,7 +359,7 @@ public class trickCardLogic
 					}
 					continue;
 				}
-				if(roleType == ROLE_TYPE.PLAYER)
+				if(roleType == ROLE_TYPE.USER)
 				{
 					if(!globalObject.Instance.plInfo.cardsCanGet.Contains(theTrickCard.serNum))
 					{
@@ -443,7 +443,7 @@ public class trickCardLogic
 		while(true)
 		{
 			theTrickCard = m_trickCardsDictionary[(int)m_allTrickCardNumBox[i]];
-			if(roleType == ROLE_TYPE.PLAYER)
+			if(roleType == ROLE_TYPE.USER)
 			{
 				if(!globalObject.Instance.plInfo.cardsCanGet.Contains(theTrickCard.serNum))
 				{
@@ -2337,7 +2337,7 @@ public class trickCardLogic
 	{
 		if(buildingsList != null && buildingsList.Count > 0)
 		{
-			globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_MAX, buildingsList);
+			globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_MAX, buildingsList, 0);
 			globalObject.Instance.mainGameLogic.onCardEffctItems(CARD_TYPE.TRICK);
 		}
 		else

@@ -1,0 +1,78 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+/// <summary>
+/// The ranking page of the card table (ranked stages): the top rows of the current stage's board
+/// (mapInfo.lbName), one scoreItemInLeaderBoard row each, and the player's own row below them
+/// when the player is not among them.
+/// </summary>
+public class LeaderBoard : MonoBehaviour
+{
+	const int c_rowCnts = 10;
+
+	// The page that loaded last; beginLoadScore (the block panel's retry) reloads it.
+	private static LeaderBoard m_current;
+
+	private GameObject m_grid;
+	private GameObject m_scoreItemTmp;
+
+	public void initChildObject()
+	{
+		m_grid = transform.FindChild("scoreScrollView/grid").gameObject;
+		m_scoreItemTmp = transform.FindChild("scoreItemTmp").gameObject;
+		NGUITools.SetActive(m_scoreItemTmp, false);
+	}
+
+	public void initLoadLeaderBoard()
+	{
+		m_current = this;
+		loadScore();
+	}
+
+	public static void beginLoadScore()
+	{
+		if (m_current != null)
+			m_current.loadScore();
+	}
+
+	void loadScore()
+	{
+		utilityFunc.deleteAllChild(m_grid.transform);
+
+		mapInfo mi = globalObject.Instance.mapStageInfo;
+		if (mi == null || string.IsNullOrEmpty(mi.lbName))
+			return;
+		googlePlayManager.Instance.loadLeaderboardScores(mi.lbName, c_rowCnts, onScoresLoaded);
+	}
+
+	void onScoresLoaded()
+	{
+		if (this == null)
+			return;
+
+		ILeaderboard lb = googlePlayManager.Instance.leaderboard;
+		bool isSelfListed = false;
+		foreach (IScore score in lb.scores)
+		{
+			bool isSelf = score.userID == Social.localUser.id;
+			addRow(score, isSelf);
+			if (isSelf)
+				isSelfListed = true;
+		}
+		if (!isSelfListed && lb.localUserScore != null)
+			addRow(lb.localUserScore, true);
+
+		m_grid.GetComponent<UIGrid>().Reposition();
+	}
+
+	void addRow(IScore score, bool isSelf)
+	{
+		GameObject row = NGUITools.AddChild(m_grid, m_scoreItemTmp);
+		scoreItemInLeaderBoard item = row.GetComponent<scoreItemInLeaderBoard>();
+		item.initChildObject();
+		item.isSelf = isSelf;
+		item.scoreData = score;
+		item.userData = isSelf ? Social.localUser : null;
+		NGUITools.SetActive(row, true);
+	}
+}

@@ -1,0 +1,115 @@
+// Stand-in for NGUI's EventDelegate (NGUI is not available here): a callback kept in lists such as
+// UIToggle.onChange or UITweener.onFinished, either a delegate or a target script + method name
+// (the inspector's way).
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public MonoBehaviour target;
+    public string methodName;
+    public bool oneShot;
+    Callback mCallback;
+
+    public EventDelegate() { }
+    public EventDelegate(Callback call) { mCallback = call; }
+    public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
+
+    public bool isValid
+    {
+        get { return mCallback != null || (target != null && !string.IsNullOrEmpty(methodName)); }
+    }
+
+    public bool Execute()
+    {
+        if (mCallback != null) { mCallback(); return true; }
+        if (target == null || string.IsNullOrEmpty(methodName)) return false;
+        MethodInfo mi = target.GetType().GetMethod(methodName,
+            BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+        if (mi == null) { Debug.LogError("EventDelegate: no method " + methodName + " on " + target.GetType().Name); return false; }
+        try { mi.Invoke(target, null); }
+        catch (TargetInvocationException e)
+        {
+            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw();
+        }
+        return true;
+    }
+
+    bool Matches(Callback call) { return mCallback != null && mCallback.Equals(call); }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        for (int i = 0; i < list.Count; )
+        {
+            EventDelegate del = list[i];
+            if (del == null) { ++i; continue; }
+            del.Execute();
+            if (i >= list.Count) break;
+            if (list[i] != del) continue;
+            if (del.oneShot) { list.RemoveAt(i); continue; }
+            ++i;
+        }
+    }
+
+    public static bool IsValid(List<EventDelegate> list)
+    {
+        if (list == null) return false;
+        foreach (EventDelegate d in list) if (d != null && d.isValid) return true;
+        return false;
+    }
+
+    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return null;
+        EventDelegate del = new EventDelegate(callback);
+        list.Clear();
+        list.Add(del);
+        return del;
+    }
+
+    public static void Set(List<EventDelegate> list, EventDelegate del)
+    {
+        if (list == null) return;
+        list.Clear();
+        list.Add(del);
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        if (list == null) return null;
+        foreach (EventDelegate d in list) if (d != null && d.Matches(callback)) return d;
+        EventDelegate del = new EventDelegate(callback);
+        del.oneShot = oneShot;
+        list.Add(del);
+        return del;
+    }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        if (list == null || ev == null) return;
+        if (list.Contains(ev)) return;
+        ev.oneShot = oneShot;
+        list.Add(ev);
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return false;
+        for (int i = 0; i < list.Count; ++i)
+            if (list[i] != null && list[i].Matches(callback)) { list.RemoveAt(i); return true; }
+        return false;
+    }
+
+    public static bool Remove(List<EventDelegate> list, EventDelegate ev)
+    {
+        return list != null && list.Remove(ev);
+    }
+}

@@ -1,0 +1,203 @@
+// Stand-in for NGUI's inventory example (InvBaseItem, InvGameItem, InvDatabase, InvEquipment,
+// UIItemSlot; NGUI is not available here): item templates in databases, items made from them,
+// and equipment holding one item per slot.
+using System.Collections.Generic;
+using UnityEngine;
+
+[System.Serializable]
+public class InvBaseItem
+{
+    public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket, _LastDoNotUse }
+
+    public int id16;
+    public string name;
+    public string description;
+    public Slot slot = Slot.None;
+    public int minItemLevel = 1;
+    public int maxItemLevel = 50;
+    public Color color = Color.white;
+    public UIAtlas iconAtlas;
+    public string iconName = "";
+    public GameObject attachment;
+}
+
+[System.Serializable]
+public class InvGameItem
+{
+    public enum Quality
+    {
+        Broken, Cursed, Damaged, Worn, Sturdy, Polished, Improved, Crafted, Superior, Enchanted, Epic, Legendary,
+        _LastDoNotUse,
+    }
+
+    [SerializeField] int mBaseItemID = 0;
+    [System.NonSerialized] InvBaseItem mBaseItem;
+
+    public Quality quality = Quality.Sturdy;
+    public int itemLevel = 1;
+
+    public InvGameItem(int id) { mBaseItemID = id; }
+    public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
+
+    public int baseItemID { get { return mBaseItemID; } }
+
+    public InvBaseItem baseItem
+    {
+        get
+        {
+            if (mBaseItem == null) mBaseItem = InvDatabase.FindByID(baseItemID);
+            return mBaseItem;
+        }
+    }
+
+    public string name
+    {
+        get { return baseItem == null ? null : quality.ToString() + " " + baseItem.name; }
+    }
+}
+
+/// <summary>Item templates; an item's 32-bit id is (databaseID << 16) | id16.</summary>
+public class InvDatabase : MonoBehaviour
+{
+    static readonly List<InvDatabase> mList = new List<InvDatabase>();
+
+    public int databaseID = 0;
+    public List<InvBaseItem> items = new List<InvBaseItem>();
+    public UIAtlas iconAtlas;
+
+    /// <summary>The enabled databases.</summary>
+    public static InvDatabase[] list { get { return mList.ToArray(); } }
+
+    protected virtual void OnEnable() { mList.Add(this); }
+    protected virtual void OnDisable() { mList.Remove(this); }
+
+    InvBaseItem GetItem(int id16)
+    {
+        foreach (InvBaseItem item in items) if (item != null && item.id16 == id16) return item;
+        return null;
+    }
+
+    static InvDatabase GetDatabase(int dbID)
+    {
+        foreach (InvDatabase db in mList) if (db.databaseID == dbID) return db;
+        return null;
+    }
+
+    public static InvBaseItem FindByID(int id32)
+    {
+        InvDatabase db = GetDatabase((id32 >> 16) & 0xFFFF);
+        return db != null ? db.GetItem(id32 & 0xFFFF) : null;
+    }
+
+    public static InvBaseItem FindByName(string exact)
+    {
+        foreach (InvDatabase db in mList)
+            foreach (InvBaseItem item in db.items)
+                if (item != null && item.name == exact) return item;
+        return null;
+    }
+
+    public static int FindItemID(InvBaseItem item)
+    {
+        foreach (InvDatabase db in mList)
+            if (db.items.Contains(item)) return (db.databaseID << 16) | item.id16;
+        return -1;
+    }
+}
+
+/// <summary>One item per slot.</summary>
+public class InvEquipment : MonoBehaviour
+{
+    [System.NonSerialized] InvGameItem[] mItems;
+
+    public InvGameItem[] equippedItems { get { return mItems; } }
+
+    /// <summary>Puts item (or nothing) into slot and returns what was there. An item made for
+    /// another slot is refused: it is handed back.</summary>
+    public InvGameItem Replace(InvBaseItem.Slot slot, InvGameItem item)
+    {
+        InvBaseItem baseItem = item != null ? item.baseItem : null;
+        if (slot == InvBaseItem.Slot.None || slot >= InvBaseItem.Slot._LastDoNotUse) return item;
+        if (baseItem != null && baseItem.slot != slot) return item;
+
+        if (mItems == null) mItems = new InvGameItem[(int)InvBaseItem.Slot._LastDoNotUse];
+        int i = (int)slot - 1;
+        InvGameItem prev = mItems[i];
+        mItems[i] = item;
+        return prev;
+    }
+
+    public InvGameItem Equip(InvGameItem item)
+    {
+        if (item == null) return null;
+        InvBaseItem baseItem = item.baseItem;
+        return baseItem != null ? Replace(baseItem.slot, item) : item;
+    }
+
+    public InvGameItem Unequip(InvGameItem item)
+    {
+        if (item == null || item.baseItem == null) return item;
+        return Replace(item.baseItem.slot, null);
+    }
+
+    public InvGameItem Unequip(InvBaseItem.Slot slot) { return Replace(slot, null); }
+
+    public bool HasEquipped(InvGameItem item)
+    {
+        if (mItems != null) foreach (InvGameItem i in mItems) if (i == item) return true;
+        return false;
+    }
+
+    public InvGameItem GetItem(InvBaseItem.Slot slot)
+    {
+        if (slot == InvBaseItem.Slot.None || mItems == null) return null;
+        int i = (int)slot - 1;
+        return i < mItems.Length ? mItems[i] : null;
+    }
+}
+
+/// <summary>A slot showing an item (icon and name). A click picks the item up; a click while
+/// holding one puts it in (swapping with what was there).</summary>
+public abstract class UIItemSlot : MonoBehaviour
+{
+    public UISprite icon;
+    public UIWidget background;
+    public UILabel label;
+
+    static InvGameItem mDraggedItem;
+
+    protected abstract InvGameItem observedItem { get; }
+    protected abstract InvGameItem Replace(InvGameItem item);
+
+    /// <summary>The item held by the pointer, if any.</summary>
+    public static InvGameItem draggedItem { get { return mDraggedItem; } }
+
+    void OnClick()
+    {
+        if (!enabled) return;
+        if (mDraggedItem != null)
+        {
+            mDraggedItem = Replace(mDraggedItem);
+        }
+        else if (observedItem != null)
+        {
+            mDraggedItem = Replace(null);
+        }
+        UpdateView();
+    }
+
+    protected virtual void Update() { UpdateView(); }
+
+    void UpdateView()
+    {
+        InvGameItem item = observedItem;
+        InvBaseItem bi = item != null ? item.baseItem : null;
+        if (icon != null)
+        {
+            icon.enabled = bi != null && bi.iconAtlas != null;
+            if (bi != null) { icon.atlas = bi.iconAtlas; icon.spriteName = bi.iconName; }
+        }
+        if (label != null) label.text = item != null ? item.name : "";
+        if (background != null) background.color = bi != null ? bi.color : Color.white;
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for NGUI's UIButton (NGUI is not available here): runs its onClick list when clicked
+// while enabled.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+    public static UIButton current;
+
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    public bool isEnabled { get { return enabled; } set { enabled = value; } }
+
+    protected virtual void OnClick()
+    {
+        if (current != null || !isEnabled) return;
+        current = this;
+        try { EventDelegate.Execute(onClick); }
+        finally { current = null; }
+    }
+}

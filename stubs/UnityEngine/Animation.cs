@@ -1,0 +1,186 @@
+// Stand-in for the Unity engine's animation and particle components (Animation, Animator, ParticleSystem): they keep what was asked and let time pass; nothing moves.
+using System;
+
+namespace UnityEngine
+{
+    // Legacy animation: its clip (1 s) plays when the component is enabled or Play is called.
+    public class Animation : Behaviour
+    {
+        const float ClipLength = 1f;
+
+        bool m_wasOn;
+        bool m_playing;
+        float m_start;
+
+        [SerializeField] bool m_playAutomatically = true;
+        public bool playAutomatically { get { return m_playAutomatically; } set { m_playAutomatically = value; } }
+
+        public bool isPlaying
+        {
+            get
+            {
+                Refresh();
+                return m_playing && Time.time - m_start < ClipLength;
+            }
+        }
+
+        public bool Play()
+        {
+            Refresh();
+            if (!m_wasOn) return false;
+            m_playing = true;
+            m_start = Time.time;
+            return true;
+        }
+
+        public bool Play(string animation) { return Play(); }
+
+        public void Stop() { m_playing = false; }
+
+        // Notices the component being switched on (plays then) or off (stops).
+        void Refresh()
+        {
+            bool on = enabled && (Object)gameObject != null && gameObject.activeInHierarchy;
+            if (on && !m_wasOn && playAutomatically)
+            {
+                m_playing = true;
+                m_start = Time.time;
+            }
+            if (!on) m_playing = false;
+            m_wasOn = on;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+
+        public bool IsName(string name)
+        {
+            return this.name != null && (name == this.name || name == "Base Layer." + this.name);
+        }
+    }
+
+    // Plays the state it is asked for; each state lasts 1 s (normalizedTime goes from 0 to 1).
+    public class Animator : Behaviour
+    {
+        const float StateLength = 1f;
+
+        string m_state;
+        float m_startNormalized;
+        float m_startTime;
+        float m_speed = 1f;
+
+        public float speed
+        {
+            get { return m_speed; }
+            set
+            {
+                m_startNormalized = Normalized();
+                m_startTime = Time.time;
+                m_speed = value;
+            }
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            if (float.IsNegativeInfinity(normalizedTime))
+            {
+                if (stateName == m_state) return;
+                normalizedTime = 0f;
+            }
+            m_state = stateName;
+            m_startNormalized = normalizedTime;
+            m_startTime = Time.time;
+        }
+
+        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        {
+            Play(stateName, layer, normalizedTime);
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            AnimatorStateInfo info = new AnimatorStateInfo();
+            info.name = m_state;
+            info.length = StateLength;
+            info.normalizedTime = m_state == null ? 0f : Normalized();
+            return info;
+        }
+
+        float Normalized()
+        {
+            float t = m_startNormalized + (Time.time - m_startTime) * m_speed / StateLength;
+            return Math.Max(0f, Math.Min(1f, t));
+        }
+    }
+
+    // Plays for its duration (1 s by default, scaled by playbackSpeed) unless it loops. Like
+    // Unity's play-on-awake, a system that was never played starts when first looked at.
+    public class ParticleSystem : Component
+    {
+        bool m_started;
+        bool m_playing;
+        float m_start;
+
+        public float duration { get; internal set; } = 1f;
+        [SerializeField] bool m_loop;
+        public bool loop { get { return m_loop; } set { m_loop = value; } }
+        [SerializeField] float m_playbackSpeed = 1f;
+        public float playbackSpeed { get { return m_playbackSpeed; } set { m_playbackSpeed = value; } }
+        [SerializeField] bool m_playOnAwake = true;
+        public bool playOnAwake { get { return m_playOnAwake; } set { m_playOnAwake = value; } }
+
+        public bool isPlaying { get { return AliveSelf(); } }
+
+        public void Play(bool withChildren = true)
+        {
+            m_started = true;
+            m_playing = true;
+            m_start = Time.time;
+            if (withChildren) ForChildren(p => p.Play(false));
+        }
+
+        public void Stop(bool withChildren = true)
+        {
+            m_started = true;
+            m_playing = false;
+            if (withChildren) ForChildren(p => p.Stop(false));
+        }
+
+        public bool IsAlive(bool withChildren = true)
+        {
+            if (AliveSelf()) return true;
+            bool alive = false;
+            if (withChildren) ForChildren(p => alive |= p.AliveSelf());
+            return alive;
+        }
+
+        bool AliveSelf()
+        {
+            if (!m_started && playOnAwake) Play(false);
+            if (!m_playing) return false;
+            if (loop) return true;
+            float speed = playbackSpeed > 0f ? playbackSpeed : 0f;
+            return speed == 0f || (Time.time - m_start) * speed < duration;
+        }
+
+        // Every particle system attached below this one (placeholders are not given new ones).
+        void ForChildren(Action<ParticleSystem> act)
+        {
+            if ((Object)gameObject != null) Below(transform, act);
+        }
+
+        static void Below(Transform parent, Action<ParticleSystem> act)
+        {
+            foreach (Transform child in parent)
+            {
+                foreach (ParticleSystem p in child.gameObject.GetComponents<ParticleSystem>()) act(p);
+                Below(child, act);
+            }
+        }
+    }
+}

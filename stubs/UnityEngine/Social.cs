@@ -1,0 +1,271 @@
+// Stand-in for the platform's social service (Unity's Social API and UnityEngine.SocialPlatforms): a local user, with scores and saved games kept in files under Application.persistentDataPath.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile
+    {
+        string userName { get; }
+        string id { get; }
+        Texture2D image { get; }
+    }
+
+    public interface ILocalUser : IUserProfile
+    {
+        void Authenticate(Action<bool> callback);
+        bool authenticated { get; }
+    }
+
+    public interface IScore
+    {
+        string leaderboardID { get; set; }
+        long value { get; set; }
+        string userID { get; }
+        DateTime date { get; }
+        string formattedValue { get; }
+        int rank { get; }
+    }
+
+    public interface ILeaderboard
+    {
+        void LoadScores(Action<bool> callback);
+        bool loading { get; }
+        string id { get; set; }
+        UserScope userScope { get; set; }
+        Range range { get; set; }
+        TimeScope timeScope { get; set; }
+        IScore localUserScore { get; }
+        uint maxRange { get; }
+        IScore[] scores { get; }
+        string title { get; }
+    }
+
+    public struct Range
+    {
+        public int from;
+        public int count;
+
+        public Range(int fromValue, int valueCount)
+        {
+            from = fromValue;
+            count = valueCount;
+        }
+    }
+
+    public enum UserScope { Global = 0, FriendsOnly = 1 }
+
+    public enum TimeScope { Today = 0, Week = 1, AllTime = 2 }
+}
+
+namespace UnityEngine
+{
+    public static class Social
+    {
+        internal const string LocalUserId = "local-user";
+
+        static readonly LocalUser s_user = new LocalUser();
+
+        // Engine.Reset (tests) signs the local user out.
+        static Social() { FrameHook.AddReset(s_user.SignOut); }
+
+        public static ILocalUser localUser { get { return s_user; } }
+
+        // Keeps the best score of the local user on that board.
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            bool ok = s_user.authenticated && !string.IsNullOrEmpty(board);
+            if (ok)
+            {
+                var all = ReadScores();
+                Dictionary<string, long> entries;
+                if (!all.TryGetValue(board, out entries)) all[board] = entries = new Dictionary<string, long>();
+                long best;
+                if (!entries.TryGetValue(LocalUserId, out best) || score > best) entries[LocalUserId] = score;
+                ok = WriteScores(all);
+            }
+            if (callback != null) callback(ok);
+        }
+
+        public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
+        {
+            IScore[] scores = s_user.authenticated ? Ranked(leaderboardID).ToArray() : new IScore[0];
+            if (callback != null) callback(scores);
+        }
+
+        public static ILeaderboard CreateLeaderboard() { return new Leaderboard(); }
+
+        // ---- saved games (the platform's cloud save) ----
+
+        public static void SaveGameData(string name, string data, Action<bool> callback)
+        {
+            string file = CloudFile(name);
+            bool ok = file != null;
+            if (ok)
+            {
+                try
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    File.WriteAllText(file, data ?? "");
+                }
+                catch (Exception) { ok = false; }
+            }
+            if (callback != null) callback(ok);
+        }
+
+        public static void LoadGameData(string name, Action<bool, string> callback)
+        {
+            string file = CloudFile(name);
+            string data = null;
+            if (file != null && File.Exists(file))
+            {
+                try { data = File.ReadAllText(file); } catch (Exception) { data = null; }
+            }
+            if (callback != null) callback(data != null, data);
+        }
+
+        public static void DeleteGameData(string name, Action<bool> callback)
+        {
+            string file = CloudFile(name);
+            bool ok = file != null && File.Exists(file);
+            if (ok)
+            {
+                try { File.Delete(file); } catch (Exception) { ok = false; }
+            }
+            if (callback != null) callback(ok);
+        }
+
+        // ---- files ----
+
+        static string CloudFile(string name)
+        {
+            if (!s_user.authenticated || string.IsNullOrEmpty(name) || name == "." || name == "..") return null;
+            char[] bad = Path.GetInvalidFileNameChars();
+            char[] safe = name.Select(c => bad.Contains(c) || c == '/' || c == '\\' ? '_' : c).ToArray();
+            return Path.Combine(Application.persistentDataPath, "cloud", new string(safe));
+        }
+
+        static string ScoresFile() { return Path.Combine(Application.persistentDataPath, "social-scores.json"); }
+
+        static Dictionary<string, Dictionary<string, long>> ReadScores()
+        {
+            try
+            {
+                string file = ScoresFile();
+                if (File.Exists(file))
+                {
+                    var all = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, long>>>(File.ReadAllText(file));
+                    if (all != null) return all;
+                }
+            }
+            catch (Exception) { }
+            return new Dictionary<string, Dictionary<string, long>>();
+        }
+
+        static bool WriteScores(Dictionary<string, Dictionary<string, long>> all)
+        {
+            try
+            {
+                string file = ScoresFile();
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, JsonSerializer.Serialize(all, new JsonSerializerOptions { WriteIndented = true }));
+                return true;
+            }
+            catch (Exception) { return false; }
+        }
+
+        // The board's scores, best first, ranked from 1.
+        internal static List<Score> Ranked(string board)
+        {
+            List<Score> list = new List<Score>();
+            Dictionary<string, long> entries;
+            if (string.IsNullOrEmpty(board) || !ReadScores().TryGetValue(board, out entries)) return list;
+            int rank = 0;
+            foreach (var kv in entries.OrderByDescending(e => e.Value).ThenBy(e => e.Key, StringComparer.Ordinal))
+                list.Add(new Score(board, kv.Key, kv.Value, ++rank));
+            return list;
+        }
+
+        sealed class LocalUser : ILocalUser
+        {
+            Texture2D m_image;
+
+            public string userName { get { return "Player"; } }
+            public string id { get { return LocalUserId; } }
+            public bool authenticated { get; private set; }
+
+            public Texture2D image
+            {
+                get
+                {
+                    if ((Object)m_image == null) m_image = new Texture2D();
+                    return m_image;
+                }
+            }
+
+            internal void SignOut() { authenticated = false; }
+
+            public void Authenticate(Action<bool> callback)
+            {
+                authenticated = true;
+                if (callback != null) callback(true);
+            }
+        }
+
+        internal sealed class Score : IScore
+        {
+            public Score(string board, string user, long value, int rank)
+            {
+                leaderboardID = board;
+                userID = user;
+                this.value = value;
+                this.rank = rank;
+            }
+
+            public string leaderboardID { get; set; }
+            public long value { get; set; }
+            public string userID { get; private set; }
+            public DateTime date { get { return default(DateTime); } }
+            public string formattedValue { get { return value.ToString(CultureInfo.InvariantCulture); } }
+            public int rank { get; private set; }
+        }
+
+        sealed class Leaderboard : ILeaderboard
+        {
+            public bool loading { get; private set; }
+            public string id { get; set; }
+            public UserScope userScope { get; set; } = UserScope.Global;
+            public SocialPlatforms.Range range { get; set; } = new SocialPlatforms.Range(1, 10);
+            public TimeScope timeScope { get; set; } = TimeScope.AllTime;
+            public IScore localUserScore { get; private set; }
+            public uint maxRange { get; private set; }
+            public IScore[] scores { get; private set; } = new IScore[0];
+            public string title { get; private set; }
+
+            // Fills scores with the asked range (ranks from range.from, range.count of them).
+            public void LoadScores(Action<bool> callback)
+            {
+                bool ok = s_user.authenticated && !string.IsNullOrEmpty(id);
+                if (ok)
+                {
+                    loading = true;
+                    List<Score> all = Ranked(id);
+                    if (userScope == UserScope.FriendsOnly) all = all.Where(s => s.userID == LocalUserId).ToList();
+                    int from = Math.Max(1, range.from);
+                    int count = Math.Max(0, range.count);
+                    scores = all.Skip(from - 1).Take(count).Cast<IScore>().ToArray();
+                    localUserScore = all.FirstOrDefault(s => s.userID == LocalUserId);
+                    maxRange = (uint)all.Count;
+                    title = id;
+                    loading = false;
+                }
+                if (callback != null) callback(ok);
+            }
+        }
+    }
+}

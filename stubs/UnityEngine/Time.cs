@@ -1,0 +1,43 @@
+// Stand-in for the Unity engine's Time: a fixed step of 1/30 s per frame, never the wall clock (the Unity engine is not available here).
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal const float frameStep = 1f / 30f;
+        static double s_time, s_unscaled, s_levelLoad;
+        static float s_timeScale = 1f;
+
+        public static float time { get { return (float)s_time; } }
+        internal static double timeAsDouble { get { return s_time; } }
+        public static float deltaTime { get { return frameStep * s_timeScale; } }
+        public static float unscaledDeltaTime { get { return frameStep; } }
+        public static float unscaledTime { get { return (float)s_unscaled; } }
+        public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
+        public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoad); } }
+        public static float fixedDeltaTime { get { return frameStep; } set { } }
+        public static float smoothDeltaTime { get { return deltaTime; } }
+        public static int frameCount { get; private set; }
+
+        public static float timeScale
+        {
+            get { return s_timeScale; }
+            set { s_timeScale = value < 0f ? 0f : value; }
+        }
+
+        internal static void Advance()
+        {
+            frameCount++;
+            s_time += frameStep * s_timeScale;
+            s_unscaled += frameStep;
+        }
+
+        internal static void OnLevelLoaded() { s_levelLoad = s_time; }
+
+        internal static void Reset()
+        {
+            s_time = s_unscaled = s_levelLoad = 0;
+            s_timeScale = 1f;
+            frameCount = 0;
+        }
+    }
+}
