@@ -59,6 +59,7 @@ public static class UIDriver
             else if (c is UIInput inp) parts.Add("input \"" + inp.value + "\"");
             else if (c is UIToggle tog) parts.Add("toggle " + (tog.value ? "true" : "false"));
             else if (c is UISlider sld) parts.Add("slider " + sld.value.ToString("0.00", CultureInfo.InvariantCulture));
+            else if (c is UIEventListener lis && lis.onClick != null) parts.Add("button");
         }
         return parts.Count == 0 ? null : string.Join("; ", parts);
     }

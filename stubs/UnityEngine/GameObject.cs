@@ -75,7 +75,19 @@ namespace UnityEngine
             c.m_gameObject = this;
             components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
-            if ((object)mb != null) Engine.Register(mb);
+            if ((object)mb != null)
+            {
+                // As Unity's serializer does, a serialized array, list or string is never null.
+                foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(type))
+                    if (f.GetValue(c) == null)
+                    {
+                        if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                        else if (f.FieldType == typeof(string)) f.SetValue(c, "");
+                        else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+                            f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                    }
+                Engine.Register(mb);
+            }
             return c;
         }
 
