@@ -6,8 +6,48 @@ public static partial class Scenes
     /// <summary>The "game" scene: gameMain with gameScnLogic, and the UI and hand-card roots.</summary>
     static void Game()
     {
-        Engine.NewSceneRoot("gameUIRoot");
+        GameObject ui = Engine.NewSceneRoot("gameUIRoot");
         Engine.NewSceneRoot("handCards");
-        Engine.NewSceneRoot("gameMain", typeof(gameScnLogic));
+        GameObject main = Engine.NewSceneRoot("gameMain", typeof(gameScnLogic));
+
+        // The music is not in the repository: three blank clips, as many as the code plays
+        // (BGMusic[0] teach maps, [1] other maps, [2] the game set).
+        main.GetComponent<gameScnLogic>().BGMusic = new AudioClip[] { new AudioClip() { name = "bgm0" }, new AudioClip() { name = "bgm1" }, new AudioClip() { name = "bgm2" } };
+
+        // The texture boxes. Their art is not in the repository: each box holds one blank texture
+        // under the name its lookup falls back to, so every card, package and building shows blank.
+        GameObject boxes = Engine.NewSceneRoot("textureBoxes", typeof(cardTextures), typeof(cardpackageTextures), typeof(buildingTextures));
+        cardTextures cards = boxes.GetComponent<cardTextures>();
+        cards.cardBackTextureBox = new Texture[] { Blank("cardback") };
+        cards.trickCardsTextureBox = new Texture[] { Blank("trickcard_1001") };
+        cards.destinyTextureBox = new Texture[] { Blank("destinycard_1") };
+        boxes.GetComponent<cardpackageTextures>().cardPackageTextureBox = new Texture[] { Blank("cardpackage") };
+        buildingTextures buildings = boxes.GetComponent<buildingTextures>();
+        buildings.buildTextureBox = new Texture[] { Blank("build_1001") };
+        buildings.buildMeshBox = new Mesh[] { new Mesh() { name = "build_1001" } };
+
+        // Scene scripts that set themselves up in their own Start.
+        Child(ui, "UISystemPanel/menuWg").AddComponent<systemMenuWg>();
+        Child(ui, "UITipsInfo/situationTips").AddComponent<situationTips>();
+
+        // The exit dialog starts hidden: exitGameWg.showWidget does nothing while it is shown.
+        Child(ui, "UISystemPanel/exitGameWg").SetActive(false);
+
+        // plCtrlWg.initWg indexes the control panel's children by name; the panels start hidden
+        // until plCtrlWg.showWidget shows one.
+        foreach (string name in new string[] { "actBeforeWg", "actAfterWg", "actThrowDiceWg", "buyEstate_wg", "negotiation_wg" })
+            Child(ui, "UIPLControl/" + name).SetActive(false);
+
+        // smallMap.initData counts the small map's streets and their tiles, one per board tile;
+        // the largest board the stage tables fill (maps.initSpecBuildingNum, stage 1011) has five
+        // streets of up to seven tiles.
+        for (int s = 1; s <= 5; s++)
+            for (int t = 1; t <= 7; t++)
+                Child(ui, "UISmallMap/sMap001/street" + s + "/tile0" + t);
+    }
+
+    static Texture Blank(string name)
+    {
+        return new Texture2D(1, 1) { name = name };
     }
 }

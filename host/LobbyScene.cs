@@ -16,6 +16,20 @@ public static partial class Scenes
             tab.group = 1;
             EventDelegate.Add(tab.onChange, lobby.onFuncBtnToogleValueChanged);
         }
+        // The stage lists' scroll bars tell mapSelect, which shows the paging arrows.
+        mapSelect stages = Child(root, "mapSelectWg").AddComponent<mapSelect>();
+        foreach (string list in new[] { "normalStageListScrollview", "specialStagelistScrollview", "rankStagelistScrollview" })
+            EventDelegate.Add(Child(root, "mapSelectWg/page1/" + list).AddComponent<UIScrollView>().horizontalScrollBar.onChange, stages.onScrollValueChange);
+        // Widgets that start hidden: the first-run ones (initShow shows them), the package details.
+        Child(root, "initSetNickNameWg").SetActive(false);
+        Child(root, "initRoleSelectWg").SetActive(false);
+        Child(root, "mapSelectWg/page2/cardPackageDetailInfo").SetActive(false);
+        // The first-run starting roles: three toggles of one group, read by initRoleSelectWg.
+        for (int i = 1; i <= 3; i++)
+            Child(root, "initRoleSelectWg/bg/roleGrid/role" + i).AddComponent<UIToggle>().group = 2;
+        // The reward widget's rank-up effect prefab (art, blank here), whose particles rewardWg sets up.
+        Child(root, "rewardWg").AddComponent<rewardWg>().m_rankUpEffectTmp = Resources.Load<GameObject>("rankUpEffect");
         LobbyWidgets(root);
+        LobbyStore(root);
     }
 }

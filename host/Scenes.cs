@@ -14,6 +14,15 @@ public static partial class Scenes
         Engine.RegisterScene("loading", () => Engine.NewSceneRoot("loading", typeof(loadingPage)));
         Engine.RegisterScene("lobby", Lobby);
         Engine.RegisterScene("game", Game);
+        GlobalPrefab();
+    }
+
+    /// <summary>The prefab "globalObj/global_object" that globalObject.Instance makes: globalObject
+    /// with the two role atlases its inspector holds (art, blank here; the scripts index them by atlasIdx).</summary>
+    static void GlobalPrefab()
+    {
+        globalObject global = Resources.Load<GameObject>("globalObj/global_object").AddComponent<globalObject>();
+        global.roleAtlas = new UIAtlas[] { Resources.Load<UIAtlas>("atlas/role0"), Resources.Load<UIAtlas>("atlas/role1") };
     }
 
     /// <summary>Makes (or finds) the placeholder child at path under root.</summary>

@@ -9,6 +9,7 @@ public class IAPShopItem : MonoBehaviour {
 	public void initChildObject(int idx){
 		m_index = idx;
 		m_priceLab = transform.FindChild("priceFrm/num").GetComponent<UILabel>();
+		m_priceLab.text = purchaser.allProducePriceString[idx];
 		m_btnBuy = transform.FindChild("btnbuy").gameObject;
 	}
 	// Use this for initialization

@@ -63,15 +63,15 @@ public class buildingTextures : MonoBehaviour {
 		if ( m_buildingMeshDictionary.ContainsKey(modalName) ) {
             return m_buildingMeshDictionary[modalName];
         }
-        // Names not found fall back to the entry keyed "1001".
-        return m_buildingMeshDictionary["1001"];
+        // Names not found fall back to the entry keyed "build_1001".
+        return m_buildingMeshDictionary["build_1001"];
      }
 
     public static Texture gameBuildingTexture(string modalName) {
 		if ( m_buildingTextureDictionary.ContainsKey(modalName) ) {
             return m_buildingTextureDictionary[modalName];
         }
-        return m_buildingTextureDictionary["1001"];
+        return m_buildingTextureDictionary["build_1001"];
      }
 
 

@@ -40,8 +40,12 @@ public enum PROFIT_COMBO_FLAG{
 	FLAG_MAX				= 1 << 11
 }
 
+/// <summary>
+/// ROLE_ACT_STEP_MAX is "no step" and the zero value, so a new role waits for its turn (a
+/// roleEnemy acts as soon as it is in ROLE_WAIT_SELECT_BEFORE).
+/// </summary>
 public enum ROLE_ACT_STEP{
-	ROLE_WAIT_SELECT_BEFORE = 0,
+	ROLE_WAIT_SELECT_BEFORE = 1,
 	ROLE_PATH_SELECT,
 	ROLE_MOVE,
 	ROLE_MOVE_FINISH,
@@ -52,7 +56,7 @@ public enum ROLE_ACT_STEP{
 	ROLE_ON_SPECIAL_SKILL,
 	ROLE_RUN_SKILL_DISCOUNT,
 	ROLE_AFTER_SPECIAL_SKILL_DISCOUNT,
-	ROLE_ACT_STEP_MAX
+	ROLE_ACT_STEP_MAX = 0
 }
 
 /// <summary>

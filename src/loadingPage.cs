@@ -61,11 +61,9 @@ public class loadingPage : MonoBehaviour
 			if (mi.enemyIdx > 0 && !m_bundlesToLoad.Contains (enemys.infos [mi.enemyIdx].modalName))
 				m_bundlesToLoad.Add (enemys.infos [mi.enemyIdx].modalName);
 
+			// One bundle at a time: globalObject keeps a single downloader for its loads.
 			globalObject.Instance.onAssetBundleDownloadFinish = onAssetBundleDownloadFinish;
-			foreach (string bundleName in m_bundlesToLoad.ToArray ())
-			{
-				globalObject.Instance.loadAssetBundleFile (bundleName, 1);
-			}
+			globalObject.Instance.loadAssetBundleFile (m_bundlesToLoad [0], 1);
 		}
 		m_mainStep = (m_bundlesToLoad.Count == 0 ? STEP.CHANGE_SCENE : STEP.LOAD_MODELS);
 	}
@@ -99,6 +97,10 @@ public class loadingPage : MonoBehaviour
 		{
 			globalObject.Instance.onAssetBundleDownloadFinish = null;
 			m_mainStep = STEP.CHANGE_SCENE;
+		}
+		else
+		{
+			globalObject.Instance.loadAssetBundleFile (m_bundlesToLoad [0], 1);
 		}
 	}
 

@@ -26,7 +26,26 @@ public class TestGame : IDisposable
         Engine.Reset();
         Engine.SetDataPath(DataPath);
         globalObject.sceneAfterLoading = null;
+        // As a new program's googlePlayManager: no scene's callback yet, the player signed in.
+        googlePlayManager.Instance.onRemoteworkFinish = null;
+        Social.localUser.Authenticate(null);
         Scenes.Register();
+    }
+
+    /// <summary>A player past the first-run set-up (teach mode passed, this nickname), saved through
+    /// the game's own save code, with what change sets on it; then a new start of the program on
+    /// that save.</summary>
+    public void SavePlayer(string nickname = "tester", Action<playerInfo> change = null)
+    {
+        playerInfo pl = globalObject.Instance.plInfo;
+        cloudSaveData csd = new cloudSaveData();
+        csd.isPassTeachMode = 1;
+        pl.initLoadPlayerData(csd);
+        pl.nickname = nickname;
+        if (change != null)
+            change(pl);
+        pl.writePlData();
+        Restart();
     }
 
     public void Load(string scene, float seconds = 0.5f)

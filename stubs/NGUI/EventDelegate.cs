@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
@@ -15,7 +16,14 @@ public class EventDelegate
     Callback mCallback;
 
     public EventDelegate() { }
-    public EventDelegate(Callback call) { mCallback = call; }
+    // As NGUI's, a callback on a script also keeps that script and method name (what a copy of
+    // the object keeps, like the inspector's wiring).
+    public EventDelegate(Callback call)
+    {
+        mCallback = call;
+        target = call != null ? call.Target as MonoBehaviour : null;
+        if (target != null) methodName = call.Method.Name;
+    }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
     public bool isValid

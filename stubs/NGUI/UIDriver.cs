@@ -20,10 +20,18 @@ public static class UIDriver
     }
 
     /// <summary>Text typed into the UIInput on go, then submitted (UIInput.current set while its
-    /// onSubmit runs).</summary>
+    /// onSubmit runs). On a UISlider the text is a value from 0 to 1: the thumb is dragged there.</summary>
     public static void Type(GameObject go, string text)
     {
         if (!Reachable(go)) return;
+        UISlider slider = NGUITools.Find<UISlider>(go);
+        float to;
+        if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out to))
+        {
+            slider.value = to;
+            if (slider.onDragFinished != null) slider.onDragFinished();
+            return;
+        }
         UIInput input = NGUITools.Find<UIInput>(go);
         if (input == null || !input.enabled) return;
         input.Type(text);

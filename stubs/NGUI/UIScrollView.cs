@@ -53,6 +53,33 @@ public class UIScrollView : MonoBehaviour
         transform.localPosition += relative;
         UIPanel p = panel;
         if (p != null) p.clipOffset = new Vector2(p.clipOffset.x - relative.x, p.clipOffset.y - relative.y);
+        UpdateScrollbars();
+    }
+
+    /// <summary>Sets the scroll bars from where the view sits over the content's widgets: 0 with
+    /// the start (left, top) in view, 1 with the end.</summary>
+    public void UpdateScrollbars()
+    {
+        UIPanel p = panel;
+        bool any = false;
+        Vector3 min = Vector3.zero, max = Vector3.zero;
+        foreach (UIWidget w in GetComponentsInChildren<UIWidget>())
+        {
+            Vector3 c = transform.InverseTransformPoint(w.transform.position);
+            Vector3 h = new Vector3(w.width * 0.5f, w.height * 0.5f, 0f);
+            min = any ? Vector3.Min(min, c - h) : c - h;
+            max = any ? Vector3.Max(max, c + h) : c + h;
+            any = true;
+        }
+        if (p == null || !any) return;
+        Vector4 r = p.finalClipRegion;
+        SetBar(horizontalScrollBar, r.x - r.z * 0.5f - min.x, max.x - min.x - r.z);
+        SetBar(verticalScrollBar, max.y - (r.y + r.w * 0.5f), max.y - min.y - r.w);
+    }
+
+    static void SetBar(UIProgressBar bar, float scrolled, float overflow)
+    {
+        if (bar != null && overflow > 0f) bar.value = scrolled / overflow;
     }
 
     /// <summary>Back to the start position, scroll bars at 0.</summary>
@@ -69,6 +96,7 @@ public class UIScrollView : MonoBehaviour
     public void UpdatePosition() { }
 }
 
+[UnityEngine.ScriptAdded] // added by mapSelect only when a list has more than 3 buttons
 public class UICenterOnChild : MonoBehaviour
 {
     public delegate void OnCenterCallback(GameObject centeredObject);
@@ -130,6 +158,7 @@ public class UICenterOnChild : MonoBehaviour
     }
 }
 
+[UnityEngine.ScriptAdded] // added by mapSelect only to the inner buttons of a list
 public class UICenterOnClick : MonoBehaviour
 {
     /// <summary>A click centers this object in the UICenterOnChild above it.</summary>

@@ -284,6 +284,8 @@ namespace UnityEngine.Purchasing
 
             if (!UnityPurchasing.answerPaid)
             {
+                // The store's own dialog tells the player; here it is a log line.
+                Debug.Log("Store: purchase of " + product.definition.id + " failed: " + PurchaseFailureReason.PaymentDeclined);
                 m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
                 return;
             }

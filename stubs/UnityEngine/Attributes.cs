@@ -3,6 +3,11 @@ using System;
 
 namespace UnityEngine
 {
+    // Not Unity's: marks a stand-in component that only scripts add (AddComponent), never a
+    // scene, so a placeholder does not make one on GetComponent.
+    [AttributeUsage(AttributeTargets.Class)]
+    internal sealed class ScriptAddedAttribute : Attribute { }
+
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public sealed class AddComponentMenu : Attribute
     {

@@ -159,6 +159,10 @@ namespace UnityEngine
 
         public static void MarkPlaceholder(GameObject go) { if ((object)go != null) go.isPlaceholder = true; }
 
+        // For tests: a new, still empty object becomes a prefab asset as a model loaded from an
+        // asset bundle is: not in the scene, the scripts put on it asleep until it is cloned.
+        public static void MarkAsset(GameObject go) { if ((object)go != null) { go.isAsset = true; RemoveRoot(go); } }
+
         // ---- scenes ----
 
         internal static int SceneIndex(string name) { return s_sceneOrder.IndexOf(name); }

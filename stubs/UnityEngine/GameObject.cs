@@ -125,7 +125,8 @@ namespace UnityEngine
             if ((object)c != null || !isPlaceholder || destroyed) return c;
             // A placeholder stands for scene content that was not written: it has whatever is asked of it.
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface
-                || type == typeof(Transform) || type.ContainsGenericParameters) return null;
+                || type == typeof(Transform) || type.ContainsGenericParameters
+                || type.IsDefined(typeof(ScriptAddedAttribute), true)) return null;
             if (type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
                 | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
             return AddComponent(type);

@@ -76,6 +76,16 @@ namespace UnityEngine
 
         public static ILocalUser localUser { get { return s_user; } }
 
+        static bool s_signInFails;
+
+        // Test hook: only a test's own call sets it. True signs the player out and makes sign-in
+        // fail (as on a device without a network), so the remote jobs fail.
+        public static void StandInSignInFails(bool fails)
+        {
+            s_signInFails = fails;
+            if (fails) s_user.SignOut();
+        }
+
         // Keeps the best score of the local user on that board.
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
@@ -212,8 +222,8 @@ namespace UnityEngine
 
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
-                if (callback != null) callback(true);
+                authenticated = !s_signInFails;
+                if (callback != null) callback(authenticated);
             }
         }
 
