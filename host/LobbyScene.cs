@@ -20,7 +20,10 @@ public static partial class Scenes
         mapSelect stages = Child(root, "mapSelectWg").AddComponent<mapSelect>();
         foreach (string list in new[] { "normalStageListScrollview", "specialStagelistScrollview", "rankStagelistScrollview" })
             EventDelegate.Add(Child(root, "mapSelectWg/page1/" + list).AddComponent<UIScrollView>().horizontalScrollBar.onChange, stages.onScrollValueChange);
-        // Widgets that start hidden: the first-run ones (initShow shows them), the package details.
+        // Widgets that start hidden: the first-run ones (initShow shows them), the package details,
+        // role select and collections (the function buttons show them).
+        Child(root, "roleSelectWg").SetActive(false);
+        Child(root, "collectionWg").SetActive(false);
         Child(root, "initSetNickNameWg").SetActive(false);
         Child(root, "initRoleSelectWg").SetActive(false);
         Child(root, "mapSelectWg/page2/cardPackageDetailInfo").SetActive(false);
