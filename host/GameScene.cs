@@ -8,7 +8,8 @@ public static partial class Scenes
     {
         GameObject ui = Engine.NewSceneRoot("gameUIRoot");
         Engine.NewSceneRoot("handCards");
-        GameObject main = Engine.NewSceneRoot("gameMain", typeof(gameScnLogic));
+        // gameMain also carries the plain roleBase that gameScnLogic takes as the system (bank) role.
+        GameObject main = Engine.NewSceneRoot("gameMain", typeof(gameScnLogic), typeof(roleBase));
 
         // The music is not in the repository: three blank clips, as many as the code plays
         // (BGMusic[0] teach maps, [1] other maps, [2] the game set).
@@ -30,8 +31,30 @@ public static partial class Scenes
         Child(ui, "UISystemPanel/menuWg").AddComponent<systemMenuWg>();
         Child(ui, "UITipsInfo/situationTips").AddComponent<situationTips>();
 
+        // comboEffect.Awake tells its two words apart by their children: the small one has "word"
+        // and "light" and no "wordBgU". It is made with those two before it becomes a placeholder,
+        // so Awake does not make a "wordBgU" there.
+        GameObject small = new GameObject("effectWordSmall");
+        small.transform.SetParent(Child(ui, "UIComboEffect").transform, false);
+        foreach (string name in new string[] { "word", "light" })
+        {
+            GameObject part = new GameObject(name);
+            part.transform.SetParent(small.transform, false);
+            Engine.MarkPlaceholder(part);
+        }
+        small.AddComponent<comboEffect>();
+        Engine.MarkPlaceholder(small);
+
         // The exit dialog starts hidden: exitGameWg.showWidget does nothing while it is shown.
         Child(ui, "UISystemPanel/exitGameWg").SetActive(false);
+
+        // The special-skill widgets: the end of the portrait's slide (roleImg's TweenPosition)
+        // tells the widget, which then plays the skill effect and fades out.
+        foreach (string w in new[] { "roleSpecialSkillWidget", "enemySpecialSkillWidget" })
+        {
+            roleSpecialSkillWidget skill = Child(ui, "roleSpecialSkillPanel/" + w).AddComponent<roleSpecialSkillWidget>();
+            EventDelegate.Add(Child(ui, "roleSpecialSkillPanel/" + w + "/roleImg").AddComponent<TweenPosition>().onFinished, skill.onImgMoveFinished);
+        }
 
         // plCtrlWg.initWg indexes the control panel's children by name; the panels start hidden
         // until plCtrlWg.showWidget shows one.

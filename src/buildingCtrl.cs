@@ -166,9 +166,12 @@ public class buildingCtrl : MonoBehaviour {
 			}
 		}
 		
-		// The smoke object is destroyed elsewhere. Its reference turning null is the only sign
-		// that the smoke is done and that the smoke callback may run.
+		// The smoke object is destroyed once its particles have died. Its reference turning null
+		// is the only sign that the smoke is done and that the smoke callback may run.
 		if (m_isSmokeEffectPlay) {
+			if (m_curSmokeEffect != null && !m_curSmokeEffect.GetComponent<ParticleSystem>().IsAlive()) {
+				Destroy(m_curSmokeEffect);
+			}
 			if (m_curSmokeEffect == null) {
 				m_isSmokeEffectPlay = false;
 				

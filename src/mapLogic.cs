@@ -1037,6 +1037,7 @@ public class mapLogic: MonoBehaviour
 		}
 		else
 		{
+			globalObject.Instance.plInfo.setCurStageStarCnts();
 			switch(globalObject.Instance.mapStageInfo.type)
 			{
 				case MAP_TYPE.NORMAL:

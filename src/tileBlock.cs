@@ -1068,9 +1068,9 @@ public class tileBlock : MonoBehaviour {
 
 		if(buildingCtrlOnBlk)
 		{
-			updateBuildingCombo( owner, buildingCtrlOnBlk, true);
-		
 			owner.removeOwnBuilding( buildingCtrlOnBlk);
+		
+			updateBuildingCombo( owner, buildingCtrlOnBlk, true);
 
 			foreach( KeyValuePair<int,trickCardInfo> it in buildingCtrlOnBlk.trickEffects)
 			{
@@ -1168,12 +1168,11 @@ public class tileBlock : MonoBehaviour {
 		{
 			m_sellLand = false;
 
+			owner.removeOwnBuilding( buildingCtrlOnBlk);
 			if( owner.roleType != ROLE_TYPE.NPC)
 			{
 				updateBuildingCombo( owner, buildingCtrlOnBlk, true);
 			}
-			
-			owner.removeOwnBuilding( buildingCtrlOnBlk);
 			gameScnLogic.setGameSaveData("building", m_index.ToString(), null);
 			buildingCtrlOnBlk.transform.localScale = Vector3.zero;
 			buildingCtrlOnBlk.playSmokeEffect( afterSellEffect);

@@ -8,15 +8,15 @@ using Xunit;
 /// </summary>
 public class MatchTests
 {
-    const string OK = "gameUIRoot/btnMainOK";
-    const string Action = "gameUIRoot/UIPLControl/actBeforeWg/btnAction";
-    const string Throw1 = "gameUIRoot/UIPLControl/actThrowDiceWg/btnThrowDice1";
-    const string After = "gameUIRoot/UIPLControl/actAfterWg/btnGrp/";
-    const string BuyWg = "gameUIRoot/UIPLControl/buyEstate_wg/";
+    internal const string OK = "gameUIRoot/btnMainOK";
+    internal const string Action = "gameUIRoot/UIPLControl/actBeforeWg/btnAction";
+    internal const string Throw1 = "gameUIRoot/UIPLControl/actThrowDiceWg/btnThrowDice1";
+    internal const string After = "gameUIRoot/UIPLControl/actAfterWg/btnGrp/";
+    internal const string BuyWg = "gameUIRoot/UIPLControl/buyEstate_wg/";
 
     // Stage mapId with the packages bought, as the lobby's Play leaves it and the loading scene
     // hands over its models: here the test board of 3 streets of 5 tiles and the start.
-    static void StartMatch(TestGame game, uint mapId, params int[] packages)
+    internal static void StartMatch(TestGame game, uint mapId, params int[] packages)
     {
         game.SavePlayer();
         globalObject.Instance.mapStageInfo = maps.getInfoByIdx(mapId);
@@ -26,22 +26,22 @@ public class MatchTests
         game.Load("game", 0.1f);
     }
 
-    static bool Shown(string path)
+    internal static bool Shown(string path)
     {
         GameObject go = Engine.Find(path);
         return go != null && go.activeInHierarchy;
     }
 
-    static void Until(Func<bool> done, float seconds = 20f)
+    internal static void Until(Func<bool> done, float seconds = 20f)
     {
         for (float t = 0; t < seconds && !done(); t += 1f / 30f) Engine.Frame();
         Assert.True(done(), "timed out");
     }
 
-    static roleBase Player { get { return globalObject.Instance.leadingRole; } }
+    internal static roleBase Player { get { return globalObject.Instance.leadingRole; } }
 
     // From the opening hand to the player's first roll onto a bare tile, stopped on its actions.
-    static void FirstRoll(TestGame game)
+    internal static void FirstRoll(TestGame game)
     {
         Until(() => Shown(OK));
         TestBoard.ClearCards();
@@ -149,7 +149,7 @@ public class MatchTests
     }
 
     // The buy list's icon of a building.
-    static GameObject Icon(TestGame game, int number)
+    internal static GameObject Icon(TestGame game, int number)
     {
         foreach (Transform t in game.Find(BuyWg + "bgList/be_scrollView/UIGrid1").transform)
             if (t.GetComponent<buildingIcon>().bdInfo.number == number) return t.gameObject;
