@@ -67,6 +67,30 @@ public static partial class Scenes
         for (int s = 1; s <= 5; s++)
             for (int t = 1; t <= 7; t++)
                 Child(ui, "UISmallMap/sMap001/street" + s + "/tile0" + t);
+
+        // The small map starts hidden until a map button or card 4012 shows it; its three toggles
+        // (on at the start: the values are shown) tell smallMap to show or hide each value.
+        smallMap sMap = Child(ui, "UISmallMap").AddComponent<smallMap>();
+        string[] shows = { "btnShowCost", "btnShowPofit", "btnShowPopular" };
+        EventDelegate.Callback[] onShow = { sMap.onShowCosBtnPress, sMap.onShowProfitBtnPress, sMap.onShowPopularBtnPress };
+        for (int i = 0; i < 3; i++)
+        {
+            UIToggle show = Child(ui, "UISmallMap/" + shows[i]).AddComponent<UIToggle>();
+            show.startsActive = true;
+            EventDelegate.Add(show.onChange, onShow[i]);
+        }
+        sMap.gameObject.SetActive(false);
+
+        // Building details (small map, buy list): hidden until shown, with its 3D preview rig.
+        GameObject detail = Child(ui, "popupWg/UIBuildingDetailWg");
+        detail.SetActive(false);
+        detail.AddComponent<buildingDetailWg>().building3DShowObj = Engine.NewSceneRoot("building3DShow");
+
+        // buffIconGridWg.Start counts each buff grid's icon slots; the scene's number is not in the
+        // code: ten each, more than the effects one role or the world carries at once here.
+        foreach (string grid in new[] { "gridSelfIcon", "gridEnemyIcon", "gridWorldIcon" })
+            for (int i = 1; i <= 10; i++)
+                Child(ui, "UIGameInfo/bufIconWidget/" + grid + "/icon" + i);
     }
 
     static Texture Blank(string name)

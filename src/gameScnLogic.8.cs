@@ -847,7 +847,7 @@ public partial class gameScnLogic : MonoBehaviour
 			arrangeCardsInHand(whoAdd);
 		}
 
-		trickCardInfo curTrickCardInfo = trickCardLogic.getTrickCardInfo(cardSno);
+		trickCardInfo curTrickCardInfo = new trickCardInfo(trickCardLogic.getTrickCardInfo(cardSno));
 
 		m_cardsInRoleHand[whoAdd.order][whoAdd.cardsOwn.Count].GetComponent<card>().type = CARD_TYPE.TRICK;
 		m_cardsInRoleHand[whoAdd.order][whoAdd.cardsOwn.Count].GetComponent<card>().trickCardInfo = curTrickCardInfo;

@@ -11,14 +11,12 @@ public class InvBaseItem
 
     public int id16;
     public string name;
-    public string description;
     public Slot slot = Slot.None;
     public int minItemLevel = 1;
     public int maxItemLevel = 50;
     public Color color = Color.white;
     public UIAtlas iconAtlas;
     public string iconName = "";
-    public GameObject attachment;
 }
 
 [System.Serializable]
@@ -36,7 +34,6 @@ public class InvGameItem
     public Quality quality = Quality.Sturdy;
     public int itemLevel = 1;
 
-    public InvGameItem(int id) { mBaseItemID = id; }
     public InvGameItem(int id, InvBaseItem bi) { mBaseItemID = id; mBaseItem = bi; }
 
     public int baseItemID { get { return mBaseItemID; } }
@@ -63,7 +60,6 @@ public class InvDatabase : MonoBehaviour
 
     public int databaseID = 0;
     public List<InvBaseItem> items = new List<InvBaseItem>();
-    public UIAtlas iconAtlas;
 
     /// <summary>The enabled databases.</summary>
     public static InvDatabase[] list { get { return mList.ToArray(); } }
@@ -88,29 +84,12 @@ public class InvDatabase : MonoBehaviour
         InvDatabase db = GetDatabase((id32 >> 16) & 0xFFFF);
         return db != null ? db.GetItem(id32 & 0xFFFF) : null;
     }
-
-    public static InvBaseItem FindByName(string exact)
-    {
-        foreach (InvDatabase db in mList)
-            foreach (InvBaseItem item in db.items)
-                if (item != null && item.name == exact) return item;
-        return null;
-    }
-
-    public static int FindItemID(InvBaseItem item)
-    {
-        foreach (InvDatabase db in mList)
-            if (db.items.Contains(item)) return (db.databaseID << 16) | item.id16;
-        return -1;
-    }
 }
 
 /// <summary>One item per slot.</summary>
 public class InvEquipment : MonoBehaviour
 {
     [System.NonSerialized] InvGameItem[] mItems;
-
-    public InvGameItem[] equippedItems { get { return mItems; } }
 
     /// <summary>Puts item (or nothing) into slot and returns what was there. An item made for
     /// another slot is refused: it is handed back.</summary>
@@ -134,20 +113,6 @@ public class InvEquipment : MonoBehaviour
         return baseItem != null ? Replace(baseItem.slot, item) : item;
     }
 
-    public InvGameItem Unequip(InvGameItem item)
-    {
-        if (item == null || item.baseItem == null) return item;
-        return Replace(item.baseItem.slot, null);
-    }
-
-    public InvGameItem Unequip(InvBaseItem.Slot slot) { return Replace(slot, null); }
-
-    public bool HasEquipped(InvGameItem item)
-    {
-        if (mItems != null) foreach (InvGameItem i in mItems) if (i == item) return true;
-        return false;
-    }
-
     public InvGameItem GetItem(InvBaseItem.Slot slot)
     {
         if (slot == InvBaseItem.Slot.None || mItems == null) return null;
@@ -168,9 +133,6 @@ public abstract class UIItemSlot : MonoBehaviour
 
     protected abstract InvGameItem observedItem { get; }
     protected abstract InvGameItem Replace(InvGameItem item);
-
-    /// <summary>The item held by the pointer, if any.</summary>
-    public static InvGameItem draggedItem { get { return mDraggedItem; } }
 
     void OnClick()
     {

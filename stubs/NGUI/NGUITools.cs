@@ -3,14 +3,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    /// <summary>An empty child under parent, on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject parent)
-    {
-        GameObject go = new GameObject();
-        Attach(parent, go);
-        return go;
-    }
-
     /// <summary>A clone of prefab under parent (local position zero, no rotation, scale one,
     /// parent's layer). A null prefab (missing art) gives a blank placeholder child.</summary>
     public static GameObject AddChild(GameObject parent, GameObject prefab)
@@ -42,22 +34,6 @@ public static class NGUITools
         if (go != null) go.SetActive(state);
     }
 
-    public static void SetActive(GameObject go, bool state, bool compatibilityMode)
-    {
-        SetActive(go, state);
-    }
-
-    public static void SetActiveChildren(GameObject go, bool state)
-    {
-        if (go == null) return;
-        Transform t = go.transform;
-        for (int i = 0; i < t.childCount; ++i) t.GetChild(i).gameObject.SetActive(state);
-    }
-
-    public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-
-    public static bool GetActive(Behaviour mb) { return mb != null && mb.enabled && mb.gameObject.activeInHierarchy; }
-
     /// <summary>Destroys at the end of the frame; a GameObject leaves its parent at once.</summary>
     public static void Destroy(Object obj)
     {
@@ -65,11 +41,6 @@ public static class NGUITools
         GameObject go = obj as GameObject;
         if (go != null) go.transform.parent = null;
         Object.Destroy(obj);
-    }
-
-    public static void DestroyImmediate(Object obj)
-    {
-        if (obj != null) Object.DestroyImmediate(obj);
     }
 
     /// <summary>Random int in [min, max], both ends included.</summary>

@@ -7,7 +7,7 @@ using UnityEngine;
 public class UISpriteData
 {
     public string name = "Sprite";
-    public int x, y, width, height;
+    public int width, height;
 }
 
 public class UIAtlas : MonoBehaviour
@@ -15,7 +15,6 @@ public class UIAtlas : MonoBehaviour
     [SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
     [SerializeField] Texture mTexture;
 
-    public List<UISpriteData> spriteList { get { return mSprites; } set { mSprites = value ?? new List<UISpriteData>(); } }
     public Texture texture { get { return mTexture; } set { mTexture = value; } }
 
     public UISpriteData GetSprite(string name)

@@ -4,6 +4,5 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public static UICamera current;
     public static GameObject selectedObject;
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
+    public enum Arrangement { Horizontal }
     public enum Sorting { None, Alphabetic, Horizontal, Vertical, Custom }
     public delegate void OnReposition();
 
@@ -16,13 +16,10 @@ public class UIGrid : MonoBehaviour
     public float cellWidth = 200f;
     public float cellHeight = 200f;
     public bool hideInactive = true;
-    public bool keepWithinPanel = false;
     public OnReposition onReposition;
     public System.Comparison<Transform> onCustomSort;
 
     [System.NonSerialized] public bool repositionNow = false;
-
-    public bool sorted { get { return sorting == Sorting.Alphabetic; } set { if (value) sorting = Sorting.Alphabetic; } }
 
     protected virtual void Start() { Reposition(); }
 

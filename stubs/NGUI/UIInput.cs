@@ -29,8 +29,6 @@ public class UIInput : MonoBehaviour
         }
     }
 
-    public string text { get { return value; } set { this.value = value; } }
-
     /// <summary>Whether this input has the keyboard focus.</summary>
     public bool isSelected
     {

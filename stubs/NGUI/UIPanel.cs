@@ -1,21 +1,17 @@
-// Stand-in for NGUI's UIPanel (NGUI is not available here): groups widgets under an alpha, a depth
+// Stand-in for NGUI's UIPanel (NGUI is not available here): groups widgets under an alpha
 // and an optional clipping rectangle (baseClipRegion: centre x, y and size z, w; clipOffset moves it).
 using UnityEngine;
 
 public class UIPanel : UIRect
 {
-    public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
+    public enum Clipping { None, SoftClip }
 
     [SerializeField] float mAlpha = 1f;
-    [SerializeField] int mDepth = 0;
     [SerializeField] Clipping mClipping = Clipping.None;
     [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
     [SerializeField] Vector2 mClipOffset = Vector2.zero;
 
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-    public int depth { get { return mDepth; } set { mDepth = value; } }
-    public Clipping clipping { get { return mClipping; } set { mClipping = value; } }
-    public bool hasClipping { get { return mClipping == Clipping.SoftClip || mClipping == Clipping.TextureMask; } }
     /// <summary>On a panel standing in for missing scene content, code sizing the clip region
     /// means the scene's panel clips (scroll views, marquees): clipping turns on.</summary>
     public Vector4 baseClipRegion

@@ -39,13 +39,8 @@ public class UIProgressBar : MonoBehaviour
 
 public class UISlider : UIProgressBar
 {
-    public float sliderValue { get { return value; } set { this.value = value; } }
 }
 
 public class UIScrollBar : UIProgressBar
 {
-    [SerializeField] protected float mSize = 1f;
-
-    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
-    public float scrollValue { get { return value; } set { this.value = value; } }
 }

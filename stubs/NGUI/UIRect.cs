@@ -20,9 +20,6 @@ public abstract class UIRect : MonoBehaviour
 
     public abstract Vector3[] worldCorners { get; }
 
-    public GameObject cachedGameObject { get { return gameObject; } }
-    public Transform cachedTransform { get { return transform; } }
-
     /// <summary>NGUI marks the geometry for rebuilding; nothing is drawn here.</summary>
     public virtual void Invalidate(bool includeChildren) { }
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+    public enum Movement { Horizontal, Vertical }
 
     public Movement movement = Movement.Horizontal;
     public UIProgressBar horizontalScrollBar;
@@ -92,8 +92,6 @@ public class UIScrollView : MonoBehaviour
         if (horizontalScrollBar != null) horizontalScrollBar.value = 0f;
         if (verticalScrollBar != null) verticalScrollBar.value = 0f;
     }
-
-    public void UpdatePosition() { }
 }
 
 [UnityEngine.ScriptAdded] // added by mapSelect only when a list has more than 3 buttons

@@ -17,10 +17,6 @@ public class UISpriteAnimation : MonoBehaviour
     [System.NonSerialized] protected int mIndex = 0;
     [System.NonSerialized] protected bool mActive = true;
 
-    public int frames { get { return mSpriteNames.Count; } }
-    public int framesPerSecond { get { return mFPS; } set { mFPS = value; } }
-    public string namePrefix { get { return mPrefix; } set { if (mPrefix != value) { mPrefix = value; RebuildSpriteList(); } } }
-    public bool loop { get { return mLoop; } set { mLoop = value; } }
     public bool isPlaying { get { return mActive; } }
 
     protected virtual void Start() { RebuildSpriteList(); }
@@ -64,9 +60,6 @@ public class UISpriteAnimation : MonoBehaviour
     {
         if (mSprite != null && mIndex < mSpriteNames.Count) mSprite.spriteName = mSpriteNames[mIndex];
     }
-
-    public void Play() { mActive = true; }
-    public void Pause() { mActive = false; }
 
     /// <summary>Back to the first frame, playing.</summary>
     public void ResetToBeginning()

@@ -14,18 +14,10 @@ public class UITextList : MonoBehaviour
     /// <summary>0 shows the oldest lines, 1 the newest.</summary>
     public float scrollValue { get { return mScroll; } set { mScroll = Mathf.Clamp01(value); } }
 
-    public bool isEmpty { get { return mParagraphs.Count == 0; } }
-
     public void Add(string text)
     {
         if (mParagraphs.Count >= paragraphHistory && paragraphHistory > 0) mParagraphs.RemoveAt(0);
         mParagraphs.Add(text ?? "");
-        UpdateLabel();
-    }
-
-    public void Clear()
-    {
-        mParagraphs.Clear();
         UpdateLabel();
     }
 

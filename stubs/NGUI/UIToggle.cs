@@ -30,15 +30,6 @@ public class UIToggle : MonoBehaviour
         }
     }
 
-    public bool isChecked { get { return value; } set { this.value = value; } }
-
-    public static UIToggle GetActiveToggle(int group)
-    {
-        foreach (UIToggle t in list)
-            if (t != null && t.group == group && t.mIsActive) return t;
-        return null;
-    }
-
     protected virtual void OnEnable() { list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }
 

@@ -9,7 +9,6 @@ using UnityEngine;
 
 namespace AnimationOrTween
 {
-    public enum Direction { Reverse = -1, Toggle = 0, Forward = 1 }
 }
 
 public abstract class UITweener : MonoBehaviour
@@ -21,7 +20,6 @@ public abstract class UITweener : MonoBehaviour
 
     public Method method = Method.Linear;
     public Style style = Style.Once;
-    public bool ignoreTimeScale = true;
     public float delay = 0f;
     public float duration = 1f;
     public bool steeperCurves = false;
@@ -39,13 +37,6 @@ public abstract class UITweener : MonoBehaviour
     public float amountPerDelta
     {
         get { return (duration > 0f ? 1f / duration : 1000f) * mSign; }
-    }
-
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
-    public AnimationOrTween.Direction direction
-    {
-        get { return mSign < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
     }
 
     protected virtual void Awake()
@@ -107,10 +98,6 @@ public abstract class UITweener : MonoBehaviour
         finally { current = before; }
     }
 
-    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-    public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
-    public void RemoveOnFinished(EventDelegate del) { if (onFinished != null) onFinished.Remove(del); }
-
     /// <summary>Applies the factor shaped by the method.</summary>
     public void Sample(float factor, bool isFinished)
     {
@@ -156,7 +143,6 @@ public abstract class UITweener : MonoBehaviour
     protected abstract void OnUpdate(float factor, bool isFinished);
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Plays towards `to` (forward) or back to `from`, from the current factor.</summary>
     public void Play(bool forward)
@@ -175,30 +161,4 @@ public abstract class UITweener : MonoBehaviour
 
     /// <summary>The NGUI 2 name of ResetToBeginning.</summary>
     public void Reset() { ResetToBeginning(); }
-
-    /// <summary>Turns the tween around.</summary>
-    public void Toggle()
-    {
-        mSign = mFactor > 0f ? -mSign : 1f;
-        enabled = true;
-    }
-
-    /// <summary>The T on go (added when missing), set to play once from the start over duration.</summary>
-    public static T Begin<T>(GameObject go, float duration) where T : UITweener
-    {
-        T comp = go.GetComponent<T>();
-        if (comp == null) comp = go.AddComponent<T>();
-        comp.mStarted = false;
-        comp.duration = duration;
-        comp.mFactor = 0f;
-        comp.mSign = 1f;
-        comp.style = Style.Once;
-        comp.eventReceiver = null;
-        comp.callWhenFinished = null;
-        comp.enabled = true;
-        return comp;
-    }
-
-    public virtual void SetStartToCurrentValue() { }
-    public virtual void SetEndToCurrentValue() { }
 }

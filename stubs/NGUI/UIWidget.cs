@@ -25,8 +25,6 @@ public class UIWidget : UIRect
     public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
 
-    public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
-
     /// <summary>The texture the widget shows (none by default).</summary>
     public virtual Texture mainTexture
     {
@@ -80,6 +78,4 @@ public class UIWidget : UIRect
         Vector3 p = transform.localPosition;
         transform.localPosition = new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), p.z);
     }
-
-    public void SetDimensions(int w, int h) { width = w; height = h; }
 }

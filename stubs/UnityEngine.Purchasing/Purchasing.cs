@@ -9,55 +9,37 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
         ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 
     public interface IPurchasingModule
     {
     }
 
-    public interface IStoreExtension
-    {
-    }
-
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
     }
 
     public interface IStoreController
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-        void ConfirmPendingPurchase(Product product);
     }
 
     public interface IStoreListener
@@ -126,21 +108,12 @@ namespace UnityEngine.Purchasing
             m_Products = products;
         }
 
-        public HashSet<Product> set { get { return new HashSet<Product>(m_Products); } }
-
         public Product[] all { get { return m_Products.ToArray(); } }
 
         public Product WithID(string id)
         {
             foreach (Product p in m_Products)
                 if (p.definition.id == id) return p;
-            return null;
-        }
-
-        public Product WithStoreSpecificID(string id)
-        {
-            foreach (Product p in m_Products)
-                if (p.definition.storeSpecificId == id) return p;
             return null;
         }
     }
@@ -178,8 +151,6 @@ namespace UnityEngine.Purchasing
         {
             return new ConfigurationBuilder();
         }
-
-        public HashSet<ProductDefinition> products { get { return new HashSet<ProductDefinition>(m_Products); } }
 
         internal List<ProductDefinition> definitions { get { return m_Products; } }
 
@@ -242,10 +213,6 @@ namespace UnityEngine.Purchasing
 
     internal class StandInExtensionProvider : IExtensionProvider
     {
-        public T GetExtension<T>() where T : IStoreExtension
-        {
-            return default(T);
-        }
     }
 
     internal class StandInStoreController : IStoreController
@@ -261,18 +228,6 @@ namespace UnityEngine.Purchasing
         }
 
         public ProductCollection products { get { return m_Products; } }
-
-        public void InitiatePurchase(string productId)
-        {
-            Product p = m_Products.WithID(productId);
-            if (p == null)
-            {
-                // Unity reports an unknown id as a failure for a product it cannot name.
-                m_Listener.OnPurchaseFailed(null, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
-            InitiatePurchase(p);
-        }
 
         public void InitiatePurchase(Product product)
         {
@@ -292,10 +247,6 @@ namespace UnityEngine.Purchasing
 
             product.transactionID = "stand-in-" + m_NextTransaction++;
             m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
-        }
-
-        public void ConfirmPendingPurchase(Product product)
-        {
         }
     }
 }

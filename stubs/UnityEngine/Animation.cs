@@ -24,19 +24,6 @@ namespace UnityEngine
             }
         }
 
-        public bool Play()
-        {
-            Refresh();
-            if (!m_wasOn) return false;
-            m_playing = true;
-            m_start = Time.time;
-            return true;
-        }
-
-        public bool Play(string animation) { return Play(); }
-
-        public void Stop() { m_playing = false; }
-
         // Notices the component being switched on (plays then) or off (stops).
         void Refresh()
         {
@@ -51,39 +38,12 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string name;
-
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-
-        public bool IsName(string name)
-        {
-            return this.name != null && (name == this.name || name == "Base Layer." + this.name);
-        }
-    }
-
     // Plays the state it is asked for; each state lasts 1 s (normalizedTime goes from 0 to 1).
     public class Animator : Behaviour
     {
-        const float StateLength = 1f;
-
         string m_state;
         float m_startNormalized;
         float m_startTime;
-        float m_speed = 1f;
-
-        public float speed
-        {
-            get { return m_speed; }
-            set
-            {
-                m_startNormalized = Normalized();
-                m_startTime = Time.time;
-                m_speed = value;
-            }
-        }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
@@ -95,26 +55,6 @@ namespace UnityEngine
             m_state = stateName;
             m_startNormalized = normalizedTime;
             m_startTime = Time.time;
-        }
-
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Play(stateName, layer, normalizedTime);
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            AnimatorStateInfo info = new AnimatorStateInfo();
-            info.name = m_state;
-            info.length = StateLength;
-            info.normalizedTime = m_state == null ? 0f : Normalized();
-            return info;
-        }
-
-        float Normalized()
-        {
-            float t = m_startNormalized + (Time.time - m_startTime) * m_speed / StateLength;
-            return Math.Max(0f, Math.Min(1f, t));
         }
     }
 
@@ -133,8 +73,6 @@ namespace UnityEngine
         public float playbackSpeed { get { return m_playbackSpeed; } set { m_playbackSpeed = value; } }
         [SerializeField] bool m_playOnAwake = true;
         public bool playOnAwake { get { return m_playOnAwake; } set { m_playOnAwake = value; } }
-
-        public bool isPlaying { get { return AliveSelf(); } }
 
         public void Play(bool withChildren = true)
         {

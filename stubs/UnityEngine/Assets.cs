@@ -26,14 +26,6 @@ namespace UnityEngine
             return bundle;
         }
 
-        public Object mainAsset { get { return LoadAsset(name); } }
-
-        public bool Contains(string name) { return !m_unloaded; }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
-
         public Object LoadAsset(string name, Type type)
         {
             if (m_unloaded || string.IsNullOrEmpty(name) || type == null) return null;
@@ -43,20 +35,6 @@ namespace UnityEngine
             asset = MakeAsset(name, type);
             if ((object)asset != null) m_loaded[key] = asset;
             return asset;
-        }
-
-        public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
-
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            T asset = LoadAsset<T>(name);
-            return asset != null ? new T[] { asset } : new T[0];
-        }
-
-        public Object[] LoadAllAssets(Type type)
-        {
-            Object asset = LoadAsset(name, type);
-            return asset != null ? new Object[] { asset } : new Object[0];
         }
 
         public void Unload(bool unloadAllLoadedObjects)
@@ -126,8 +104,6 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return m_done; } }
-        public float progress { get { return m_done ? 1f : 0f; } }
         public string error { get { return null; } }
         public AssetBundle assetBundle { get { return m_done ? m_bundle : null; } }
 

@@ -22,14 +22,6 @@ namespace UnityEngine
         public float pitch { get { return m_pitch; } set { m_pitch = value; } }
         [SerializeField] bool m_loop;
         public bool loop { get { return m_loop; } set { m_loop = value; } }
-        [SerializeField] bool m_mute;
-        public bool mute { get { return m_mute; } set { m_mute = value; } }
-
-        // Playing lasts the clip's length (a looping clip plays until stopped).
-        public bool isPlaying
-        {
-            get { return m_playing && (Time.time <= m_endTime || (loop && (Object)clip != null)); }
-        }
 
         public void Play() { PlayDelayed(0f); }
 
@@ -49,7 +41,5 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 
         public void Stop() { m_playing = false; }
-
-        public void Pause() { m_playing = false; }
     }
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
         public float orthographicSize { get { return m_orthographicSize; } set { m_orthographicSize = value; } }
         [SerializeField] float m_depth;
         public float depth { get { return m_depth; } set { m_depth = value; } }
-        [SerializeField] int m_cullingMask = -1;
-        public int cullingMask { get { return m_cullingMask; } set { m_cullingMask = value; } }
         [SerializeField] Rect m_rect = new Rect(0f, 0f, 1f, 1f);
         public Rect rect { get { return m_rect; } set { m_rect = value; } }
 

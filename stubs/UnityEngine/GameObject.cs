@@ -21,11 +21,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool sceneRoot)
         {
             base.name = name;
@@ -117,8 +112,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal T FindComponent<T>() where T : class { return FindComponent(typeof(T)) as T; }
-
         public Component GetComponent(Type type)
         {
             Component c = FindComponent(type);
@@ -134,14 +127,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> r = new List<Component>();
-            foreach (Component c in components)
-                if (IsAlive(c) && type.IsInstanceOfType(c)) r.Add(c);
-            return r.ToArray();
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> r = new List<T>();
@@ -149,8 +134,6 @@ namespace UnityEngine
                 if (IsAlive(c) && c is T) r.Add((T)(object)c);
             return r.ToArray();
         }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -184,19 +167,6 @@ namespace UnityEngine
             return r.ToArray();
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; (object)t != null; t = t.parent)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.FindComponent(type);
-                if ((object)c != null) return c;
-            }
-            return null;
-        }
-
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
         // ---- messages ----
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -208,19 +178,6 @@ namespace UnityEngine
             bool received = Messages.Send(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (GameObject go in Engine.Subtree(this))
-                if (go.activeInHierarchy && Messages.Send(go, methodName, parameter)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         // ---- find ----
@@ -247,16 +204,6 @@ namespace UnityEngine
                     Transform t = parts.Length == 1 ? go.transform : go.transform.Find(rest);
                     if ((object)t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                 }
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject root in Engine.Roots())
-                foreach (GameObject go in Engine.Subtree(root))
-                    if (go.activeInHierarchy && go.tag == tag) return go;
             return null;
         }
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode { Force = 0 }
 
     // A pushed body is awake for a few frames, then falls asleep resting on a face: its world
     // rotation is snapped to the nearest axis-aligned orientation.
@@ -103,24 +103,10 @@ namespace UnityEngine
     {
         [SerializeField] bool m_enabled = true;
         public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-        [SerializeField] bool m_isTrigger;
-        public bool isTrigger { get { return m_isTrigger; } set { m_isTrigger = value; } }
-
-        public Bounds bounds { get { return WorldBox.Of(transform, LocalCenter, LocalSize); } }
-
-        internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
-        internal virtual Vector3 LocalSize { get { return Vector3.one; } }
     }
 
     public class BoxCollider : Collider
     {
-        [SerializeField] Vector3 m_center = Vector3.zero;
-        public Vector3 center { get { return m_center; } set { m_center = value; } }
-        [SerializeField] Vector3 m_size = Vector3.one;
-        public Vector3 size { get { return m_size; } set { m_size = value; } }
-
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return size; } }
     }
 
     // World-space bounds of a local box, carried through the transform and its parents.

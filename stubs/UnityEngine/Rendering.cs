@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's rendering types (Renderer, Material, Shader, Texture, Mesh, TextMesh, lightmaps); nothing is drawn.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -52,12 +51,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public void SetColor(string propertyName, Color color) { m_colors[propertyName] = color; }
 
         public Color GetColor(string propertyName)
@@ -67,20 +60,6 @@ namespace UnityEngine
         }
 
         public void SetTexture(string propertyName, Texture texture) { m_textures[propertyName] = texture; }
-
-        public Texture GetTexture(string propertyName)
-        {
-            Texture t;
-            return m_textures.TryGetValue(propertyName, out t) ? t : null;
-        }
-
-        public void SetFloat(string propertyName, float value) { m_floats[propertyName] = value; }
-
-        public float GetFloat(string propertyName)
-        {
-            float f;
-            return m_floats.TryGetValue(propertyName, out f) ? f : 0f;
-        }
     }
 
     public class Texture : Object
@@ -125,8 +104,6 @@ namespace UnityEngine
             }
             set { m_mesh = value; }
         }
-
-        public Mesh sharedMesh { get { return m_mesh; } set { m_mesh = value; } }
     }
 
     // A renderer holding its materials; its bounds are a unit box through the transform.
@@ -134,8 +111,6 @@ namespace UnityEngine
     {
         [SerializeField] Material[] m_shared;
 
-        [SerializeField] bool m_enabled = true;
-        public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
         [SerializeField] int m_lightmapIndex = -1;
         public int lightmapIndex { get { return m_lightmapIndex; } set { m_lightmapIndex = value; } }
         [SerializeField] Vector4 m_lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
@@ -174,19 +149,6 @@ namespace UnityEngine
             }
         }
 
-        // This renderer's own copies of its materials, made on first use.
-        public Material[] materials
-        {
-            get
-            {
-                Material[] all = sharedMaterials;
-                for (int i = 0; i < all.Length; i++) all[i] = Own(all[i]);
-                m_shared = all;
-                return (Material[])all.Clone();
-            }
-            set { sharedMaterials = value; }
-        }
-
         public Material material
         {
             get
@@ -222,7 +184,7 @@ namespace UnityEngine
         public Texture2D lightmapNear { get; set; }
     }
 
-    public enum LightmapsMode { NonDirectional = 0, CombinedDirectional = 1, SeparateDirectional = 2 }
+    public enum LightmapsMode { NonDirectional = 0 }
 
     public static class LightmapSettings
     {

@@ -47,16 +47,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.m_progress = 1f;
-            op.m_isDone = true;
-            return op;
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-
         internal static void Clear()
         {
             foreach (Object o in s_cache.Values)

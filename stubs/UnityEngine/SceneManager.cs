@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's SceneManager, Scene and AsyncOperation (the Unity engine is not available here).
+// Stand-in for the Unity engine's SceneManager and AsyncOperation (the Unity engine is not available here).
 namespace UnityEngine
 {
     public class AsyncOperation : YieldInstruction
@@ -11,29 +11,15 @@ namespace UnityEngine
         public bool isDone { get { return m_isDone; } }
         public float progress { get { return m_progress; } }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal string m_name;
-        public string name { get { return m_name; } }
-        public int buildIndex { get { return Engine.SceneIndex(m_name); } }
-        public bool isLoaded { get { return m_name != null && m_name == Engine.activeScene; } }
-        public bool IsValid() { return !string.IsNullOrEmpty(m_name); }
-    }
-
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
-
     public static class SceneManager
     {
         // The switch happens at the end of the current frame, as in Unity.
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
 
         // Progress climbs over a few frames to 0.9; the switch happens once allowSceneActivation is true,
         // then isDone is true and progress 1.
@@ -49,9 +35,5 @@ namespace UnityEngine.SceneManagement
             Engine.asyncOps.Add(op);
             return op;
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
-
-        public static Scene GetActiveScene() { return new Scene { m_name = Engine.activeScene }; }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for the platform's social service (Unity's Social API and UnityEngine.SocialPlatforms): a local user, with scores and saved games kept in files under Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -24,11 +23,8 @@ namespace UnityEngine.SocialPlatforms
 
     public interface IScore
     {
-        string leaderboardID { get; set; }
         long value { get; set; }
         string userID { get; }
-        DateTime date { get; }
-        string formattedValue { get; }
         int rank { get; }
     }
 
@@ -37,13 +33,10 @@ namespace UnityEngine.SocialPlatforms
         void LoadScores(Action<bool> callback);
         bool loading { get; }
         string id { get; set; }
-        UserScope userScope { get; set; }
         Range range { get; set; }
-        TimeScope timeScope { get; set; }
         IScore localUserScore { get; }
         uint maxRange { get; }
         IScore[] scores { get; }
-        string title { get; }
     }
 
     public struct Range
@@ -59,8 +52,6 @@ namespace UnityEngine.SocialPlatforms
     }
 
     public enum UserScope { Global = 0, FriendsOnly = 1 }
-
-    public enum TimeScope { Today = 0, Week = 1, AllTime = 2 }
 }
 
 namespace UnityEngine
@@ -100,12 +91,6 @@ namespace UnityEngine
                 ok = WriteScores(all);
             }
             if (callback != null) callback(ok);
-        }
-
-        public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
-        {
-            IScore[] scores = s_user.authenticated ? Ranked(leaderboardID).ToArray() : new IScore[0];
-            if (callback != null) callback(scores);
         }
 
         public static ILeaderboard CreateLeaderboard() { return new Leaderboard(); }
@@ -240,8 +225,6 @@ namespace UnityEngine
             public string leaderboardID { get; set; }
             public long value { get; set; }
             public string userID { get; private set; }
-            public DateTime date { get { return default(DateTime); } }
-            public string formattedValue { get { return value.ToString(CultureInfo.InvariantCulture); } }
             public int rank { get; private set; }
         }
 
@@ -251,7 +234,6 @@ namespace UnityEngine
             public string id { get; set; }
             public UserScope userScope { get; set; } = UserScope.Global;
             public SocialPlatforms.Range range { get; set; } = new SocialPlatforms.Range(1, 10);
-            public TimeScope timeScope { get; set; } = TimeScope.AllTime;
             public IScore localUserScore { get; private set; }
             public uint maxRange { get; private set; }
             public IScore[] scores { get; private set; } = new IScore[0];

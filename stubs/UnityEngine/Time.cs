@@ -10,19 +10,8 @@ namespace UnityEngine
         public static float time { get { return (float)s_time; } }
         internal static double timeAsDouble { get { return s_time; } }
         public static float deltaTime { get { return frameStep * s_timeScale; } }
-        public static float unscaledDeltaTime { get { return frameStep; } }
-        public static float unscaledTime { get { return (float)s_unscaled; } }
-        public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
         public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoad); } }
-        public static float fixedDeltaTime { get { return frameStep; } set { } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
-
-        public static float timeScale
-        {
-            get { return s_timeScale; }
-            set { s_timeScale = value < 0f ? 0f : value; }
-        }
 
         internal static void Advance()
         {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
-
     public class Transform : Component, IEnumerable
     {
         Transform m_parent;
@@ -20,12 +18,6 @@ namespace UnityEngine
         public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
-        }
-
         // ---- world values (world = parent's TRS applied to the local TRS) ----
 
         public Vector3 position
@@ -38,12 +30,6 @@ namespace UnityEngine
         {
             get { return (object)m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
             set { m_localRotation = (object)m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 lossyScale
@@ -65,45 +51,13 @@ namespace UnityEngine
             return (object)m_parent == null ? inParent : m_parent.TransformPoint(inParent);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 inParent = (object)m_parent == null ? p : m_parent.InverseTransformPoint(p);
             return Div(Quaternion.Inverse(m_localRotation) * (inParent - m_localPosition), m_localScale);
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.Self) position = position + TransformDirection(translation);
-            else position = position + translation;
-        }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 d = worldPosition - position;
-            if (d.x != 0f || d.y != 0f || d.z != 0f) rotation = Quaternion.LookRotation(d);
-        }
+        public void Rotate(Vector3 eulerAngles) { m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles); }
 
         static Vector3 Mul(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -119,13 +73,6 @@ namespace UnityEngine
             get { return m_parent; }
             set { SetParent(value, true); }
         }
-
-        public Transform root
-        {
-            get { Transform t = this; while ((object)t.m_parent != null) t = t.m_parent; return t; }
-        }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -169,32 +116,6 @@ namespace UnityEngine
         }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; (object)t != null; t = t.m_parent) if ((object)t == (object)p) return true;
-            return false;
-        }
-
-        public int GetSiblingIndex() { return (object)m_parent == null ? 0 : IndexOfRef(m_parent.children, this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)m_parent == null) return;
-            List<Transform> l = m_parent.children;
-            RemoveRef(l, this);
-            if (index < 0) index = 0;
-            if (index > l.Count) index = l.Count;
-            l.Insert(index, this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in new List<Transform>(children)) c.SetParent(null, true);
-        }
 
         // Finds a child by name or by path "a/b/c". Under a placeholder a missing child is made
         // (an empty, active placeholder of that name).
