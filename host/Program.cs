@@ -59,7 +59,11 @@ public static class Program
                 Engine.Run(0.1f);
                 break;
             case "wait":
-                Engine.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                float seconds;
+                if (float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                    Engine.Run(seconds);
+                else
+                    Console.WriteLine("wait takes seconds, e.g. wait 1.5");
                 break;
             case "show":
                 foreach (GameObject root in Engine.Roots())
