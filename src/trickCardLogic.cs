@@ -269,11 +269,9 @@ public class trickCardLogic
 		m_allEffectTrickCard = new Dictionary<int, trickCardInfo> ();
 		foreach(KeyValuePair<string, string> kvp in m_trickSaveData)
 		{
-			// getTrickCardInfo returns null for an unknown serial, and the next line would then
-			// throw.
-			trickCardInfo curTrickCard = getTrickCardInfo(System.Convert.ToInt32(kvp.Key));
-			// This writes to the shared definition, not a copy, so the restored round count
-			// applies to that card everywhere.
+			// getTrickCardInfo returns null for an unknown serial, and the copy would then throw.
+			trickCardInfo curTrickCard = new trickCardInfo(getTrickCardInfo(System.Convert.ToInt32(kvp.Key)));
+			// The restored round count goes on a copy, so the shared definition keeps its own.
 			curTrickCard.effectRnds = System.Convert.ToInt32(kvp.Value);
 			m_allEffectTrickCard.Add(System.Convert.ToInt32(kvp.Key),curTrickCard);
 			// The effect is replayed with isFirstTime false, so only the income changes are
