@@ -75,13 +75,15 @@ public class TutorialTests
     // so the latest one), else a small hand card to open the hand. At steps 14 and 17 the taught
     // card (1003, 4010) is chosen from the open hand, and at the fork the way into the third
     // street's first tile. The main OK goes on after the opening hand, combos and summaries.
-    static void PlayTeachStage(TestGame game)
+    // A test's own step (before) runs first each time; when it returns true it was the tap.
+    static void PlayTeachStage(TestGame game, Func<bool> before = null)
     {
         gameScnLogic g = globalObject.Instance.mainGameLogic;
         GameObject speech = game.Find("gameUIRoot/roleSpeakWg"), arrow = game.Find("gameUIRoot/teachBntArrow");
         GameObject ok = game.Find("gameUIRoot/btnMainOK");
         for (int i = 0; i < 900 && !Shown("gameUIRoot/UIGameFinal/btnOK"); i++)
         {
+            if (before != null && before()) { Engine.Run(0.5f); continue; }
             List<GameObject> on = new List<GameObject>();
             foreach (UIEventListener l in game.Find("gameUIRoot").GetComponentsInChildren<UIEventListener>())
                 if (l.onClick != null && l.GetComponent<BoxCollider>() != null && l.GetComponent<BoxCollider>().enabled) on.Add(l.gameObject);
@@ -113,23 +115,27 @@ public class TutorialTests
             }
     }
 
+    // The teach board as the script walks it: the taught card 4010 on the first street's sixth
+    // tile, a fork within six steps of it whose one way ends on the third street's first tile
+    // (tile 12), and six more tiles before the loop ends.
+    static void ToTeachStage(TestGame game)
+    {
+        ToPlay(game);
+        GameObject map = TestBoard.Map(new[] { 6, 5, 5, 5 });
+        TestBoard.Shortcut(map);
+        UIDriver.Click(game.Find(Play));
+        TestBoard.HandOverOnLoading(map);
+        for (int i = 0; i < 100 && Engine.Find("gameMain") == null; i++) Engine.Frame();
+        Engine.Frame();
+        UnityEngine.Random.InitState(1);   // the enemy's rolls
+    }
+
     [Fact]
     public void TeachStagePlaysItsScriptAndTheLobbyTutorialEnds()
     {
         using (TestGame game = new TestGame())
         {
-            ToPlay(game);
-            // The teach board as the script walks it: the taught card 4010 on the first street's
-            // sixth tile, a fork within six steps of it whose one way ends on the third street's
-            // first tile (tile 12), and six more tiles before the loop ends.
-            GameObject map = TestBoard.Map(new[] { 6, 5, 5, 5 });
-            TestBoard.Shortcut(map);
-            UIDriver.Click(game.Find(Play));
-            TestBoard.HandOverOnLoading(map);
-            for (int i = 0; i < 100 && Engine.Find("gameMain") == null; i++) Engine.Frame();
-            Engine.Frame();
-            UnityEngine.Random.InitState(1);   // the enemy's rolls
-
+            ToTeachStage(game);
             PlayTeachStage(game);
             Assert.True(globalObject.isBackLbAfterTeach);
             roleBase player = globalObject.Instance.leadingRole;
@@ -159,6 +165,49 @@ public class TutorialTests
             Engine.Run(8f);
             Assert.Equal(1, cloudSaveData.loadFromLocal().isPassTeachMode);
             Assert.Contains(3, globalObject.Instance.plInfo.ownShopItemList);
+        }
+    }
+
+    // In the teach stage a wrong card at steps 14 and 17 and the wrong way at the fork (step 19)
+    // are refused: the step is spoken again and the choice stays open, until the taught one.
+    [Fact]
+    public void TeachStageRefusesTheWrongCardsAndTheWrongWay()
+    {
+        using (TestGame game = new TestGame())
+        {
+            ToTeachStage(game);
+            gameScnLogic g = globalObject.Instance.mainGameLogic;
+            GameObject speech = game.Find("gameUIRoot/roleSpeakWg");
+            List<int> refused = new List<int>();
+            PlayTeachStage(game, () =>
+            {
+                int step = g.teachStep, at = step;
+                card[] hand = Engine.Find("handCards/cardGrps").GetComponentsInChildren<card>();
+                card wrong = Array.Find(hand, c => c.sno == 2005);
+                if (speech.activeSelf || refused.Contains(step)) return false;
+                if ((step == 14 || step == 17) && wrong.st == CARD_ST.INHAND_BIG)
+                {
+                    wrong.SendMessage("OnMouseDown");
+                    Assert.False(wrong.selected);
+                    Assert.All(hand, c => Assert.True(c.GetComponent<BoxCollider>().enabled));
+                }
+                else if (step == 19 && roleBase.curActRole.actStep == ROLE_ACT_STEP.ROLE_PATH_SELECT)
+                {
+                    arrowTarget right = TestBoard.At(12).GetComponentInChildren<arrowTarget>();
+                    Array.Find(TestBoard.At(12).transform.parent.parent.GetComponentsInChildren<arrowTarget>(), a => a != right).SendMessage("OnMouseUpAsButton");
+                    Engine.Run(0.5f);
+                    Assert.Equal(ROLE_ACT_STEP.ROLE_PATH_SELECT, roleBase.curActRole.actStep);
+                    Assert.NotNull(TestBoard.At(12).GetComponentInChildren<arrowTarget>());
+                    step = 20;   // it is set back to step 20, which takes only this way too
+                }
+                else return false;
+                Assert.Equal(step, g.teachStep);
+                Assert.True(speech.activeSelf);
+                refused.Add(at);
+                return true;
+            });
+            Assert.Equal(new[] { 14, 17, 19 }, refused);
+            Assert.Same(globalObject.Instance.leadingRole, TestBoard.At(12).owner);
         }
     }
 }
