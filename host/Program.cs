@@ -11,7 +11,14 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        string dataPath = args.Length > 1 && args[0] == "--data" ? args[1] : "playerdata";
+        string dataPath = "playerdata";
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--data" && i + 1 < args.Length)
+                dataPath = args[++i];
+            else if (args[i] == "--offline")
+                Social.StandInSignInFails(true);
+        }
         Engine.SetDataPath(Path.GetFullPath(dataPath));
         Scenes.Register();
         SceneManager.LoadScene("startPage");

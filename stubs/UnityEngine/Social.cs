@@ -69,8 +69,8 @@ namespace UnityEngine
 
         static bool s_signInFails;
 
-        // Test hook: only a test's own call sets it. True signs the player out and makes sign-in
-        // fail (as on a device without a network), so the remote jobs fail.
+        // Stand-in hook, set by a test or by the host's --offline start: true signs the player out
+        // and makes sign-in fail (as on a device without a network), so the remote jobs fail.
         public static void StandInSignInFails(bool fails)
         {
             s_signInFails = fails;
