@@ -39,16 +39,23 @@ public class MatchEndTests
         return Player.curBlock;
     }
 
+    // A match on stage 0 whose first roll buys the land and building 1001, until the enemy's turn.
+    static tileBlock ShopBoughtOnFirstRoll(TestGame game)
+    {
+        StartMatch(game, 0);
+        UnityEngine.Random.InitState(7);
+        FirstRoll(game);
+        tileBlock tile = BuyBuilding(game);
+        Until(() => tile.buildingCtrlOnBlk != null && roleBase.curActRole != Player);
+        return tile;
+    }
+
     [Fact]
     public void UpgradeInvestAndSell()
     {
         using (TestGame game = new TestGame())
         {
-            StartMatch(game, 0);
-            UnityEngine.Random.InitState(7);
-            FirstRoll(game);
-            tileBlock tile = BuyBuilding(game);
-            Until(() => tile.buildingCtrlOnBlk != null && roleBase.curActRole != Player);
+            tileBlock tile = ShopBoughtOnFirstRoll(game);
             buildingCtrl bd = tile.buildingCtrlOnBlk;
 
             LandAgain(game);
@@ -88,11 +95,7 @@ public class MatchEndTests
     {
         using (TestGame game = new TestGame())
         {
-            StartMatch(game, 0);
-            UnityEngine.Random.InitState(7);
-            FirstRoll(game);
-            tileBlock tile = BuyBuilding(game);
-            Until(() => tile.buildingCtrlOnBlk != null && roleBase.curActRole != Player);
+            tileBlock tile = ShopBoughtOnFirstRoll(game);
             buildingCtrl bd = tile.buildingCtrlOnBlk;
             int cash = Player.cash;
 

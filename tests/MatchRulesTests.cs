@@ -112,17 +112,9 @@ public class MatchRulesTests
     const string After = "gameUIRoot/UIPLControl/actAfterWg/btnGrp/";
     const string NegoWg = "gameUIRoot/UIPLControl/negotiation_wg/";
 
-    static bool Shown(string path)
-    {
-        GameObject go = Engine.Find(path);
-        return go != null && go.activeInHierarchy;
-    }
+    static bool Shown(string path) { return TestGame.Shown(path); }
 
-    static void Until(Func<bool> done, float seconds = 60f)
-    {
-        for (float t = 0; t < seconds && !done(); t += 1f / 30f) Engine.Frame();
-        Assert.True(done(), "timed out");
-    }
+    static void Until(Func<bool> done, float seconds = 60f) { TestGame.Until(done, seconds); }
 
     // A card given to the player and used with btnUse, until the player may act again.
     static void Use(TestGame game, gameScnLogic g, roleBase player, int sno)

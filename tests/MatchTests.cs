@@ -26,17 +26,9 @@ public class MatchTests
         game.Load("game", 0.1f);
     }
 
-    internal static bool Shown(string path)
-    {
-        GameObject go = Engine.Find(path);
-        return go != null && go.activeInHierarchy;
-    }
+    internal static bool Shown(string path) { return TestGame.Shown(path); }
 
-    internal static void Until(Func<bool> done, float seconds = 20f)
-    {
-        for (float t = 0; t < seconds && !done(); t += 1f / 30f) Engine.Frame();
-        Assert.True(done(), "timed out");
-    }
+    internal static void Until(Func<bool> done, float seconds = 20f) { TestGame.Until(done, seconds); }
 
     internal static roleBase Player { get { return globalObject.Instance.leadingRole; } }
 

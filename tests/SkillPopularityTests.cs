@@ -25,17 +25,9 @@ public class SkillPopularityTests
         return globalObject.Instance.mainGameLogic;
     }
 
-    static bool Shown(string path)
-    {
-        GameObject go = Engine.Find(path);
-        return go != null && go.activeInHierarchy;
-    }
+    static bool Shown(string path) { return TestGame.Shown(path); }
 
-    static void Until(Func<bool> done, float seconds = 30f)
-    {
-        for (float t = 0; t < seconds && !done(); t += 1f / 30f) Engine.Frame();
-        Assert.True(done(), "timed out");
-    }
+    static void Until(Func<bool> done, float seconds = 30f) { TestGame.Until(done, seconds); }
 
     static roleBase Player { get { return globalObject.Instance.leadingRole; } }
 

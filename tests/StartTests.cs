@@ -13,12 +13,7 @@ public static class StartSteps
     }
 
     /// <summary>Runs frames until done() holds, at most seconds of game time.</summary>
-    public static void RunUntil(Func<bool> done, float seconds = 5f)
-    {
-        for (float t = 0; t < seconds && !done(); t += 1 / 30f)
-            Engine.Frame();
-        Assert.True(done(), "not reached in " + seconds + " s");
-    }
+    public static void RunUntil(Func<bool> done, float seconds = 5f) { TestGame.Until(done, seconds); }
 
     /// <summary>A player past the tutorial, saved through the game's own load and save code.</summary>
     public static void SavePassedPlayer(TestGame game, string stars = "")

@@ -69,6 +69,20 @@ public class TestGame : IDisposable
         Engine.Run(seconds);
     }
 
+    /// <summary>Whether the object at path exists and is shown.</summary>
+    public static bool Shown(string path)
+    {
+        GameObject go = Engine.Find(path);
+        return go != null && go.activeInHierarchy;
+    }
+
+    /// <summary>Runs frames until done() holds, at most seconds of game time.</summary>
+    public static void Until(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 1f / 30f) Engine.Frame();
+        Assert.True(done(), "not reached in " + seconds + " s");
+    }
+
     public string Text(string path)
     {
         return Find(path).GetComponent<UILabel>().text;

@@ -99,10 +99,7 @@ public class TutorialTests
         Assert.True(Shown("gameUIRoot/UIGameFinal/btnOK"), "the teach stage does not end");
     }
 
-    static bool Shown(string path)
-    {
-        return Engine.Find(path) != null && Engine.Find(path).activeInHierarchy;
-    }
+    static bool Shown(string path) { return TestGame.Shown(path); }
 
     // A tap on a shown hand card (any when sno is 0) whose collider is on.
     static void PressCard(int sno)
