@@ -4,7 +4,7 @@ using UnityEngine.SocialPlatforms;
 /// <summary>
 /// The ranking page of the card table (ranked stages): the top rows of the current stage's board
 /// (mapInfo.lbName), one scoreItemInLeaderBoard row each, and the player's own row below them
-/// when the player is not among them.
+/// when the player is not among them, each with the listed player's profile.
 /// </summary>
 public class LeaderBoard : MonoBehaviour
 {
@@ -47,32 +47,43 @@ public class LeaderBoard : MonoBehaviour
 
 	void onScoresLoaded()
 	{
+		ILeaderboard lb = googlePlayManager.Instance.leaderboard;
+		string[] userIds = new string[lb.scores.Length];
+		for (int i = 0; i < userIds.Length; i++)
+			userIds[i] = lb.scores[i].userID;
+		Social.LoadUsers(userIds, delegate (IUserProfile[] users)
+		{
+			onUsersLoaded(lb, users);
+		});
+	}
+
+	void onUsersLoaded(ILeaderboard lb, IUserProfile[] users)
+	{
 		if (this == null)
 			return;
 
-		ILeaderboard lb = googlePlayManager.Instance.leaderboard;
 		bool isSelfListed = false;
 		foreach (IScore score in lb.scores)
 		{
 			bool isSelf = score.userID == Social.localUser.id;
-			addRow(score, isSelf);
+			addRow(score, isSelf, System.Array.Find(users, u => u.id == score.userID));
 			if (isSelf)
 				isSelfListed = true;
 		}
 		if (!isSelfListed && lb.localUserScore != null)
-			addRow(lb.localUserScore, true);
+			addRow(lb.localUserScore, true, Social.localUser);
 
 		m_grid.GetComponent<UIGrid>().Reposition();
 	}
 
-	void addRow(IScore score, bool isSelf)
+	void addRow(IScore score, bool isSelf, IUserProfile user)
 	{
 		GameObject row = NGUITools.AddChild(m_grid, m_scoreItemTmp);
 		scoreItemInLeaderBoard item = row.GetComponent<scoreItemInLeaderBoard>();
 		item.initChildObject();
 		item.isSelf = isSelf;
 		item.scoreData = score;
-		item.userData = isSelf ? Social.localUser : null;
+		item.userData = user;
 		NGUITools.SetActive(row, true);
 	}
 }

@@ -33,6 +33,8 @@ public partial class gameScnLogic : MonoBehaviour
 			}
 			
 			debugWG.outPut("所選關卡: " + globalObject.Instance.mapStageInfo.mapName);
+			if(globalObject.Instance.mapStageInfo.type == MAP_TYPE.RANK)
+				googlePlayManager.Instance.getHighScoreFromLeaderboard(globalObject.Instance.mapStageInfo.lbName);
 			debugWG.outPut("hiscore:"+globalObject.Instance.plInfo.curHighScore.ToString() );
 
             //全局的隐藏菜单按钮。

@@ -87,7 +87,8 @@ public class googlePlayManager
 	}
 
 	/// <summary>
-	/// Downloads fileName as the local save and loads it into plInfo.
+	/// Downloads fileName, keeps it as the local save when it is newer (a higher dataIdx) and loads
+	/// the kept save into plInfo.
 	/// </summary>
 	public void loadFromCloud(string fileName)
 	{
@@ -95,14 +96,18 @@ public class googlePlayManager
 		{
 			Social.LoadGameData(fileName, delegate (bool ok, string data)
 			{
-				// A missing file or data that is not a save leaves the local save as it is.
-				if (!ok || cloudSaveData.fromJson(data) == null)
+				if (!ok)
 				{
 					showFail(ACT_LOAD);
 					return;
 				}
-				PlayerPrefs.SetString(cloudSaveData.localKey, data);
-				PlayerPrefs.Save();
+				// An empty file or data that is not a save leaves the local save as it is.
+				cloudSaveData cloud = cloudSaveData.fromJson(data);
+				if (cloud != null && cloud.dataIdx > cloudSaveData.loadFromLocal().dataIdx)
+				{
+					PlayerPrefs.SetString(cloudSaveData.localKey, data);
+					PlayerPrefs.Save();
+				}
 				globalObject.Instance.plInfo.initLoadPlayerData(cloudSaveData.loadFromLocal());
 				remoteworkFinish(WORK_LOAD);
 			});

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The loading scene. Every scene change goes through it: the caller sets
 /// globalObject.sceneAfterLoading and calls changeScene("loading"). It loads the player data when
-/// not yet loaded, picks the next scene, loads the models the game scene needs and then leaves
+/// coming from the start page, picks the next scene, loads the models the game scene needs and then leaves
 /// through changeScene(next, false), activating the next scene once it is ready.
 /// </summary>
 public class loadingPage : MonoBehaviour
@@ -27,12 +27,41 @@ public class loadingPage : MonoBehaviour
 		m_percentLab = transform.FindChild ("loadingPercent").GetComponent <UILabel> ();
 		m_percentLab.text = "0%";
 
-		// Loading the save first lets initLoadPlayerData send a player in teach mode to the lobby.
-		if (!globalObject.Instance.plInfo.m_isInitLoad)
+		// The block panel of a failed cloud load: retry (act 6) or give up to the start page.
+		globalObject.Instance.remoteActBlockPanel = NGUITools.AddChild (gameObject, globalObject.Instance.m_remoteActBlockPanelTmp);
+		globalObject.Instance.remoteActBlockPanel.GetComponent <remoteActBlockPanel> ().initChildObject ();
+		NGUITools.SetActive (globalObject.Instance.remoteActBlockPanel, false);
+
+		// From the start page the save is loaded every time, before the next scene is picked, so
+		// that initLoadPlayerData can send a player in teach mode to the lobby: the newer of the
+		// cloud save and the local one when signed in, else the local one. The loaded save already
+		// has this session's package spending taken off, and the stage counts are counted anew.
+		if (globalObject.curScene == SCENE.START_SCN)
 		{
+			globalObject.Instance.medalSpendCnts = 0;
+			globalObject.Instance.pearlSpendCnts = 0;
+			globalObject.Instance.plInfo.totalOpenStage = new int[3];
+			globalObject.Instance.plInfo.totalPassStage = new int[3];
+			if (googlePlayManager.IsConnected ())
+			{
+				googlePlayManager.Instance.onRemoteworkFinish = onRemoteworkFinish;
+				googlePlayManager.Instance.loadFromCloud ("iw-remoteSaveData");
+				return;
+			}
 			globalObject.Instance.plInfo.initLoadPlayerData (cloudSaveData.loadFromLocal ());
 		}
+		beginLoading ();
+	}
 
+	void onRemoteworkFinish (int workIdx)
+	{
+		if (workIdx == googlePlayManager.WORK_LOAD)
+			beginLoading ();
+	}
+
+	// Picks the next scene and starts loading the models it needs.
+	void beginLoading ()
+	{
 		m_nextScene = globalObject.sceneAfterLoading;
 		globalObject.sceneAfterLoading = null;
 

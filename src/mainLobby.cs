@@ -1156,6 +1156,8 @@ public class mainLobby : MonoBehaviour
 				}
 				else
 				{
+					if(globalObject.Instance.mapStageInfo.type == MAP_TYPE.RANK)
+						googlePlayManager.Instance.postScore(globalObject.Instance.mapStageInfo.lbName);
 					m_roleLvUpWg.GetComponent<roleLvUpWg>().info = characters.infos[globalObject.Instance.plSelRoleIdx];
 					setMainStep(LOBBY_STEP.REWARD);
 				}

@@ -86,6 +86,11 @@ public class StoreTests
                 Engine.Run(1f);
                 Assert.NotNull(Engine.Find("startPage"));
                 Assert.Null(Engine.Find("Lobby_UI"));
+
+                // Starting again loads the save anew: the player is past the tutorial.
+                Engine.Run(1f);
+                game.Click("startPage/startWord", 3f);
+                Assert.False(globalObject.isTeachMode);
             }
         }
         finally
@@ -95,47 +100,72 @@ public class StoreTests
     }
 
     [Fact]
-    public void CloudSaveKeepsTheSaveAndLoadsItBack()
+    public void TheStartBringsBackTheCloudSaveOnANewDeviceAndKeepsANewerLocalSave()
     {
         using (TestGame game = new TestGame())
         {
-            game.SavePlayer();
-            game.Load("lobby", 3f);
-            playerInfo pl = globalObject.Instance.plInfo;
-            pl.pearlCnts = 7;
-            pl.writePlData();
-            Assert.Equal(7, cloudSaveData.loadFromLocal().pearlCnts);
+            StartSteps.SavePassedPlayer(game);
+            File.Delete(Path.Combine(game.DataPath, "playerprefs.json"));
+            game.Restart();
+            StartSteps.StartToLobby(game);
+            Assert.Equal("Anna", game.Text("Lobby_UI/commonUI/userInfo/name_rank/name"));
+            Assert.Equal("10", game.Text(LobbyPearls));
 
-            PlayerPrefs.DeleteKey(cloudSaveData.localKey);
-            pl.pearlCnts = 0;
-            googlePlayManager.Instance.loadFromCloud("iw-remoteSaveData");
-            Assert.Equal(7, pl.pearlCnts);
-            Assert.Equal(7, cloudSaveData.loadFromLocal().pearlCnts);
+            // A save the cloud did not take (sign-in refused) is newer than the cloud's and stays.
+            Social.StandInSignInFails(true);
+            globalObject.Instance.plInfo.pearlCnts = 3;
+            globalObject.Instance.plInfo.writePlData();
+            Social.StandInSignInFails(false);
+            game.Restart();
+            StartSteps.StartToLobby(game);
+            Assert.Equal("3", game.Text(LobbyPearls));
         }
     }
 
-    [Fact]
-    public void RankedStageLeaderboardListsPostedScores()
+    // A ranked match reads the player's best before it begins and posts its score at its end; the
+    // reward screen shows a new record only when the best was beaten, and the stage's ranking lists
+    // the players with their names (the stand-in's files, as a reader would add other players).
+    [Theory]
+    [InlineData(100, true)]
+    [InlineData(100000, false)]
+    public void RankedMatchPostsItsScoreAndTheRankingListsThePlayers(long best, bool newRecord)
     {
         using (TestGame game = new TestGame())
         {
             string board = maps.rankInfos[0].lbName;
-            game.SavePlayer();
-            globalObject.Instance.curScore = 1234;
-            googlePlayManager.Instance.postScore(board);
-            game.Restart();
-            googlePlayManager.Instance.getHighScoreFromLeaderboard(board);
-            Assert.Equal(1234u, globalObject.Instance.plInfo.curHighScore);
+            File.WriteAllText(Path.Combine(game.DataPath, "social-scores.json"),
+                "{\"" + board + "\":{\"local-user\":" + best + ",\"p2\":5000,\"p3\":50}}");
+            File.WriteAllText(Path.Combine(game.DataPath, "social-users.json"), "{\"p2\":\"Bob\",\"p3\":\"Cid\"}");
+            MatchTests.StartMatch(game, 1001);
+            mapInfo stage = globalObject.Instance.mapStageInfo;
+            uint limit = stage.turnsLimit;
+            stage.turnsLimit = 1;
+            try
+            {
+                MatchTests.FirstRoll(game);
+                Assert.Equal(best, (long)globalObject.Instance.plInfo.curHighScore);
+                globalObject.Instance.leadingRole.cash = 2000;
+                game.Click(MatchTests.After + "btnEnd");
+                TestGame.Until(() => TestGame.Shown("gameUIRoot/UIGameFinal/btnOK"), 60f);
+            }
+            finally { stage.turnsLimit = limit; }
+            int score = globalObject.Instance.curScore;
+            game.Click("gameUIRoot/UIGameFinal/btnOK");
+            TestGame.Until(() =>
+            {
+                if (TestGame.Shown("Lobby_UI/commonUI/btnOK")) UIDriver.Click(Engine.Find("Lobby_UI/commonUI/btnOK"));
+                return TestGame.Shown("Lobby_UI/rewardWg/bg/btnOK");
+            }, 30f);
+            Assert.Equal(newRecord, TestGame.Shown("Lobby_UI/rewardWg/bg/info/scoreLine/newRecord"));
 
-            game.Load("lobby", 3f);
-            game.Click("Lobby_UI/commonUI/funcBtnGrp/btn1", 2f);
-            game.Click("Lobby_UI/mapSelectWg/page1/boardStageAreaSelect/btnStageArea3", 2f);
-            game.Click("Lobby_UI/mapSelectWg/page1/rankStagelistScrollview/stageList/bntStage001_1001", 2f);
+            game.Click("Lobby_UI/rewardWg/bg/btnOK", 2f);
             game.Click("Lobby_UI/mapSelectWg/page2/cardEquipTable/btnTabs/btnTab2");
-            string row = "Lobby_UI/mapSelectWg/page2/cardEquipTable/page2/scoreScrollView/grid/scoreItem001/";
-            Assert.Equal("1", game.Text(row + "place"));
-            Assert.Equal("Player", game.Text(row + "nickname"));
-            Assert.Equal("1234", game.Text(row + "scoreLab/num"));
+            string rows = "Lobby_UI/mapSelectWg/page2/cardEquipTable/page2/scoreScrollView/grid/scoreItem00";
+            int self = newRecord ? 2 : 1;
+            Assert.Equal("Player", game.Text(rows + self + "/nickname"));
+            Assert.Equal((newRecord ? score : best).ToString(), game.Text(rows + self + "/scoreLab/num"));
+            Assert.Equal("Bob", game.Text(rows + (3 - self) + "/nickname"));
+            Assert.Equal("Cid", game.Text(rows + "3/nickname"));
         }
     }
 }

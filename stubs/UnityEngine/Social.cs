@@ -1,4 +1,4 @@
-// Stand-in for the platform's social service (Unity's Social API and UnityEngine.SocialPlatforms): a local user, with scores and saved games kept in files under Application.persistentDataPath.
+// Stand-in for the platform's social service (Unity's Social API and UnityEngine.SocialPlatforms): a local user, with scores, player names and saved games kept in files under Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,6 +95,27 @@ namespace UnityEngine
 
         public static ILeaderboard CreateLeaderboard() { return new Leaderboard(); }
 
+        // The profiles of the listed ids that have a name in social-users.json ({"player id": "name"}),
+        // and the local user's.
+        public static void LoadUsers(string[] userIds, Action<IUserProfile[]> callback)
+        {
+            Dictionary<string, string> names = null;
+            try
+            {
+                string file = Path.Combine(Application.persistentDataPath, "social-users.json");
+                if (File.Exists(file)) names = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+            }
+            catch (Exception) { }
+            List<IUserProfile> users = new List<IUserProfile>();
+            foreach (string id in userIds.Distinct())
+            {
+                string name;
+                if (id == LocalUserId) users.Add(s_user);
+                else if (names != null && names.TryGetValue(id, out name)) users.Add(new UserProfile(id, name));
+            }
+            if (callback != null) callback(users.ToArray());
+        }
+
         // ---- saved games (the platform's cloud save) ----
 
         public static void SaveGameData(string name, string data, Action<bool> callback)
@@ -113,15 +134,17 @@ namespace UnityEngine
             if (callback != null) callback(ok);
         }
 
+        // A saved game that was never written loads as empty data, as the platform opens a new one.
         public static void LoadGameData(string name, Action<bool, string> callback)
         {
             string file = CloudFile(name);
-            string data = null;
-            if (file != null && File.Exists(file))
+            bool ok = file != null;
+            string data = "";
+            if (ok && File.Exists(file))
             {
-                try { data = File.ReadAllText(file); } catch (Exception) { data = null; }
+                try { data = File.ReadAllText(file); } catch (Exception) { ok = false; }
             }
-            if (callback != null) callback(data != null, data);
+            if (callback != null) callback(ok, data);
         }
 
         public static void DeleteGameData(string name, Action<bool> callback)
@@ -186,14 +209,20 @@ namespace UnityEngine
             return list;
         }
 
-        sealed class LocalUser : ILocalUser
+        class UserProfile : IUserProfile
         {
             Texture2D m_image;
 
-            public string userName { get { return "Player"; } }
-            public string id { get { return LocalUserId; } }
-            public bool authenticated { get; private set; }
+            public UserProfile(string id, string userName)
+            {
+                this.id = id;
+                this.userName = userName;
+            }
 
+            public string userName { get; private set; }
+            public string id { get; private set; }
+
+            // The avatar is art: a blank placeholder.
             public Texture2D image
             {
                 get
@@ -202,6 +231,13 @@ namespace UnityEngine
                     return m_image;
                 }
             }
+        }
+
+        sealed class LocalUser : UserProfile, ILocalUser
+        {
+            public LocalUser() : base(LocalUserId, "Player") { }
+
+            public bool authenticated { get; private set; }
 
             internal void SignOut() { authenticated = false; }
 
