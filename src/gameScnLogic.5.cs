@@ -211,7 +211,7 @@ public partial class gameScnLogic : MonoBehaviour
         {
             // This sub-step has no timer check, so it runs in the same frame the package open
             // animation starts, while the cards are still hidden behind the package.
-            for (int i = 0; i < 3; ++i)
+            for (int i = 0; i < 3 && m_initGetCardLoop * 3 + i < m_initTrickCardsArr.Count; ++i)
             {
                 NGUITools.SetActive(m_initGetCards[i], true);
                 // Cards are stored flat in groups of three per package: package 2 (loop index 1)

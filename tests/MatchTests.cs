@@ -64,6 +64,22 @@ public class MatchTests
     }
 
     [Fact]
+    public void SingleCardsAloneAreDealtAndTheMatchStarts()
+    {
+        using (TestGame game = new TestGame())
+        {
+            StartMatch(game, 0, 7, 8);
+            // The deal turns up the two cards, and the package goes, for OK.
+            const string Dealt = "handCards/cardInitGetWg/";
+            Until(() => Shown(Dealt + "Cards/card2") && !Shown(Dealt + "CardsPackage/card_package"));
+            Assert.False(Shown(Dealt + "Cards/card3"));
+            game.Click(OK);
+            Until(() => Shown(Action));
+            Assert.Equal(new[] { 1021, 1023 }, Player.cardsOwn.ConvertAll(c => c.sno));
+        }
+    }
+
+    [Fact]
     public void PlayerRollsAndMoves()
     {
         using (TestGame game = new TestGame())
