@@ -13,6 +13,7 @@ public class MatchWidgetTests
     const string Before = "gameUIRoot/UIPLControl/actBeforeWg/";
     const string Ask = SMap + "anyMoveAskWg/bg/";
     const string Detail = "gameUIRoot/popupWg/UIBuildingDetailWg/bg/infoLabels/";
+    const string CardUse = "gameUIRoot/UIPLControl/cardUseWg/";
 
     // Stage 0 on the board of 3 streets of 5 tiles, Random seeded after the scene's Start; on to
     // the player's first turn, the opening hand taken and no cards left on the board.
@@ -38,14 +39,20 @@ public class MatchWidgetTests
         Engine.Run(1f);
     }
 
-    // Card sno given to the player and used with btnUse from the hand.
-    static void Use(TestGame game, gameScnLogic g, int sno)
+    // Card sno given to the player, and the hand pressed: the card view opens.
+    static void Press(gameScnLogic g, int sno)
     {
         g.roleAddCard(MatchTests.Player, sno);
         g.arrangeCardsInHand(MatchTests.Player);
         Engine.Find("handCards/cardGrps/card1").SendMessage("OnMouseDown");
         Engine.Run(0.5f);
-        game.Click("gameUIRoot/UIPLControl/cardUseWg/descBg/btnUse");
+    }
+
+    // Card sno given to the player and used with btnUse from the hand.
+    static void Use(TestGame game, gameScnLogic g, int sno)
+    {
+        Press(g, sno);
+        game.Click(CardUse + "descBg/btnUse");
     }
 
     // The sprites of a buff grid's shown icons.
@@ -88,6 +95,19 @@ public class MatchWidgetTests
             MatchTests.Until(() => g.curTurns == 2 && MatchTests.Shown(MatchTests.Action), 60f);
             Assert.Equal("", Icons("gridEnemyIcon"));
             Assert.Equal("buffIcon1001", Icons("gridWorldIcon"));
+        }
+    }
+
+    [Fact]
+    public void CardViewAfterAUseShowsDropAndCancelAgain()
+    {
+        using (TestGame game = new TestGame())
+        {
+            gameScnLogic g = PlayerTurn(game);
+            Use(game, g, 4013); Ready();
+            Press(g, 2008);
+            Assert.True(MatchTests.Shown(CardUse + "btnDrop"));
+            Assert.True(MatchTests.Shown(CardUse + "btnCancelAll"));
         }
     }
 

@@ -29,9 +29,17 @@ public static class NGUITools
         go.layer = parent.layer;
     }
 
+    /// <summary>As NGUI's: shown, go's children are shown too (each the same way) when none of
+    /// them is active.</summary>
     public static void SetActive(GameObject go, bool state)
     {
-        if (go != null) go.SetActive(state);
+        if (go == null) return;
+        go.SetActive(state);
+        if (!state) return;
+        foreach (Transform child in go.transform)
+            if (child.gameObject.activeSelf) return;
+        foreach (Transform child in go.transform)
+            SetActive(child.gameObject, true);
     }
 
     /// <summary>Destroys at the end of the frame; a GameObject leaves its parent at once.</summary>
