@@ -356,6 +356,8 @@ public class mainLobby : MonoBehaviour
 
 		 case LOBBY_STEP.BACK_FROM_GAME:
 			Debug.Log("globalObject.Instance.mapStageInfo.mapId: "+ globalObject.Instance.mapStageInfo.mapId);
+			// The reward screen has added all of the match's rewards: they are saved here.
+			globalObject.Instance.plInfo.writePlData();
 			if(globalObject.Instance.mapStageInfo.type != MAP_TYPE.RANK)
 			{
 				m_mapSelectWg.GetComponent<mapSelect>().innerPage = 0;

@@ -160,6 +160,16 @@ public class MatchEndTests
             Assert.Equal(medals + medalGet, pl.medalCnts);
             Assert.Equal(pearls + 1, pl.pearlCnts);
             Assert.Equal(stars.ToString(), pl.eachStageStarCntsDict["0"]);
+
+            // The reward screen's OK, and a new start of the program keeps the rewards.
+            game.Click(Reward + "btnOK", 1f);
+            Engine.Quit();
+            game.Restart();
+            StartSteps.StartToLobby(game);
+            pl = globalObject.Instance.plInfo;
+            Assert.Equal(exp + (uint)expGet, pl.exp);
+            Assert.Equal((medals + medalGet).ToString(), game.Text("Lobby_UI/commonUI/userInfo/medal_pearl/medal/num"));
+            Assert.Equal(stars.ToString(), pl.eachStageStarCntsDict["0"]);
         }
     }
 
