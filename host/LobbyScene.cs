@@ -27,6 +27,16 @@ public static partial class Scenes
         Child(root, "initSetNickNameWg").SetActive(false);
         Child(root, "initRoleSelectWg").SetActive(false);
         Child(root, "mapSelectWg/page2/cardPackageDetailInfo").SetActive(false);
+        // The package details' card prefab (hidden; cardPackageDetailInfo shows its copies): a toggle
+        // of one group telling its own listCard (each copy's wiring points at the copy's listCard).
+        GameObject card = Child(root, "mapSelectWg/page2/cardPackageDetailInfo/listCardTmp");
+        card.SetActive(false);
+        UIToggle cardToggle = card.AddComponent<UIToggle>();
+        cardToggle.group = 8;
+        EventDelegate.Add(cardToggle.onChange, card.AddComponent<listCard>().onToggleValueChange);
+        // The card table's two tabs (the second shown on ranked stages only) are toggles of one group.
+        for (int i = 1; i <= 2; i++)
+            Child(root, "mapSelectWg/page2/cardEquipTable/btnTabs/btnTab" + i).AddComponent<UIToggle>().group = 9;
         // The first-run starting roles: three toggles of one group, read by initRoleSelectWg.
         for (int i = 1; i <= 3; i++)
             Child(root, "initRoleSelectWg/bg/roleGrid/role" + i).AddComponent<UIToggle>().group = 2;

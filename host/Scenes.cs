@@ -18,11 +18,27 @@ public static partial class Scenes
     }
 
     /// <summary>The prefab "globalObj/global_object" that globalObject.Instance makes: globalObject
-    /// with the two role atlases its inspector holds (art, blank here; the scripts index them by atlasIdx).</summary>
+    /// with the two role atlases its inspector holds (art, blank here; the scripts index them by atlasIdx)
+    /// and the block panel prefab the scenes copy.</summary>
     static void GlobalPrefab()
     {
         globalObject global = Resources.Load<GameObject>("globalObj/global_object").AddComponent<globalObject>();
         global.roleAtlas = new UIAtlas[] { Resources.Load<UIAtlas>("atlas/role0"), Resources.Load<UIAtlas>("atlas/role1") };
+        global.m_remoteActBlockPanelTmp = BlockPanelPrefab();
+    }
+
+    /// <summary>The block panel prefab: what remoteActBlockPanel and the scenes find in it (the log
+    /// label, four tips, tip4's two buttons); each tip is one widget (art, blank here: a sprite
+    /// under the tip's name), so the tip that is up shows.</summary>
+    static GameObject BlockPanelPrefab()
+    {
+        GameObject panel = Resources.Load<GameObject>("remoteActBlockPanel");
+        Child(panel, "Label");
+        for (int i = 1; i <= 4; i++)
+            Child(panel, "infoBG/tip" + i).AddComponent<UISprite>().spriteName = "tip" + i;
+        Child(panel, "infoBG/tip4/btnRetry");
+        Child(panel, "infoBG/tip4/btnGiveup");
+        return panel;
     }
 
     /// <summary>Makes (or finds) the placeholder child at path under root.</summary>

@@ -121,6 +121,11 @@ public class LobbyStageTests
             Assert.NotNull(game.Find(detail + "cpd_scrollView/grid/tcard_1021"));
             game.Click(detail + "rightDetailBG/btnClose", 0f);
             Assert.False(game.Find(detail).activeSelf);
+
+            // A tapped card of a larger package fills the description.
+            game.Click(grid + "cardPackage002/btnDesc", 0.5f);
+            game.Click(detail + "cpd_scrollView/grid/tcard_1005", 0f);
+            Assert.Equal("我方的生產類的收益率all+5%(效果8回合)", game.Text(detail + "rightDetailBG/info_description"));
         }
     }
 
