@@ -5,8 +5,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The loading scene. Every scene change goes through it: the caller sets
 /// globalObject.sceneAfterLoading and calls changeScene("loading"). It loads the player data when
-/// coming from the start page, picks the next scene, loads the models the game scene needs and then leaves
-/// through changeScene(next, false), activating the next scene once it is ready.
+/// coming from the start page, picks the next scene, loads the models the game scene needs and then
+/// leaves through changeScene(next, false), activating the next scene once it is ready.
 /// </summary>
 public class loadingPage : MonoBehaviour
 {
