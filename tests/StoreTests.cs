@@ -31,9 +31,7 @@ public class StoreTests
             game.SavePlayer();
             game.Load("lobby", 3f);
             game.Click("Lobby_UI/commonUI/userInfo/medal_pearl/btnPearlAdd");
-            Assert.Equal("$0.99", game.Text(Items + "1/priceFrm/num"));
-            Assert.Equal("$4.99", game.Text(Items + "2/priceFrm/num"));
-            Assert.Equal("$14.99", game.Text(Items + "3/priceFrm/num"));
+            for (int i = 1; i <= 3; i++) Assert.Equal(UnityPurchasing.StandInPrice, game.Text(Items + i + "/priceFrm/num"));
             Assert.False(globalObject.Instance.remoteActBlockPanel.activeSelf);
 
             game.Click(Items + "1/btnbuy");

@@ -12,7 +12,6 @@ public class EventDelegate
 
     public MonoBehaviour target;
     public string methodName;
-    public bool oneShot;
     Callback mCallback;
 
     public EventDelegate() { }
@@ -52,19 +51,15 @@ public class EventDelegate
             del.Execute();
             if (i >= list.Count) break;
             if (list[i] != del) continue;
-            if (del.oneShot) { list.RemoveAt(i); continue; }
             ++i;
         }
     }
 
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
         if (list == null) return null;
         foreach (EventDelegate d in list) if (d != null && d.Matches(callback)) return d;
         EventDelegate del = new EventDelegate(callback);
-        del.oneShot = oneShot;
         list.Add(del);
         return del;
     }

@@ -10,13 +10,9 @@ public class InvBaseItem
     public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket, _LastDoNotUse }
 
     public int id16;
-    public string name;
     public Slot slot = Slot.None;
     public int minItemLevel = 1;
     public int maxItemLevel = 50;
-    public Color color = Color.white;
-    public UIAtlas iconAtlas;
-    public string iconName = "";
 }
 
 [System.Serializable]
@@ -45,11 +41,6 @@ public class InvGameItem
             if (mBaseItem == null) mBaseItem = InvDatabase.FindByID(baseItemID);
             return mBaseItem;
         }
-    }
-
-    public string name
-    {
-        get { return baseItem == null ? null : quality.ToString() + " " + baseItem.name; }
     }
 }
 
@@ -121,45 +112,9 @@ public class InvEquipment : MonoBehaviour
     }
 }
 
-/// <summary>A slot showing an item (icon and name). A click picks the item up; a click while
-/// holding one puts it in (swapping with what was there).</summary>
+/// <summary>A slot showing an item.</summary>
 public abstract class UIItemSlot : MonoBehaviour
 {
-    public UISprite icon;
-    public UIWidget background;
-    public UILabel label;
-
-    static InvGameItem mDraggedItem;
-
     protected abstract InvGameItem observedItem { get; }
     protected abstract InvGameItem Replace(InvGameItem item);
-
-    void OnClick()
-    {
-        if (!enabled) return;
-        if (mDraggedItem != null)
-        {
-            mDraggedItem = Replace(mDraggedItem);
-        }
-        else if (observedItem != null)
-        {
-            mDraggedItem = Replace(null);
-        }
-        UpdateView();
-    }
-
-    protected virtual void Update() { UpdateView(); }
-
-    void UpdateView()
-    {
-        InvGameItem item = observedItem;
-        InvBaseItem bi = item != null ? item.baseItem : null;
-        if (icon != null)
-        {
-            icon.enabled = bi != null && bi.iconAtlas != null;
-            if (bi != null) { icon.atlas = bi.iconAtlas; icon.spriteName = bi.iconName; }
-        }
-        if (label != null) label.text = item != null ? item.name : "";
-        if (background != null) background.color = bi != null ? bi.color : Color.white;
-    }
 }

@@ -5,17 +5,12 @@ using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
 
     public bool isEnabled { get { return enabled; } set { enabled = value; } }
 
     protected virtual void OnClick()
     {
-        if (current != null || !isEnabled) return;
-        current = this;
-        try { EventDelegate.Execute(onClick); }
-        finally { current = null; }
+        if (isEnabled) EventDelegate.Execute(onClick);
     }
 }

@@ -19,8 +19,7 @@ public static class UIDriver
         go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
-    /// <summary>Text typed into the UIInput on go, then submitted (UIInput.current set while its
-    /// onSubmit runs). On a UISlider the text is a value from 0 to 1: the thumb is dragged there.</summary>
+    /// <summary>Text typed into the UIInput on go, then submitted. On a UISlider the text is a value from 0 to 1: the thumb is dragged there.</summary>
     public static void Type(GameObject go, string text)
     {
         if (!Reachable(go)) return;
@@ -34,7 +33,7 @@ public static class UIDriver
         }
         UIInput input = NGUITools.Find<UIInput>(go);
         if (input == null || !input.enabled) return;
-        input.Type(text);
+        input.value = text;
         input.Submit();
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIProgressBar, UISlider and UIScrollBar (NGUI is not available here): a
-// value from 0 to 1 (optionally in steps) announcing changes through onChange (current set).
+// value from 0 to 1 announcing changes through onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,21 +7,14 @@ public class UIProgressBar : MonoBehaviour
 {
     public delegate void OnDragFinished();
 
-    public static UIProgressBar current;
-
     public OnDragFinished onDragFinished;
-    public int numberOfSteps = 0;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     [SerializeField] protected float mValue = 1f;
 
     public float value
     {
-        get
-        {
-            if (numberOfSteps > 1) return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
-            return mValue;
-        }
+        get { return mValue; }
         set { Set(value, true); }
     }
 
@@ -30,10 +23,7 @@ public class UIProgressBar : MonoBehaviour
         float before = value;
         mValue = Mathf.Clamp01(input);
         if (before == value || !notify) return;
-        if (current != null || !enabled || !gameObject.activeInHierarchy) return;
-        current = this;
-        try { EventDelegate.Execute(onChange); }
-        finally { current = null; }
+        if (enabled && gameObject.activeInHierarchy) EventDelegate.Execute(onChange);
     }
 }
 

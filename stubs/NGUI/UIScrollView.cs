@@ -97,10 +97,6 @@ public class UIScrollView : MonoBehaviour
 [UnityEngine.ScriptAdded] // added by mapSelect only when a list has more than 3 buttons
 public class UICenterOnChild : MonoBehaviour
 {
-    public delegate void OnCenterCallback(GameObject centeredObject);
-
-    public OnCenterCallback onCenter;
-
     [System.NonSerialized] GameObject mCenteredObject;
 
     public GameObject centeredObject { get { return mCenteredObject; } }
@@ -152,7 +148,6 @@ public class UICenterOnChild : MonoBehaviour
             sv.centerOnChild = this;
         }
         mCenteredObject = target.gameObject;
-        if (onCenter != null) onCenter(mCenteredObject);
     }
 }
 

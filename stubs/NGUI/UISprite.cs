@@ -18,24 +18,4 @@ public class UISprite : UIBasicSprite
 
     public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
     public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
-
-    public UISpriteData GetAtlasSprite()
-    {
-        return mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
-    }
-
-    public override Texture mainTexture { get { return mAtlas != null ? mAtlas.texture : null; } }
-
-    /// <summary>Simple and filled sprites take the size of their atlas sprite.</summary>
-    public override void MakePixelPerfect()
-    {
-        base.MakePixelPerfect();
-        UISpriteData sd = GetAtlasSprite();
-        Type t = type;
-        if (sd != null && (t == Type.Simple || t == Type.Filled) && sd.width > 0 && sd.height > 0)
-        {
-            width = sd.width;
-            height = sd.height;
-        }
-    }
 }

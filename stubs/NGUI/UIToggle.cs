@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIToggle (NGUI is not available here): an on/off value, exclusive within a
-// non-zero group, announcing changes through onChange (UIToggle.current set meanwhile).
+// non-zero group, announcing changes through onChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,10 +7,8 @@ public class UIToggle : MonoBehaviour
 {
     /// <summary>Enabled toggles (the ones a group looks through).</summary>
     public static List<UIToggle> list = new List<UIToggle>();
-    public static UIToggle current;
 
     public int group = 0;
-    public UIWidget activeSprite;
     public bool startsActive = false;
     public bool optionCanBeNone = false;
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -53,7 +51,6 @@ public class UIToggle : MonoBehaviour
         {
             mIsActive = state;
             startsActive = state;
-            if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
             return;
         }
         if (mIsActive == state) return;
@@ -65,13 +62,6 @@ public class UIToggle : MonoBehaviour
         }
 
         mIsActive = state;
-        if (activeSprite != null) activeSprite.alpha = state ? 1f : 0f;
-
-        if (current == null)
-        {
-            current = this;
-            try { EventDelegate.Execute(onChange); }
-            finally { current = null; }
-        }
+        EventDelegate.Execute(onChange);
     }
 }

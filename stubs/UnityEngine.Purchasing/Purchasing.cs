@@ -1,8 +1,7 @@
 // Stand-in for Unity's IAP (store) API: it answers unpaid; only a test may make it pay.
-// Initialisation succeeds with the products asked for (prices from a plain table below); every
+// Initialisation succeeds with the products asked for, each at StandInPrice; every
 // purchase ends in IStoreListener.OnPurchaseFailed(product, PaymentDeclined), unless a test has
 // called UnityPurchasing.StandInAnswerPaid(true), in which case ProcessPurchase is called instead.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -19,7 +18,6 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseFailureReason
     {
-        ProductUnavailable,
         PaymentDeclined
     }
 
@@ -52,36 +50,16 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
-        {
-            this.id = id;
-            this.storeSpecificId = storeSpecificId;
-            this.type = type;
-        }
-
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
+        public ProductDefinition(string id) { this.id = id; }
 
         public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
     }
 
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
-        {
-            localizedPriceString = priceString;
-            localizedTitle = title;
-            localizedDescription = description;
-            isoCurrencyCode = currencyCode;
-            this.localizedPrice = localizedPrice;
-        }
+        public ProductMetadata(string priceString) { localizedPriceString = priceString; }
 
         public string localizedPriceString { get; private set; }
-        public string localizedTitle { get; private set; }
-        public string localizedDescription { get; private set; }
-        public string isoCurrencyCode { get; private set; }
-        public decimal localizedPrice { get; private set; }
     }
 
     public class Product
@@ -95,8 +73,7 @@ namespace UnityEngine.Purchasing
 
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
-        public bool availableToPurchase { get; internal set; }
-        public string transactionID { get; internal set; }
+        public bool availableToPurchase { get; private set; }
     }
 
     public class ProductCollection
@@ -156,24 +133,15 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            // A second AddProduct with the same id replaces the first, as the store keeps one per id.
-            m_Products.RemoveAll(d => d.id == id);
-            m_Products.Add(new ProductDefinition(id, type));
+            m_Products.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public static class UnityPurchasing
     {
-        // The stand-in's price list (id -> localized price string); other ids get DefaultPrice.
-        private static readonly Dictionary<string, string> s_PriceTable = new Dictionary<string, string>
-        {
-            { "buy_10_pearls", "$0.99" },
-            { "buy_52_pearls", "$4.99" },
-            { "buy_160_pearls", "$14.99" },
-        };
-
-        private const string DefaultPrice = "$0.99";
+        // The stand-in's price, the same for every product.
+        public const string StandInPrice = "$0.99";
 
         private static bool s_AnswerPaid;
 
@@ -188,23 +156,9 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            if (listener == null) throw new ArgumentNullException("listener");
-            if (builder == null) throw new ArgumentNullException("builder");
-
             List<Product> products = new List<Product>();
             foreach (ProductDefinition def in builder.definitions)
-            {
-                string price;
-                if (!s_PriceTable.TryGetValue(def.id, out price)) price = DefaultPrice;
-                decimal amount = decimal.Parse(price.TrimStart('$'), System.Globalization.CultureInfo.InvariantCulture);
-                products.Add(new Product(def, new ProductMetadata(price, def.id, string.Empty, "USD", amount)));
-            }
-
-            if (products.Count == 0)
-            {
-                listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
-                return;
-            }
+                products.Add(new Product(def, new ProductMetadata(StandInPrice)));
 
             StandInStoreController controller = new StandInStoreController(listener, new ProductCollection(products));
             listener.OnInitialized(controller, new StandInExtensionProvider());
@@ -219,7 +173,6 @@ namespace UnityEngine.Purchasing
     {
         private readonly IStoreListener m_Listener;
         private readonly ProductCollection m_Products;
-        private int m_NextTransaction = 1;
 
         internal StandInStoreController(IStoreListener listener, ProductCollection products)
         {
@@ -231,12 +184,6 @@ namespace UnityEngine.Purchasing
 
         public void InitiatePurchase(Product product)
         {
-            if (product == null || m_Products.WithID(product.definition.id) != product || !product.availableToPurchase)
-            {
-                m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.ProductUnavailable);
-                return;
-            }
-
             if (!UnityPurchasing.answerPaid)
             {
                 // The store's own dialog tells the player; here it is a log line.
@@ -245,7 +192,6 @@ namespace UnityEngine.Purchasing
                 return;
             }
 
-            product.transactionID = "stand-in-" + m_NextTransaction++;
             m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
     }

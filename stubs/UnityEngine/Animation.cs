@@ -12,9 +12,6 @@ namespace UnityEngine
         bool m_playing;
         float m_start;
 
-        [SerializeField] bool m_playAutomatically = true;
-        public bool playAutomatically { get { return m_playAutomatically; } set { m_playAutomatically = value; } }
-
         public bool isPlaying
         {
             get
@@ -28,7 +25,7 @@ namespace UnityEngine
         void Refresh()
         {
             bool on = enabled && (Object)gameObject != null && gameObject.activeInHierarchy;
-            if (on && !m_wasOn && playAutomatically)
+            if (on && !m_wasOn)
             {
                 m_playing = true;
                 m_start = Time.time;
@@ -71,8 +68,6 @@ namespace UnityEngine
         public bool loop { get { return m_loop; } set { m_loop = value; } }
         [SerializeField] float m_playbackSpeed = 1f;
         public float playbackSpeed { get { return m_playbackSpeed; } set { m_playbackSpeed = value; } }
-        [SerializeField] bool m_playOnAwake = true;
-        public bool playOnAwake { get { return m_playOnAwake; } set { m_playOnAwake = value; } }
 
         public void Play(bool withChildren = true)
         {
@@ -99,7 +94,7 @@ namespace UnityEngine
 
         bool AliveSelf()
         {
-            if (!m_started && playOnAwake) Play(false);
+            if (!m_started) Play(false);
             if (!m_playing) return false;
             if (loop) return true;
             float speed = playbackSpeed > 0f ? playbackSpeed : 0f;

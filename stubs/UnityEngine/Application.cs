@@ -7,17 +7,6 @@ namespace UnityEngine
     {
         static string s_persistent = Path.GetFullPath("playerdata");
 
-        public delegate void LogCallback(string condition, string stackTrace, LogType type);
-
-        // Every Debug message (Unity's Application.logMessageReceived).
-        public static event LogCallback logMessageReceived;
-
-        internal static void RaiseLog(string condition, string stackTrace, LogType type)
-        {
-            LogCallback h = logMessageReceived;
-            if (h != null) h(condition, stackTrace, type);
-        }
-
         public static bool isEditor { get { return false; } }
 
         public static string dataPath { get { return Path.Combine(Directory.GetCurrentDirectory(), "base.apk"); } }

@@ -21,10 +21,4 @@ namespace UnityEngine
     // Marks a non-public field that Unity serializes (so Instantiate copies it). Allowed on classes too.
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct)]
     public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public Type m_Type0, m_Type1, m_Type2;
-    }
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
         public AudioClip clip { get { return m_clip; } set { m_clip = value; } }
         [SerializeField] float m_volume = 1f;
         public float volume { get { return m_volume; } set { m_volume = value; } }
-        [SerializeField] float m_pitch = 1f;
-        public float pitch { get { return m_pitch; } set { m_pitch = value; } }
         [SerializeField] bool m_loop;
         public bool loop { get { return m_loop; } set { m_loop = value; } }
 
@@ -32,9 +30,8 @@ namespace UnityEngine
                 m_playing = false;
                 return;
             }
-            float p = Math.Abs(pitch) > 1e-6f ? Math.Abs(pitch) : 1f;
             m_playing = true;
-            m_endTime = Time.time + Math.Max(0f, delay) + clip.length / p;
+            m_endTime = Time.time + Math.Max(0f, delay) + clip.length;
         }
 
         // A one-shot sound does not change what the source itself is playing.

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         [SerializeField] float m_fieldOfView = 60f;
         public float fieldOfView { get { return m_fieldOfView; } set { m_fieldOfView = value; } }
-        [SerializeField] bool m_orthographic;
-        public bool orthographic { get { return m_orthographic; } set { m_orthographic = value; } }
         [SerializeField] float m_orthographicSize = 5f;
         public float orthographicSize { get { return m_orthographicSize; } set { m_orthographicSize = value; } }
         [SerializeField] float m_depth;
@@ -37,7 +35,7 @@ namespace UnityEngine
             set { m_aspect = value; }
         }
 
-        // The enabled camera on an active object tagged "MainCamera" or named "Main Camera". When the
+        // The enabled camera on an active object named "Main Camera". When the
         // scene has none, a placeholder root "Main Camera" is made for it, as scene content is
         // made on demand.
         public static Camera main
@@ -49,7 +47,7 @@ namespace UnityEngine
                 {
                     GameObject go = c.gameObject;
                     if ((Object)go == null || !c.enabled || !go.activeInHierarchy) continue;
-                    if (go.CompareTag("MainCamera") || go.name == "Main Camera" || go.name == "MainCamera") return c;
+                    if (go.name == "Main Camera" || go.name == "MainCamera") return c;
                 }
                 GameObject root = Engine.Find("Main Camera") ?? Engine.Find("MainCamera");
                 if ((Object)root == null) root = Engine.NewSceneRoot("Main Camera");
@@ -93,13 +91,8 @@ namespace UnityEngine
         // Half the size of the visible area at depth z in front of the camera.
         void HalfExtent(float z, out float halfW, out float halfH)
         {
-            if (orthographic)
-                halfH = orthographicSize;
-            else
-            {
-                float d = Math.Abs(z) < 1e-6f ? 1e-6f : z;
-                halfH = d * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
-            }
+            float d = Math.Abs(z) < 1e-6f ? 1e-6f : z;
+            halfH = d * (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
             if (halfH == 0f) halfH = 1e-6f;
             halfW = halfH * aspect;
         }

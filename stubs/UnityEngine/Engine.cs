@@ -66,7 +66,7 @@ namespace UnityEngine
                 if (r is IEnumerator && Object.IsAlive(mb) && mb.gameObject.activeInHierarchy) mb.StartCoroutine((IEnumerator)r);
             }
             CallAll("Update");
-            RunCoroutines(false);
+            RunCoroutines();
             CallAll("LateUpdate");
 
             if (OnFrame != null)
@@ -75,7 +75,6 @@ namespace UnityEngine
                     try { a(); } catch (Exception e) { Debug.LogException(e); }
                 }
             AdvanceAsyncLoads();
-            RunCoroutines(true);
 
             double now = Time.timeAsDouble;
             List<Object> due = new List<Object>();
@@ -316,13 +315,13 @@ namespace UnityEngine
                 if (Object.IsAlive(mb) && mb.started && mb.enabledCalled) Messages.Call(mb, message);
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (c.done) continue;
                 if (!c.OwnerAlive) { c.done = true; continue; }
-                if (c.Ready(endOfFrame)) c.Step();
+                if (c.Ready()) c.Step();
             }
         }
 

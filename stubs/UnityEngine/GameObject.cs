@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
 
         public int layer;
-        public string tag = "Untagged";
         public bool isStatic;
 
         public GameObject() : this("New Game Object") { }
@@ -55,8 +54,6 @@ namespace UnityEngine
 
         internal void SetActiveRaw(bool value) { m_activeSelf = value; }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         // ---- components ----
 
         // Creates the component and attaches it, without life-cycle calls.
@@ -93,9 +90,6 @@ namespace UnityEngine
                 Debug.LogError("AddComponent asking for invalid type " + componentType);
                 return null;
             }
-            foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && (object)FindComponent(req) == null && !req.IsAbstract) AddComponent(req);
             Component c = AttachRaw(componentType);
             MonoBehaviour mb = c as MonoBehaviour;
             if ((object)mb != null && activeInHierarchy) Engine.Awaken(mb);

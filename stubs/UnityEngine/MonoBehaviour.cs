@@ -29,13 +29,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float seconds;
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
     // Waits while keepWaiting is true (WWW and other loaders derive from it).
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -48,33 +41,24 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator root;
+        readonly IEnumerator m_routine;
         internal bool done;
-        readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
-        object m_wait;           // what the coroutine waits for
+        object m_wait;           // what the coroutine waits for: null (a frame) or a WWW
         int m_readyFrame;        // not resumed before this frame
-        double m_until;          // WaitForSeconds end time
-        internal bool atEndOfFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            root = routine;
-            m_stack.Push(routine);
+            m_routine = routine;
         }
 
         internal bool OwnerAlive { get { return Object.IsAlive(owner) && owner.gameObject.activeInHierarchy; } }
 
-        // Can it be resumed now? (endOfFrame: called from the end-of-frame phase)
-        internal bool Ready(bool endOfFrame)
+        // Can it be resumed now?
+        internal bool Ready()
         {
             if (done) return false;
-            if (atEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             if (Time.frameCount < m_readyFrame) return false;
-            if (m_wait is WaitForSeconds) return Time.timeAsDouble >= m_until;
-            if (m_wait is Coroutine) return ((Coroutine)m_wait).done;
-            if (m_wait is AsyncOperation) return ((AsyncOperation)m_wait).isDone;
             if (m_wait is CustomYieldInstruction) return !((CustomYieldInstruction)m_wait).keepWaiting;
             return true;
         }
@@ -83,28 +67,13 @@ namespace UnityEngine
         internal void Step()
         {
             m_wait = null;
-            atEndOfFrame = false;
-            while (!done)
-            {
-                if (!OwnerAlive) { done = true; return; }
-                IEnumerator top = m_stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e, owner); done = true; return; }
-                if (!moved)
-                {
-                    m_stack.Pop();
-                    if (m_stack.Count == 0) { done = true; return; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator && !(y is CustomYieldInstruction)) { m_stack.Push((IEnumerator)y); continue; }
-                m_wait = y;
-                m_readyFrame = Time.frameCount + 1;
-                if (y is WaitForSeconds) m_until = Time.timeAsDouble + ((WaitForSeconds)y).seconds;
-                if (y is WaitForEndOfFrame) atEndOfFrame = true;
-                return;
-            }
+            if (!OwnerAlive) { done = true; return; }
+            bool moved;
+            try { moved = m_routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e, owner); done = true; return; }
+            if (!moved) { done = true; return; }
+            m_wait = m_routine.Current;
+            m_readyFrame = Time.frameCount + 1;
         }
     }
 

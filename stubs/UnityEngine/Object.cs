@@ -175,7 +175,6 @@ namespace UnityEngine
             map[src] = go;
             go.isPlaceholder = src.isPlaceholder;
             go.layer = src.layer;
-            go.tag = src.tag;
             go.isStatic = src.isStatic;
             go.SetActiveRaw(src.activeSelf);
             Transform st = src.transform, t = go.transform;

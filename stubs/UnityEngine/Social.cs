@@ -50,8 +50,6 @@ namespace UnityEngine.SocialPlatforms
             count = valueCount;
         }
     }
-
-    public enum UserScope { Global = 0, FriendsOnly = 1 }
 }
 
 namespace UnityEngine
@@ -182,7 +180,7 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(board) || !ReadScores().TryGetValue(board, out entries)) return list;
             int rank = 0;
             foreach (var kv in entries.OrderByDescending(e => e.Value).ThenBy(e => e.Key, StringComparer.Ordinal))
-                list.Add(new Score(board, kv.Key, kv.Value, ++rank));
+                list.Add(new Score(kv.Key, kv.Value, ++rank));
             return list;
         }
 
@@ -214,15 +212,13 @@ namespace UnityEngine
 
         internal sealed class Score : IScore
         {
-            public Score(string board, string user, long value, int rank)
+            public Score(string user, long value, int rank)
             {
-                leaderboardID = board;
                 userID = user;
                 this.value = value;
                 this.rank = rank;
             }
 
-            public string leaderboardID { get; set; }
             public long value { get; set; }
             public string userID { get; private set; }
             public int rank { get; private set; }
@@ -232,12 +228,10 @@ namespace UnityEngine
         {
             public bool loading { get; private set; }
             public string id { get; set; }
-            public UserScope userScope { get; set; } = UserScope.Global;
             public SocialPlatforms.Range range { get; set; } = new SocialPlatforms.Range(1, 10);
             public IScore localUserScore { get; private set; }
             public uint maxRange { get; private set; }
             public IScore[] scores { get; private set; } = new IScore[0];
-            public string title { get; private set; }
 
             // Fills scores with the asked range (ranks from range.from, range.count of them).
             public void LoadScores(Action<bool> callback)
@@ -247,13 +241,11 @@ namespace UnityEngine
                 {
                     loading = true;
                     List<Score> all = Ranked(id);
-                    if (userScope == UserScope.FriendsOnly) all = all.Where(s => s.userID == LocalUserId).ToList();
                     int from = Math.Max(1, range.from);
                     int count = Math.Max(0, range.count);
                     scores = all.Skip(from - 1).Take(count).Cast<IScore>().ToArray();
                     localUserScore = all.FirstOrDefault(s => s.userID == LocalUserId);
                     maxRange = (uint)all.Count;
-                    title = id;
                     loading = false;
                 }
                 if (callback != null) callback(ok);

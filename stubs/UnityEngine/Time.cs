@@ -4,28 +4,25 @@ namespace UnityEngine
     public static class Time
     {
         internal const float frameStep = 1f / 30f;
-        static double s_time, s_unscaled, s_levelLoad;
-        static float s_timeScale = 1f;
+        static double s_time, s_levelLoad;
 
         public static float time { get { return (float)s_time; } }
         internal static double timeAsDouble { get { return s_time; } }
-        public static float deltaTime { get { return frameStep * s_timeScale; } }
+        public static float deltaTime { get { return frameStep; } }
         public static float timeSinceLevelLoad { get { return (float)(s_time - s_levelLoad); } }
         public static int frameCount { get; private set; }
 
         internal static void Advance()
         {
             frameCount++;
-            s_time += frameStep * s_timeScale;
-            s_unscaled += frameStep;
+            s_time += frameStep;
         }
 
         internal static void OnLevelLoaded() { s_levelLoad = s_time; }
 
         internal static void Reset()
         {
-            s_time = s_unscaled = s_levelLoad = 0;
-            s_timeScale = 1f;
+            s_time = s_levelLoad = 0;
             frameCount = 0;
         }
     }
