@@ -101,13 +101,11 @@ public class initRoleSelectWg : MonoBehaviour
     }
 
     /// <summary>
-    /// After sliding out, the set-up is saved and the scene switches to loading with the lobby as
-    /// the next scene.
+    /// After sliding out, the scene switches to loading with the lobby as the next scene.
     /// </summary>
     private void onMoveOutFinished(TweenPosition twPos)
     {
         NGUITools.SetActive(this.gameObject, false);
-        globalObject.Instance.plInfo.writePlData();
 
         //進入遊戲場景
         globalObject.curScene = SCENE.INIT_SET_SCN;

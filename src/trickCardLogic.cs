@@ -317,7 +317,7 @@ public class trickCardLogic
 					}
 					continue;
 				}
-				// When roleType is neither PLAYER nor ENEMY, no card can break out of this loop,
+				// When roleType is neither USER nor ENEMY, no card can break out of this loop,
 				// so the loop never ends.
 				if(roleType == ROLE_TYPE.USER)
 				{

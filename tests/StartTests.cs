@@ -54,7 +54,7 @@ public class StartTests
     }
 
     [Fact]
-    public void FirstRunAsksNicknameAndRoleAndKeepsThem()
+    public void FirstRunAsksNicknameAndRoleForTheLobby()
     {
         using (TestGame game = new TestGame())
         {
@@ -70,12 +70,7 @@ public class StartTests
             game.Click("Lobby_UI/initRoleSelectWg/bg/roleGrid/role2", 0f);
             game.Click("Lobby_UI/initRoleSelectWg/bg/btnConfirm", 3f);
             Assert.Equal("Anna", game.Text("Lobby_UI/commonUI/userInfo/name_rank/name"));
-
-            game.Restart();
-            StartToLobby(game);
-            Assert.Equal("Anna", game.Text("Lobby_UI/commonUI/userInfo/name_rank/name"));
             Assert.Equal(2, globalObject.Instance.plSelRoleIdx);
-            Assert.False(game.Find("Lobby_UI/initSetNickNameWg").activeSelf);
         }
     }
 
