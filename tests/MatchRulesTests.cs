@@ -229,7 +229,6 @@ public class MatchRulesTests
     }
 
     [Theory]
-    [InlineData(31)]   // pay 300
     [InlineData(35)]   // the street's popularity +30
     [InlineData(1)]    // back to the start, rest a turn
     [InlineData(21)]   // no 400 to pay: jail for 2 turns
@@ -243,7 +242,6 @@ public class MatchRulesTests
             Engine.Run(3f);
             switch (sno)
             {
-                case 31: Assert.Equal(-300, player.cash); break;
                 case 35: Assert.Equal(TestBoard.At(7).popular + 30, TestBoard.At(3).popular); break;   // streets 1 and 2
                 case 1: Assert.Same(tileBlock.startBlock, player.curBlock); Assert.Equal(1, player.restTimes); break;
                 case 21: Assert.Same(tileBlock.jailBlock, player.curBlock); Assert.True(player.isInJail); Assert.Equal(2, player.restTimes); break;

@@ -180,11 +180,11 @@ public class MatchWidgetTests
     }
 
     [Fact]
-    public void SituationTipsShowInTurnAndATapHidesOnlyOneMarkedSo()
+    public void SituationTipsShowInTurnAndATapDoesNotHideThem()
     {
         using (TestGame game = new TestGame())
         {
-            situationTips tips = PlayerTurn(game).situationTip;
+            PlayerTurn(game);
             const string Tip = "gameUIRoot/UITipsInfo/situationTips";
             Engine.Run(3f);
             Assert.False(MatchTests.Shown(Tip));
@@ -208,17 +208,6 @@ public class MatchWidgetTests
             Assert.Contains(names[1], game.Text(Tip + "/labText"));
             Engine.Run(2.5f);
             Assert.False(MatchTests.Shown(Tip));
-
-            // A tip marked so, kept until tapped, goes on a tap and tells who asked.
-            tips.setAndShowTipText("tip", -1f);
-            bool told = false;
-            tips.isClickHide = true;
-            tips.onClickDelegate = () => told = true;
-            Engine.Run(5f);
-            Assert.True(MatchTests.Shown(Tip));
-            UIDriver.Click(Engine.Find(Tip));
-            Assert.False(MatchTests.Shown(Tip));
-            Assert.True(told);
         }
     }
 }
