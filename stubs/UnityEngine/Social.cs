@@ -97,19 +97,13 @@ namespace UnityEngine
         // and the local user's.
         public static void LoadUsers(string[] userIds, Action<IUserProfile[]> callback)
         {
-            Dictionary<string, string> names = null;
-            try
-            {
-                string file = Path.Combine(Application.persistentDataPath, "social-users.json");
-                if (File.Exists(file)) names = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-            }
-            catch (Exception) { }
+            Dictionary<string, string> names = ReadFile<Dictionary<string, string>>("social-users.json");
             List<IUserProfile> users = new List<IUserProfile>();
             foreach (string id in userIds.Distinct())
             {
                 string name;
                 if (id == LocalUserId) users.Add(s_user);
-                else if (names != null && names.TryGetValue(id, out name)) users.Add(new UserProfile(id, name));
+                else if (names.TryGetValue(id, out name)) users.Add(new UserProfile(id, name));
             }
             if (callback != null) callback(users.ToArray());
         }
@@ -170,17 +164,23 @@ namespace UnityEngine
 
         static Dictionary<string, Dictionary<string, long>> ReadScores()
         {
+            return ReadFile<Dictionary<string, Dictionary<string, long>>>("social-scores.json");
+        }
+
+        // The JSON file under the data path, or an empty T when there is none or it cannot be read.
+        static T ReadFile<T>(string name) where T : new()
+        {
             try
             {
-                string file = ScoresFile();
+                string file = Path.Combine(Application.persistentDataPath, name);
                 if (File.Exists(file))
                 {
-                    var all = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, long>>>(File.ReadAllText(file));
-                    if (all != null) return all;
+                    T read = JsonSerializer.Deserialize<T>(File.ReadAllText(file));
+                    if (read != null) return read;
                 }
             }
             catch (Exception) { }
-            return new Dictionary<string, Dictionary<string, long>>();
+            return new T();
         }
 
         static bool WriteScores(Dictionary<string, Dictionary<string, long>> all)
