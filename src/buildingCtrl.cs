@@ -324,6 +324,10 @@ public class buildingCtrl : MonoBehaviour {
 			m_baseProfitAdd = System.Convert.ToInt32(m_buildingSaveData["baseProfitAdd"]);
 		}
 		
+		if (m_buildingSaveData.ContainsKey("investProfitBuf")) {
+			m_investProfitBuf = System.Convert.ToInt32(m_buildingSaveData["investProfitBuf"]);
+		}
+		
 		// The level must be restored before updateStByLevel, which reads spend and profit for that
 		// level.
 		if (m_buildingSaveData.ContainsKey("curLevel")) {
