@@ -43,7 +43,7 @@ public class buildingInfo{
 		cost = new int[5];
 		skillPts = new int[5];
 		profit = new int[5];
-			skillPts = new int[5];
+		spend = new int[5];
 	}
 
 	/// <summary>
