@@ -368,6 +368,8 @@ public class collections : MonoBehaviour
                 newup = true;
         }
 
+        m_buildinglistViewGrid.GetComponent<UIGrid>().Reposition();
+
         if (newup)
             NGUITools.SetActive(m_newMarksFuncBtn[0], true);
 
