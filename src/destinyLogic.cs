@@ -1175,13 +1175,13 @@ public class destinyLogic
 					{
 						hasDefenceCard = true;
 						this.m_curDefenceCardSno = 3003;
-						// Insurance is set on the acting role even when otherRole is the target.
-						roleBase.curActRole.isInsurance = false;
+						// Insurance is set on the targeted role, which may be the opponent.
+						otherRole.isInsurance = false;
 						break;
 					}
 					if (ownedCard.trickCardInfo.serNum == 3001)
 					{
-						roleBase.curActRole.isInsurance = true;
+						otherRole.isInsurance = true;
 					}
 				}
 			}
