@@ -42,13 +42,17 @@ public class dice : MonoBehaviour
 						return;
 					}
 					// A face is found, so the result is held back 0.7 s. If the die wakes and
-					// rolls in that time, the value stored here is still the one reported.
+					// rolls in that time, the wait is dropped and the face is read again later.
 					m_stopMsgDelay = Time.time + 0.7f;
 				}
 			}
 			else
 			{
-				if (Time.time > m_stopMsgDelay)
+				if (!GetComponent<Rigidbody>().IsSleeping())
+				{
+					m_stopMsgDelay = 0;
+				}
+				else if (Time.time > m_stopMsgDelay)
 				{
 					m_isNotify = true;
 					m_stopMsgDelay = 0;
