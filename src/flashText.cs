@@ -64,6 +64,11 @@ public class flashText : MonoBehaviour
 			if (m_bonusString.Length > 0)
 			{
 				m_showStep = 1;
+				if (m_srcColor.a == 0.0f)
+				{
+					m_srcColor = GetComponent<UILabel>().color;
+					m_srcColor.a = 1.0f;
+				}
 				GetComponent<UILabel>().text = m_bonusString;
 				GetComponent<TweenAlpha>().Reset();
 				GetComponent<TweenAlpha>().PlayForward();
