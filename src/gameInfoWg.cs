@@ -210,9 +210,9 @@ public class gameInfoWg : MonoBehaviour
                     } else {
                         m_cashPts[i].color = new Color(1, 1, 1); m_cashPts[i].text = m_plAssetCurrent[i].ToString();
                     }
-                    // The delay timer is shared, so the first player to reach its target stops
-                    // counting for both.
-                    if (m_plAssetCurrent[i] == m_plAssetTarget[i]) {
+                    // The delay timer is shared, so counting stops only once both players have
+                    // reached their targets.
+                    if (m_plAssetCurrent[0] == m_plAssetTarget[0] && m_plAssetCurrent[1] == m_plAssetTarget[1]) {
                         m_assetNumDelayTimer = 0;
                     }
                 }
@@ -233,7 +233,7 @@ public class gameInfoWg : MonoBehaviour
                     
                     if (m_plSkillCurrent[i] < 0) { m_skillPts[i].color = new Color(1, 0, 0); } else { m_skillPts[i].color = new Color32(255, 192, 2, 255); }
                     m_skillPts[i].text = m_plSkillCurrent[i].ToString();
-                    if (m_plSkillCurrent[i] == m_plSkillTarget[i]) {
+                    if (m_plSkillCurrent[0] == m_plSkillTarget[0] && m_plSkillCurrent[1] == m_plSkillTarget[1]) {
                         m_skillNumDelayTimer = 0;
                     }
                 }
