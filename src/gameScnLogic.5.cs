@@ -605,10 +605,10 @@ public partial class gameScnLogic : MonoBehaviour
                     {
                         int idxOther = m_trickCardLogic.curEffectRole.order + 1;
                         bool isFindOther = false;
-                        // The loop stops before the last index (Count-1), so the final role in
-                        // allRolesArr is never checked for isIndemnity here; an effect role at the
+                        // The loop runs through the last index, so every later role in
+                        // allRolesArr is checked for isIndemnity here; an effect role at the
                         // last order skips the search entirely.
-                        for (; idxOther < allRolesArr.Count-1; ++idxOther)
+                        for (; idxOther < allRolesArr.Count; ++idxOther)
                         {
                             roleBase role = allRolesArr[idxOther];
                             if (role.isIndemnity)
