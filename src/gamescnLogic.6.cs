@@ -220,15 +220,17 @@ public partial class gameScnLogic : MonoBehaviour {
 		{
 			m_cardBig.GetComponent<objectRotateLoop>().enabled = false;
 			// With an empty hand the card UI is closed and the step is parked at GAME_STEP_MAX.
-			// Even so, the call below still runs unconditionally and sets ON_CARDUSE_SELECT after
-			// it.
+			// Otherwise the step returns to ON_CARDUSE_SELECT.
 			if( globalObject.Instance.leadingRole.cardsOwn.Count == 0 )
 			{
 				cancelCardUseState();
 				onControlUIVisible( 0,true );
 				setGameStep( GAME_STEP.GAME_STEP_MAX );
 			}
-			setGameStep( GAME_STEP.ON_CARDUSE_SELECT );
+			else
+			{
+				setGameStep( GAME_STEP.ON_CARDUSE_SELECT );
+			}
 		}
 	}
 
