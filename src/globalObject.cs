@@ -32,7 +32,7 @@ public class globalObject : MonoBehaviour
     public static AudioSource curMusicAudioSource = null;
     public static AudioSource curSoundAudioSource = null;
 
-    private static string PathURL = "jar:file://" + Application.dataPath + "!/assets";
+    private static string PathURL;
 
     public static DateTime localDateTime;
 
@@ -138,6 +138,8 @@ public class globalObject : MonoBehaviour
         instance = this;
         DontDestroyOnLoad(this);
 
+        PathURL = "jar:file://" + Application.dataPath + "!/assets";
+
         m_curScore = new encryptionValue(0);
         m_curExp = new encryptionValue(0);
         m_curMedalGet = new encryptionValue(0);
@@ -166,6 +168,8 @@ public class globalObject : MonoBehaviour
 
         m_musicVolume = PlayerPrefs.GetFloat("musicVolume",1.0f);
         m_soundVolume = PlayerPrefs.GetFloat("soundVolume",1.0f);
+        m_sndMute = PlayerPrefs.GetInt("sndMute", 0);
+        m_musicMute = PlayerPrefs.GetInt("musicMute", 0);
 
         //初始化音效
         m_AC = new AudioClip[49];
