@@ -302,6 +302,12 @@ public class mainLobby : MonoBehaviour
 				if(!m_confirmWg.activeSelf)
 				{
 					m_confirmWg.transform.FindChild("msg").GetComponent<UILabel>().text = "[000000]確定要離開並關閉程式?[-]";
+					NGUITools.SetActive(m_confirmWg,true);
+					NGUITools.SetActive(m_confirmWg.transform.FindChild("btnGrp1").gameObject,true);
+					NGUITools.SetActive(m_confirmWg.transform.FindChild("btnGrp2").gameObject,false);
+					NGUITools.SetActive(m_confirmWg.transform.FindChild("btnGrp3").gameObject,false);
+					globalObject.addUIEventListenerOnClick(m_confirmWg.transform.FindChild("btnGrp1/btnOK").gameObject,onConfirmBtnClick);
+					globalObject.addUIEventListenerOnClick(m_confirmWg.transform.FindChild("btnGrp1/btnCancel").gameObject,onConfirmBtnClick);
 				}
 			}
 		}
