@@ -371,12 +371,8 @@ public class monthAssetSummaryWg : MonoBehaviour {
 	/// </summary>
 	void	sortAssetItems(){
 	
-		// A null or empty list leaves the previous rows in place.
+		// A null list leaves the previous rows in place.
 		if( m_curAssetList	==	null ){
-			return;
-		}
-		
-		if( m_curAssetList.Count == 0 ){
 			return;
 		}
 		
@@ -432,11 +428,16 @@ public class monthAssetSummaryWg : MonoBehaviour {
 				break;
 				
 				case ASSETITEM_SORTTYPE.SORT_BY_BUILDING_DU:
-					// Reversal assumes extName parses as a whole number; e.g. "1203" becomes
-					// "98796".
-					System.Int32 tempInt	=	99999 - System.Convert.ToInt32(extName);
+					// Reversal maps each digit of extName to its complement and ends with "z";
+					// e.g. "build_10012" becomes "build_89987z".
+					char[] keyChars	=	extName.ToCharArray();
+					for( int i = 0; i < keyChars.Length; i++ ){
+						if( char.IsDigit( keyChars[i] ) ){
+							keyChars[i]	=	(char)('9' - keyChars[i] + '0');
+						}
+					}
 
-					item.name	=	tempInt.ToString();
+					item.name	=	new string( keyChars ) + "z";
 				break;
 				
 				
@@ -447,7 +448,7 @@ public class monthAssetSummaryWg : MonoBehaviour {
 				break;
 				
 				case ASSETITEM_SORTTYPE.SORT_BY_TOTAL_EARNS_DU:
-					item.name	=	blk.buildingCtrlOnBlk.earn.ToString()+"_"+extName;
+					item.name	=	blk.buildingCtrlOnBlk.earn.ToString().PadLeft(5,'0')+"_"+extName;
 				break;
 				
 				
@@ -456,7 +457,7 @@ public class monthAssetSummaryWg : MonoBehaviour {
 				break;
 				
 				case ASSETITEM_SORTTYPE.SORT_BY_SPEND_DU:
-					item.name	=	blk.buildingCtrlOnBlk.spend.ToString()+"_"+extName;
+					item.name	=	blk.buildingCtrlOnBlk.spend.ToString().PadLeft(5,'0')+"_"+extName;
 				break;
 			
 			}
