@@ -190,7 +190,12 @@ public class negotiationWg : MonoBehaviour {
 		m_buyerName.text=roleBase.curActRole.nickname;
 		m_sellerName.text=m_curBdCtrl.blockOn.owner.nickname;
 		enableFuncBtn(true);
-		if (roleBase.curActRole.cash < m_curPay + m_eachAdd) {
+		int addNeed=m_curPay+m_eachAdd;
+		if(roleBase.curActRole.trickEffects.ContainsKey(
+				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+			addNeed*=2;
+		}
+		if (roleBase.curActRole.cash < addNeed) {
 
 			utilityFunc.btnEnableStaus(transform.FindChild("mainWidget").FindChild("dealInfo")
 				.FindChild("btnAddMoney").gameObject,false);
@@ -526,8 +531,12 @@ public class negotiationWg : MonoBehaviour {
 	/// </summary>
 	public bool onBtnAddMoney(){
 		int curPayAdd=m_curPay+m_eachAdd;
-
-		if(roleBase.curActRole.cash>curPayAdd){
+		int payNeed=curPayAdd;
+		if(roleBase.curActRole.trickEffects.ContainsKey(
+			(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+			payNeed*=2;
+		}
+		if(roleBase.curActRole.cash>payNeed){
 			m_eachAdd=(int)(curPayAdd/8);
 
 			int payView=curPayAdd;
@@ -542,6 +551,10 @@ public class negotiationWg : MonoBehaviour {
 			m_eachAddLab.text="+"+m_eachAdd.ToString();
 
 			int nextPay=curPayAdd+(int)(curPayAdd/8);
+			if(roleBase.curActRole.trickEffects.ContainsKey(
+				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+				nextPay*=2;
+			}
 			bool canAddMore=true;
 			// The add button is disabled once cash cannot cover the following raise. The return
 			// value reports whether another raise is possible.
