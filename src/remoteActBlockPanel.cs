@@ -33,6 +33,7 @@ public class remoteActBlockPanel : MonoBehaviour {
         // once Time.time passes it.
         if (m_autocloseDelayTimer != 0f && Time.time > m_autocloseDelayTimer) {
             NGUITools.SetActive(gameObject, false);
+            m_autocloseDelayTimer = 0f;
         }
 	}
 
