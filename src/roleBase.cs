@@ -1112,6 +1112,11 @@ public class roleBase : MonoBehaviour
                 {
                     foreach (buildingCtrl item6 in ownBuildingsArr)
                     {
+                        if (item6.info.type == BUILDING_TYPE.SPEC)
+                        {
+                            continue;
+                        }
+
                         if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(item6.info.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][item6.info.modal] > 1)
                         {
                             continue;
