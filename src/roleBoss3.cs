@@ -305,7 +305,7 @@ public class roleBoss3 : roleEnemy {
 			buildingInfo bdInfo = null;
 			ArrayList bdScoreAL=new ArrayList();
 			for(int j=0;j< buildings.buildingsLogistics.Length; j++){
-				if(buildings.buildingsService[j].number > 3008 ){
+				if(buildings.buildingsLogistics[j].number > 3008 ){
 					continue;
 				}
 				//把技能點不夠的建物移除
