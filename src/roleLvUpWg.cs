@@ -262,9 +262,11 @@ public class roleLvUpWg : MonoBehaviour {
 				m_percentBarFront.GetComponent<TweenWidth>().PlayForward();
 				
 			} else {
-				// A zero width hides the bar and starts no tween, so no finish callback follows
-				// and the chain stops here.
+				// A zero width hides the bar and starts no bar tween, so the panel fades out
+				// directly.
 				NGUITools.SetActive( m_percentBarFront.gameObject , false);
+				base.gameObject.GetComponent<TweenAlpha>().Reset();
+				base.gameObject.GetComponent<TweenAlpha>().PlayForward();
 			}
 			
 		}
