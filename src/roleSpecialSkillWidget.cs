@@ -156,6 +156,9 @@ public class roleSpecialSkillWidget : MonoBehaviour {
         else {
             m_specialSkillEffect.transform.localPosition = new Vector3(4f, -0.5f, 0);
         }
+        if (globalObject.Instance.isScale) {
+            m_specialSkillEffect.transform.localPosition *= 0.8f;
+        }
 
         //加载图像
         if (m_roleImage.GetComponent<UISprite>().spriteName != m_characterInfo.imgSpriteName) {
