@@ -148,6 +148,7 @@ public class situationTips : MonoBehaviour {
 			return;
 		}
 		
+		m_closeTimer = 0.0f;
 		m_labText.text = m_tipStringBuf;
 		if(posIndex == 0){
 			transform.localPosition = new Vector3(0.0f, -166.0f, 0.0f);
