@@ -542,9 +542,9 @@ public class tileBlock : MonoBehaviour {
 			}
 		}
 		
-		// Tokens are spread only for 2 to 5 present roles, one slot per role from this street's
-		// offset set; with more the tokens stay where they are.
-		if( roleCntInAlive > 1 && roleCntInAlive < m_differentPos.Length + 1)
+		// Tokens are spread only when 2 or more present roles fit this street's offset set, one
+		// slot per role; with more the tokens stay where they are.
+		if( roleCntInAlive > 1 && roleCntInAlive < m_differentPos[atStreet].Length + 1)
 		{
 			int idx = 0;
 			foreach( roleBase itrole in m_rolesOn)
@@ -704,7 +704,6 @@ public class tileBlock : MonoBehaviour {
 				{
 					buildingCtrlOnBlk.removeProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_MAX);
 					owner.removeOwnBuilding( buildingCtrlOnBlk);
-					updateBuildingCombo( owner, buildingCtrlOnBlk, true);
 				}
 				else
 				{
@@ -2384,9 +2383,13 @@ public class tileBlock : MonoBehaviour {
 		bool doProcessing = false;
 		int type = 1;
 		
-		// Per-street counts are rebuilt from the tiles on every call, so the incremental counts
-		// kept by onStreetTileBlockUpdate are overwritten here for this street.
-		updateEachBuildingCntsInStreet();
+		// On an add, per-street counts are rebuilt from the tiles, so the incremental counts kept
+		// by onStreetTileBlockUpdate are overwritten here for this street. On a remove the
+		// departing building is still on its tile, so the decremented counts are kept.
+		if( !isRemove)
+		{
+			updateEachBuildingCntsInStreet();
+		}
 		int streetIdx = atStreet;
 		List<tileBlock> chkStreetTiles = streetsContainer[streetIdx];
 		if( eachBuildingCntsInStreet[streetIdx] != null)
