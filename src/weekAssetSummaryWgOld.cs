@@ -273,9 +273,8 @@ public class weekAssetSummaryWgOld : MonoBehaviour {
 	/// when Reposition runs.
 	/// </summary>
 	void sortAssetItems(){
-		// With a null or empty list the old rows stay on screen.
+		// With a null list the old rows stay on screen.
 		if(m_curAssetList == null)return;
-		if(m_curAssetList.Count == 0)return;
 
 		//删除项目.
 		Transform listTransform = m_listViewGrid.transform;
@@ -367,8 +366,13 @@ public class weekAssetSummaryWgOld : MonoBehaviour {
 				break;
 				
 			case ASSETITEM_SORTTYPE.SORT_BY_BUILDING_DU:
-				int indexIBD = 999999 - System.Convert.ToInt32(prevName);
-				aItem.name = indexIBD.ToString();
+				// Each digit of prevName is mapped to its complement and "z" ends the name, so the
+				// name order is reversed; e.g. "build_10012" becomes "build_89987z".
+				char[] keyChars = prevName.ToCharArray();
+				for(int i = 0; i < keyChars.Length; i++){
+					if(char.IsDigit(keyChars[i])) keyChars[i] = (char)('9' - keyChars[i] + '0');
+				}
+				aItem.name = new string(keyChars) + "z";
 				break;
 				
 			case ASSETITEM_SORTTYPE.SORT_BY_PROFIT_UD:
@@ -376,7 +380,7 @@ public class weekAssetSummaryWgOld : MonoBehaviour {
 				break;
 				
 			case ASSETITEM_SORTTYPE.SORT_BY_PROFIT_DU:
-				aItem.name = block.buildingCtrlOnBlk.info.profit[block.buildingCtrlOnBlk.curLevel].ToString() + "_" + prevName;
+				aItem.name = block.buildingCtrlOnBlk.info.profit[block.buildingCtrlOnBlk.curLevel].ToString("000000") + "_" + prevName;
 				break;
 				
 			case ASSETITEM_SORTTYPE.SORT_BY_EARN_UD:
@@ -387,9 +391,9 @@ public class weekAssetSummaryWgOld : MonoBehaviour {
 				break;
 				
 			case ASSETITEM_SORTTYPE.SORT_BY_EARN_DU:
-				// Plain value prefixes sort as strings, so they only follow number order when the
-				// numbers have the same number of digits.
-				aItem.name = block.buildingCtrlOnBlk.earn.ToString() + "_" + prevName;
+				// Value prefixes are zero-padded to six digits, so string order follows number
+				// order for values below 999999.
+				aItem.name = block.buildingCtrlOnBlk.earn.ToString("000000") + "_" + prevName;
 				break;
 				
 			default:
