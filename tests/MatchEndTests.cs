@@ -124,6 +124,27 @@ public class MatchEndTests
         }
     }
 
+    // The month summary, as the month's end shows it, sorted by building and then the other way
+    // round: a row for each building.
+    [Fact]
+    public void MonthSummarySortsByBuildingBothWays()
+    {
+        using (TestGame game = new TestGame())
+        {
+            StartMatch(game, 0);
+            Until(() => Shown(OK));
+            TestBoard.At(1).addBuildingOn(Player, buildingInfo.getBuildingInfobyNum(1001));
+            TestBoard.At(2).addBuildingOn(Player, buildingInfo.getBuildingInfobyNum(1002));
+            monthAssetSummaryWg month = game.Find(MonthWg + "0").GetComponent<monthAssetSummaryWg>();
+            month.setAssetArray(Player.ownBlocksArr);
+            month.showWidget(true);
+            Engine.Run(1f);
+            game.Click(MonthWg + "0/bg/btnGrps/btnSortBuilding");
+            game.Click(MonthWg + "0/bg/btnGrps/btnSortBuilding");
+            Assert.Equal(2, game.Find(MonthWg + "0/bg/uima_scrollView/UIGrid").transform.childCount);
+        }
+    }
+
     [Fact]
     public void PassEndsMatchRewardsInLobby()
     {
