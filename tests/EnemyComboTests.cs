@@ -272,6 +272,23 @@ public class EnemyComboTests
     }
 
     [Fact]
+    public void ContentionEndsWhenTheThirdShopIsSold()
+    {
+        using (TestGame game = new TestGame())
+        {
+            StartMatch(game, 0, typeof(roleEnemy));
+            MatchTests.Until(() => MatchTests.Shown(OK));
+            buildingCtrl first = Build(Enemy, 6, 1002);
+            int rate = first.profitFinal;
+            Build(Enemy, 7, 1002);
+            Build(Player, 8, 1002);
+            TestBoard.At(8).roleSellThis(true);
+            Assert.False(Has(first, PROFIT_COMBO_FLAG.FLAG_CONTEND));
+            Assert.Equal(rate, first.profitFinal);
+        }
+    }
+
+    [Fact]
     public void EightShopsOfAKindMakeAMonopoly()
     {
         using (TestGame game = new TestGame())
