@@ -252,8 +252,9 @@ public class MatchRulesTests
     }
 
     // The enemy's tile 1 (bare land, or with building bd, laid as the match lays a role's starting
-    // building), the player with this cash on it, and the negotiation asked for.
-    static tileBlock Negotiate(TestGame game, int bd, int cash)
+    // building), the player with this cash (and trick effect, if any) on it, and the negotiation
+    // asked for.
+    static tileBlock Negotiate(TestGame game, int bd, int cash, int effect = 0)
     {
         gameScnLogic g = StartMatch(game, 0);
         Engine.Run(0.5f);
@@ -269,6 +270,8 @@ public class MatchRulesTests
         }
         roleBase player = PlayerTurn(g);
         g.roleCashAdd(player, cash);
+        if (effect != 0)
+            player.trickEffects.Add(effect, new trickCardInfo(trickCardInfo.allTrickCardsDictionary[effect]));
         StepOntoTile1(game, g, player);
         Until(() => Shown(After + "btnBuy_negotiate"));
         game.Click(After + "btnBuy_negotiate", 1f);
@@ -290,6 +293,24 @@ public class MatchRulesTests
             Assert.Equal(5000, player.cash + enemy.cash);
             Assert.InRange(enemy.cash, 1000, 1500);
             Assert.Equal(1, player.negotiationCnts);
+        }
+    }
+
+    [Fact]
+    public void DoubledPricesLimitTheRaisesToWhatTheBuyerCanPay()
+    {
+        using (TestGame game = new TestGame())
+        {
+            // 2014 doubles the price: the offer of 375 for 1001 costs 750, and 1300 covers four
+            // raises, not ten.
+            tileBlock tile = Negotiate(game, 1001, 1300, 2014);
+            roleBase player = globalObject.Instance.leadingRole;
+            negotiationWg wg = game.Find(NegoWg).GetComponent<negotiationWg>();
+            for (int i = 0; i < 10; i++) game.Click(NegoWg + "mainWidget/dealInfo/btnAddMoney", 1f);
+            Engine.Run(3f);
+            Assert.Equal(6, wg.oppsiteCnts);
+            Assert.NotSame(player, tile.owner);
+            Assert.Equal(1300, player.cash);
         }
     }
 
