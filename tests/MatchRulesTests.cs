@@ -251,6 +251,32 @@ public class MatchRulesTests
         }
     }
 
+    [Fact]
+    public void AnEarthquakeIndemnifiesEveryHolderOfTheIndemnityCard()
+    {
+        using (TestGame game = new TestGame())
+        {
+            gameScnLogic g = StartMatch(game, 0, true);
+            Engine.Run(0.5f);
+            TestBoard.ClearCards();
+            Lay(1, "cardSernumOn", 19);   // destiny: an earthquake levels a building of each owner
+            roleBase player = PlayerTurn(g), enemy = player.otherRole;
+            StepOntoTile1(game, g, player);
+            foreach (roleBase role in new[] { player, enemy })
+            {
+                tileBlock tile = TestBoard.At(role.order + 2);
+                tile.addBuildingOn(role, buildingInfo.getBuildingInfobyNum(1001), false);
+                tile.updateBuildingCombo(role, tile.buildingCtrlOnBlk, false, false);
+                GiveCard(g, role, 3010);   // defence: 2000 for a building lost to a disaster
+            }
+            Engine.Run(2f);
+            game.Click(OK, 3f);
+            Until(() => enemy.cash == 2000, 30f);
+            Assert.Equal(2000, player.cash);
+            Assert.False(enemy.isIndemnity);
+        }
+    }
+
     // The enemy's tile 1 (bare land, or with building bd, laid as the match lays a role's starting
     // building), the player with this cash (and trick effect, if any) on it, and the negotiation
     // asked for.
