@@ -120,6 +120,28 @@ public class MatchTests
     }
 
     [Fact]
+    public void DoubledCostFlashesAndThePlainCostKeepsItsColour()
+    {
+        using (TestGame game = new TestGame())
+        {
+            StartMatch(game, 0);
+            FirstRoll(game);
+            UILabel minus = game.Find(BuyWg + "bgDetail/infoLabels/total/minus").GetComponent<UILabel>();
+            Color plain = minus.color;
+            // Trick 2014 doubles the cost: the buy screen opens on "x2" in red.
+            Player.trickEffects.Add(2014, new trickCardInfo(trickCardLogic.getTrickCardInfo(2014)));
+            game.Click(After + "btnBuy");
+            Assert.Equal("x2", minus.text);
+            Assert.Equal(Color.red, minus.color);
+
+            Player.trickEffects.Remove(2014);
+            UIDriver.Click(Icon(game, 1001));
+            Assert.StartsWith("-", minus.text);
+            Assert.Equal(plain, minus.color);
+        }
+    }
+
+    [Fact]
     public void TurnEndsEnemyPlaysNewTurnStarts()
     {
         using (TestGame game = new TestGame())
