@@ -65,6 +65,25 @@ public class LobbyWidgetTests
     }
 
     [Fact]
+    public void RoleLevelUpPanelOfAMaxLevelRoleFadesOut()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.SavePlayer("tester", pl => pl.characterExpList[1] = (int)characterInfo.levelsNeedExp[7]);
+            Start(game);
+            // Back from a match of role 1 at level 8: no bar to fill, so the panel fades out at once.
+            globalObject.curScene = SCENE.GAME_SCN;
+            globalObject.Instance.mapStageInfo = maps.infos[2];
+            globalObject.Instance.mapStageInfo.curStarCnts = 1;
+            globalObject.Instance.plInfo.characterExpList[1] += 100;
+            game.Load("lobby", 5f);
+            Assert.Equal("LV 8", game.Text("Lobby_UI/topPanel/roleLvUpWg/level"));
+            // The fade's end gives the panel back to its anchor.
+            Assert.True(game.Find("Lobby_UI/topPanel/roleLvUpWg").GetComponent<UIAnchor>().enabled);
+        }
+    }
+
+    [Fact]
     public void ShopSellsForMedalsOrPearlsTellsAShortfallAndOwnedItemsStayOwned()
     {
         using (TestGame game = new TestGame())
