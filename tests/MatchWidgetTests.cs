@@ -230,4 +230,25 @@ public class MatchWidgetTests
             Assert.False(MatchTests.Shown(Tip));
         }
     }
+
+    [Fact]
+    public void CashAndSkillCountersOfBothRolesCountToTheirNewValues()
+    {
+        using (TestGame game = new TestGame())
+        {
+            gameScnLogic g = PlayerTurn(game);
+            roleBase enemy = MatchTests.Player.otherRole;
+            // Both change at once by different amounts, so the player's counters land first.
+            g.roleCashAdd(MatchTests.Player, 100);
+            g.roleCashAdd(enemy, 1000);
+            g.roleSkillAdd(MatchTests.Player, 2);
+            g.roleSkillAdd(enemy, 20);
+            Engine.Run(3f);
+            const string Info = "gameUIRoot/UIGameInfo/";
+            Assert.Equal(MatchTests.Player.cash.ToString(), game.Text(Info + "plInfo_wg0/pl_asset/num"));
+            Assert.Equal(enemy.cash.ToString(), game.Text(Info + "plInfo_wg1/pl_asset/num"));
+            Assert.Equal(MatchTests.Player.skillPoint.ToString(), game.Text(Info + "plInfo_wg0/pl_skillPts/num"));
+            Assert.Equal(enemy.skillPoint.ToString(), game.Text(Info + "plInfo_wg1/pl_skillPts/num"));
+        }
+    }
 }
