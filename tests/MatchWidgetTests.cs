@@ -232,6 +232,25 @@ public class MatchWidgetTests
     }
 
     [Fact]
+    public void TipShownWhileAnotherIsUpStaysItsOwnTime()
+    {
+        using (TestGame game = new TestGame())
+        {
+            gameScnLogic g = PlayerTurn(game);
+            const string Tip = "gameUIRoot/UITipsInfo/situationTips/labText";
+            Engine.Run(3f);
+            g.situationTip.setAndShowTipText("first", 1.7f);
+            Engine.Run(2f);
+            // A card's tip shown straight away, as a trick card's is, before the first one closes.
+            g.situationTip.setTipText("second");
+            g.situationTip.showTipText(3f, 0, true);
+            Engine.Run(1.5f);
+            Assert.True(MatchTests.Shown(Tip));
+            Assert.Equal("second", game.Text(Tip));
+        }
+    }
+
+    [Fact]
     public void CashAndSkillCountersOfBothRolesCountToTheirNewValues()
     {
         using (TestGame game = new TestGame())
