@@ -10,19 +10,19 @@ public partial class gameScnLogic : MonoBehaviour
 		switch( obj.name )
 		{
 			case "btnThrowDice1":
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 				throwDice( 1 );
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_BEFORE , false );
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_AFTER , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_BEFORE , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_AFTER , false );
 				showHandCards(false);
 				initShowAskRethrowWg();
 				break;
 
 			case "btnThrowDice2":
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 				throwDice( 2 );
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_BEFORE , false );
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_ACT_AFTER , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_BEFORE , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_AFTER , false );
 				showHandCards(false);
 				initShowAskRethrowWg();
 				break;
@@ -41,7 +41,7 @@ public partial class gameScnLogic : MonoBehaviour
 							break;
 					}
 				}
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 
 				// 沒人持有土地,執行購買地下建築物的流程
 				if( globalObject.Instance.leadingRole.curBlock.owner == m_systemRole )
@@ -62,11 +62,11 @@ public partial class gameScnLogic : MonoBehaviour
 					m_uiPlControlWg.GetComponent<plCtrlWg>().getBtnBuy().GetComponent<BoxCollider>().enabled = false;
 				}
 
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 				break;
 
 			case "btnBuy_negotiate":
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 
 				buildingCtrl _bdCtrlN = roleBase.curActRole.curBlock.buildingCtrlOnBlk;
 				if( _bdCtrlN == null )
@@ -84,12 +84,12 @@ public partial class gameScnLogic : MonoBehaviour
 						// discount is worked out on that doubled amount.
 						int payCash = roleBase.curActRole.curBlock.landCost;
 
-						if( roleBase.curActRole.trickEffects.ContainsKey( (int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2 ) )
+						if( roleBase.curActRole.trickEffects.ContainsKey( TRICK_EFFECT_TYPE.BUY_LAND_COST_X2 ) )
 						{
 							payCash *= 2;
 						}
 
-						if( roleBase.curActRole.checkIsSpecialSkillFlag( (int)CHARACTER_IDX.STRONG_NEGOTIATION ) == true )
+						if( roleBase.curActRole.checkIsSpecialSkillFlag( CHARACTER_IDX.STRONG_NEGOTIATION ) == true )
 						{							
 							SSkillDiscountInfo _discountInfo = new SSkillDiscountInfo();
 
@@ -124,39 +124,39 @@ public partial class gameScnLogic : MonoBehaviour
 				}
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 				break;
 
 			case "btnBuy_rebuild":
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 
 				m_uiPlControlWg.GetComponent<plCtrlWg>().showWidget( "buyEstate_wgR" , true , true );
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 
 				break;
 
 			case "btnBuy_upgrade":
 				// 關閉可購買選項BAR的顯示
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 
 				// 如果地上已經有建築物,就不會再秀出那個建議建築物的pattern,而是直接進行升級動作
 				roleBase.curActRole.curBlock.upgradeBuilding();
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
 
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 
 				break;
 
 			case "btnBuy_invest":
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 
 				roleBase.curActRole.curBlock.runInvest();
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 
 				break;
 
@@ -166,34 +166,34 @@ public partial class gameScnLogic : MonoBehaviour
 				// destroyed building counts as empty land.
 				if( !roleBase.curActRole.curBlock.buildingCtrlOnBlk )
 				{
-					showPopupMsg( true , "請問是否售出《空地》?" , (int)POPUP_MSG_MODE.TWO_BTN , onSellLand , onCancelSell );
+					showPopupMsg( true , "請問是否售出《空地》?" , POPUP_MSG_MODE.TWO_BTN , onSellLand , onCancelSell );
 				}
 				else
 				{
 					m_uiSellSelectWg.GetComponent<buildingSellSelectWg>().showWg( roleBase.curActRole.curBlock.buildingCtrlOnBlk , m_uiPlControlWg.GetComponent<plCtrlWg>().plCtrlType );
 				}
 
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
 					
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 
 				break;
 
 			case "btnEnd":
-				onControlUIVisible( (int)ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING , false );
 				
 				// A short delay lets the click sound and the bar hiding finish before the next
 				// role starts.
 				delaySetGameStep( GAME_STEP.NEXT_ROLE , 0.2f );
 
 				roleBase.curActRole.setRoleSaveData( "actStep" , "3" );
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
 				break;
 
 			case "btnSMapClose":
-				if( m_smallMap.GetComponent<smallMap>().smallMapType == (int)SMALL_MAP.MINI_MAP )
+				if( m_smallMap.GetComponent<smallMap>().smallMapType == SMALL_MAP.MINI_MAP )
 				{
 					NGUITools.SetActive( m_smallMap.GetComponent<smallMap>().frameSelect , false );
 					NGUITools.SetActive( m_smallMap , false );
@@ -206,7 +206,7 @@ public partial class gameScnLogic : MonoBehaviour
 						NGUITools.SetActive( m_uiPlControlWg.GetComponent<plCtrlWg>().getWidget( "actBeforeWg" ).transform.FindChild( "btnCancelCheck" ).gameObject , true );
 					}
 
-					globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
+					globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
 				}
 				break;
 
@@ -241,7 +241,7 @@ public partial class gameScnLogic : MonoBehaviour
 		if( m_comboEffectList.Count > 0 )
 		{
 			// 效果文字有兩種, number 的和非number的
-			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP )
+			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP )
 			{
 				m_nextStepAfterZoomInOut = GAME_STEP.COMBOEFFECT_WORD;
 			}
@@ -279,7 +279,7 @@ public partial class gameScnLogic : MonoBehaviour
 		if( m_comboEffectList.Count > 0 )
 		{
 			// 效果文字有兩種, number 的和非number的
-			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP )
+			if( (m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP )
 			{
 				delaySetGameStep( GAME_STEP.COMBOEFFECT_WORD , delayTimer );
 			}
@@ -307,7 +307,7 @@ public partial class gameScnLogic : MonoBehaviour
 			case "monthWg":
 				// Only the month summary asks for confirmation; the week summary ends with no
 				// further step.
-				showOKBtn( true , (int)POPUP_MSG_MODE.TWO_BTN );
+				showOKBtn( true , POPUP_MSG_MODE.TWO_BTN );
 				break;
 		}
 	}
@@ -319,7 +319,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 		// Every card in hand is put back to its unselected in-hand state, and in teaching mode its
 		// collider is left as it was.
-		card.cameHandCards.depth = (uint)CARD_DEPTH.INHAND;		
+		card.cameHandCards.depth = CARD_DEPTH.INHAND;		
 		
 		foreach( GameObject _cardObj in m_cardsInRoleHand[0] )
 		{
@@ -371,21 +371,21 @@ public partial class gameScnLogic : MonoBehaviour
 			case "btnUse":
 				// For KAFUKA the skill is refused while a move-blocking trick effect is active,
 				// and the widget closes without spending any points.
-				if( globalObject.Instance.leadingRole.selCharacterInfo.idx == (int)CHARACTER_IDX.KAFUKA )
+				if( globalObject.Instance.leadingRole.selCharacterInfo.idx == CHARACTER_IDX.KAFUKA )
 				{
-					if( globalObject.Instance.leadingRole.trickEffects.ContainsKey( (int)TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE ) )
+					if( globalObject.Instance.leadingRole.trickEffects.ContainsKey( TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE ) )
 					{
 						globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText( "強力黏膠效果作用中，無法使用此技能" , 1.6f );
-						globalObject.Instance.playSnd( (int)GAME_SOUND.CANT_DO );
+						globalObject.Instance.playSnd( GAME_SOUND.CANT_DO );
 						
 						hideSpecialskillUseWg();
 						
 						return;
 					}
-					else if( globalObject.Instance.leadingRole.trickEffects.ContainsKey( (int)TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY ) )
+					else if( globalObject.Instance.leadingRole.trickEffects.ContainsKey( TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY ) )
 					{
 						globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText( "捕獸夾效果作用中，無法使用此技能" , 1.6f );
-						globalObject.Instance.playSnd( (int)GAME_SOUND.CANT_DO );
+						globalObject.Instance.playSnd( GAME_SOUND.CANT_DO );
 						
 						hideSpecialskillUseWg();
 						
@@ -393,7 +393,7 @@ public partial class gameScnLogic : MonoBehaviour
 					}
 				}
 
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 
 				NGUITools.SetActive( m_specialskillUseWg , false );
 				NGUITools.SetActive( m_popUpAlphaBG , false );
@@ -417,7 +417,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 			case "btnCancel":
 
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
 				hideSpecialskillUseWg();
 				break;
 
@@ -434,7 +434,7 @@ public partial class gameScnLogic : MonoBehaviour
 		switch( btn.name )
 		{
 			case "btnOK":
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CLICK );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 
 				// The callback runs before the popup is hidden, so a callback that opens a new
 				// popup will have that popup closed straight away.
@@ -447,7 +447,7 @@ public partial class gameScnLogic : MonoBehaviour
 				break;
 
 			case "btnCancel":
-				globalObject.Instance.playSnd( (int)GAME_SOUND.BTN_CANCEL );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
 
 				if( m_delegateFuncAfterCancel != null )
 				{
@@ -471,17 +471,17 @@ public partial class gameScnLogic : MonoBehaviour
 		{
 			m_popupMsgWg.transform.FindChild( "msg" ).GetComponent<UILabel>().text = msgText;
 
-			if( btnType == (int)POPUP_MSG_MODE.ONE_BTN )
+			if( btnType == POPUP_MSG_MODE.ONE_BTN )
 			{
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp1" ).gameObject , true );
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp2" ).gameObject , false );
 			}
-			else if( btnType == (int)POPUP_MSG_MODE.TWO_BTN )
+			else if( btnType == POPUP_MSG_MODE.TWO_BTN )
 			{
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp1" ).gameObject , false );
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp2" ).gameObject , true );
 			}
-			else if( btnType == (int)POPUP_MSG_MODE.NO_BTN )
+			else if( btnType == POPUP_MSG_MODE.NO_BTN )
 			{
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp1" ).gameObject , false );
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp2" ).gameObject , false );
@@ -490,12 +490,12 @@ public partial class gameScnLogic : MonoBehaviour
 				// through the stored timer.
 				m_popupMsgDisappearTimer = Time.time + 1f;
 			}
-			else if( btnType == (int)POPUP_MSG_MODE.DELAY_OK )
+			else if( btnType == POPUP_MSG_MODE.DELAY_OK )
 			{
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp1" ).gameObject , false );
 				NGUITools.SetActive( m_popupMsgWg.transform.FindChild( "btnGrp2" ).gameObject , false );
 
-				showOKBtn( true , (int)POPUP_MSG_MODE.ONE_BTN );
+				showOKBtn( true , POPUP_MSG_MODE.ONE_BTN );
 			}
 
 			// Callbacks are replaced only when the popup is shown, so hiding it keeps the previous
@@ -555,7 +555,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 		roleBase.curActRole.canSelect2AtkCards = false;
 
-		removeBuffIcon( roleBase.curActRole , ICON_TYPE.TRICK , (int)TRICK_EFFECT_TYPE.GIRLS_HAS_DIFFERENT_ROLL_DICE );
+		removeBuffIcon( roleBase.curActRole , ICON_TYPE.TRICK , TRICK_EFFECT_TYPE.GIRLS_HAS_DIFFERENT_ROLL_DICE );
 
 		if( roleBase.curActRole == globalObject.Instance.leadingRole 	)
 		{
@@ -565,7 +565,7 @@ public partial class gameScnLogic : MonoBehaviour
 			// point at turn start.
 			foreach( int potentialIdx in roleBase.curActRole.selCharacterInfo.potentialList )
 			{
-				if( potentialIdx == (int)CHARACTER_POTENTIAL.INTIMIDATION )
+				if( potentialIdx == CHARACTER_POTENTIAL.INTIMIDATION )
 				{
 					_sameSkillCnts++;
 				}
@@ -590,23 +590,23 @@ public partial class gameScnLogic : MonoBehaviour
 
 			// Random.Range on ints leaves out its upper bound, so MAX is never drawn and the same
 			// holds for each amount range below.
-			int _award_type = Random.Range( (int)DESTINY_METEOR_AWARD.CASH , (int)DESTINY_METEOR_AWARD.MAX );
+			int _award_type = Random.Range( DESTINY_METEOR_AWARD.CASH , DESTINY_METEOR_AWARD.MAX );
 
 			int _award_cnts = 0;
 
 			switch( _award_type )
 			{
-				case (int)DESTINY_METEOR_AWARD.CASH:
-					_award_cnts = Random.Range( (int)DESTINY_METEOR_RD_CASH.MIN , (int)DESTINY_METEOR_RD_CASH.MAX );
+				case DESTINY_METEOR_AWARD.CASH:
+					_award_cnts = Random.Range( DESTINY_METEOR_RD_CASH.MIN , DESTINY_METEOR_RD_CASH.MAX );
 					roleCashAdd( roleBase.curActRole , _award_cnts );
 					delaySetGameStep( GAME_STEP.RUN_ROLE_ROUND , 1.6f );
 
 					m_situationTips.setAndShowTipText( "幸運的流星加持，獲得{0}資金" , _award_cnts.ToString() , 1.7f );
 					break;
 				
-				case (int)DESTINY_METEOR_AWARD.SKILL_POINT:
+				case DESTINY_METEOR_AWARD.SKILL_POINT:
 					
-					_award_cnts = Random.Range( (int)DESTINY_METEOR_RD_SKILL.MIN , (int)DESTINY_METEOR_RD_SKILL.MAX );
+					_award_cnts = Random.Range( DESTINY_METEOR_RD_SKILL.MIN , DESTINY_METEOR_RD_SKILL.MAX );
 
 					roleSkillAdd( roleBase.curActRole , _award_cnts );
 					delaySetGameStep( GAME_STEP.RUN_ROLE_ROUND , 1.6f );
@@ -614,9 +614,9 @@ public partial class gameScnLogic : MonoBehaviour
 					m_situationTips.setAndShowTipText( "幸運的流星加持，獲得{0}技術點" , _award_cnts.ToString() , 1.7f );
 					break;
 				
-				case (int)DESTINY_METEOR_AWARD.TRICK_CARD:
+				case DESTINY_METEOR_AWARD.TRICK_CARD:
 					
-					_award_cnts = Random.Range( (int)DESTINY_METEOR_RD_CARD.MIN , (int)DESTINY_METEOR_RD_CARD.MAX );
+					_award_cnts = Random.Range( DESTINY_METEOR_RD_CARD.MIN , DESTINY_METEOR_RD_CARD.MAX );
 					// The card reward sets no next step here, unlike the cash and skill rewards.
 					randomGetCard( roleBase.curActRole , _award_cnts , TRICK_CARD_TYPE.NONE , 0 );
 					m_situationTips.setAndShowTipText( "幸運的流星加持，獲得一張卡片" , 1.7f );
@@ -627,15 +627,15 @@ public partial class gameScnLogic : MonoBehaviour
 					break;
 			}
 
-			globalObject.Instance.playSnd( (int)GAME_SOUND.METEOR );
+			globalObject.Instance.playSnd( GAME_SOUND.METEOR );
 
-			globalObject.Instance.mainGameLogic.removeBuffIcon( roleBase.curActRole , ICON_TYPE.DESTINY , (int)DESTINY_TYPE.METEOR );
+			globalObject.Instance.mainGameLogic.removeBuffIcon( roleBase.curActRole , ICON_TYPE.DESTINY , DESTINY_TYPE.METEOR );
 		}
 		else if( roleBase.curActRole.isKidnapped == true )
 		{
 			roleBase.curActRole.setActStep( ROLE_ACT_STEP.ROLE_KIDNAPPED_BACK );
 
-			globalObject.Instance.mainGameLogic.removeBuffIcon( roleBase.curActRole , ICON_TYPE.DESTINY , (int)DESTINY_TYPE.MATCH_STICK_MAN );
+			globalObject.Instance.mainGameLogic.removeBuffIcon( roleBase.curActRole , ICON_TYPE.DESTINY , DESTINY_TYPE.MATCH_STICK_MAN );
 
 			// GAME_STEP_MAX parks the step loop while the kidnapped role's own action step takes
 			// over.
@@ -717,7 +717,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 				hidesystemMenuWg( false );
 				
-				if( roleBase.curActRole.checkIsSpecialSkillOn( (int)CHARACTER_IDX.HUMAN_LIGHT ) )
+				if( roleBase.curActRole.checkIsSpecialSkillOn( CHARACTER_IDX.HUMAN_LIGHT ) )
 				{
 					// A count of 3 on the rethrow widget is treated as a first prompt in this
 					// turn; any other count means a rethrow has already been used, and only the
@@ -768,8 +768,8 @@ public partial class gameScnLogic : MonoBehaviour
 		// 骰子相關倍率的卡片效果是在每次準備要擲骰子之前都會計算,但會有連續擲骰子的狀況,這樣效果來擲第二次骰子時就不能再套用
 		// 所以在要擲骰之前先檢查 m_rolesExtraDiceRtRealUse 的值,沒有值(第一次擲骰子)的時候才計算,有值的時候以該值設定角色的骰子倍率
 		// 在這邊將骰子倍率的buff icon 移除,如果沒有任何自然產生的骰子倍率buff就再開始準備要移動時會重新計算
-		removeBuffIcon( roleBase.curActRole , ICON_TYPE.TRICK , (int)TRICK_EFFECT_TYPE.ROLE_ROLL_DICE_X2 );
-		removeBuffIcon( roleBase.curActRole , ICON_TYPE.TRICK , (int)TRICK_EFFECT_TYPE.ROLE_ROLL_DICE_WITH_DEBUFF );	
+		removeBuffIcon( roleBase.curActRole , ICON_TYPE.TRICK , TRICK_EFFECT_TYPE.ROLE_ROLL_DICE_X2 );
+		removeBuffIcon( roleBase.curActRole , ICON_TYPE.TRICK , TRICK_EFFECT_TYPE.ROLE_ROLL_DICE_WITH_DEBUFF );	
 		
 		// 擲骰子相關的卡片一旦擲骰子後使用掉了要立刻移除他被使用過的印記
 		m_uiGameInfoWg.GetComponent<gameInfoWg>().showCardUseBarred( roleBase.curActRole.order , TRICK_CARD_TYPE.TYPE_MAX , false );
@@ -874,9 +874,9 @@ public partial class gameScnLogic : MonoBehaviour
 
 		if( role.curBlock.GetComponent<tileBlock>().blockType == BLOCK_TYPE.BT_NORMAL )
 		{
-			globalObject.Instance.playSnd( (int)GAME_SOUND.POPULAR_ADD );
+			globalObject.Instance.playSnd( GAME_SOUND.POPULAR_ADD );
 			
-			role.curBlock.addPopular( (int)PART_INFO_POPULAR_ADD.BY_SELF_MOVE );
+			role.curBlock.addPopular( PART_INFO_POPULAR_ADD.BY_SELF_MOVE );
 
 			if( role == globalObject.Instance.leadingRole )
 			{
@@ -886,12 +886,12 @@ public partial class gameScnLogic : MonoBehaviour
 
 				foreach( int potentialIdx in role.selCharacterInfo.potentialList )
 				{
-					if( potentialIdx == (int)CHARACTER_POTENTIAL.STRAIGHT_FORWARD )
+					if( potentialIdx == CHARACTER_POTENTIAL.STRAIGHT_FORWARD )
 					{
 						_diff += 3;
 					}
 
-					if( potentialIdx == (int)CHARACTER_POTENTIAL.EAGER_TO_LEARN )
+					if( potentialIdx == CHARACTER_POTENTIAL.EAGER_TO_LEARN )
 					{
 						_diff -= 3;
 					}
@@ -911,12 +911,12 @@ public partial class gameScnLogic : MonoBehaviour
 		{
 			card _cardOn = role.curBlock.cardOn.GetComponent<card>();
 
-			globalObject.Instance.playSnd( (int)GAME_SOUND.CARD_TAKE_UP );
+			globalObject.Instance.playSnd( GAME_SOUND.CARD_TAKE_UP );
 			
 			if( _cardOn.type == CARD_TYPE.DESTINY )
 			{
 				// 「一張壞卡」的卡片效果,拿到命運卡也是拿到壞命運卡
-				if( role.trickEffects.ContainsKey( (int)TRICK_EFFECT_TYPE.GET_DESTINY_BAD ) )
+				if( role.trickEffects.ContainsKey( TRICK_EFFECT_TYPE.GET_DESTINY_BAD ) )
 				{
 					m_destinyLogic.curDestinyCard = m_destinyLogic.takeOneBadDestinyCard();
 				}

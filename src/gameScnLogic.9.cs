@@ -125,7 +125,7 @@ public partial class gameScnLogic : MonoBehaviour
                 m_teachStep = value;
                 // The prompt index is ST_MOVE offset by the step, so teach prompts must sit in
                 // consecutive order after ST_MOVE in teachInfos.
-                m_roleSpeakWg.GetComponent<roleSpeakWg>().setSpeakInfoListIdxArr(speakInfoList.teachInfos, new int []{(int)SPEECH_TEACH.ST_MOVE + m_teachStep});
+                m_roleSpeakWg.GetComponent<roleSpeakWg>().setSpeakInfoListIdxArr(speakInfoList.teachInfos, new int []{SPEECH_TEACH.ST_MOVE + m_teachStep});
                 m_roleSpeakWg.GetComponent<roleSpeakWg>().begin();
             }
         }
