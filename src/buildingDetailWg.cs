@@ -118,7 +118,7 @@ public class buildingDetailWg : MonoBehaviour
 			m_showDescTimer	= 0;
 			if( globalObject.Instance.mainGameLogic != null )
 			{
-				globalObject.Instance.mainGameLogic.showCardDesc(true,m_curTitle,m_curDesc,(int)STR_POS.CENTER,m_curLeftRnds);
+				globalObject.Instance.mainGameLogic.showCardDesc(true,m_curTitle,m_curDesc,STR_POS.CENTER,m_curLeftRnds);
 			}
 		}
 	}
@@ -191,7 +191,7 @@ public class buildingDetailWg : MonoBehaviour
 		switch(btn.name)
 		{
 		case "btnCancel":
-			globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
+			globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
 			// When game logic exists it owns closing the panel so its own state stays consistent;
 			// otherwise the panel hides itself and the preview.
 			if( globalObject.Instance.mainGameLogic != null )

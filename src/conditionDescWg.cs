@@ -58,7 +58,7 @@ public class conditionDescWg : MonoBehaviour
 		switch (btn.name)
 		{
 		case "btnClose":
-			globalObject.Instance.playSnd((int)globalSounds.e_sndOpClose,
+			globalObject.Instance.playSnd(globalSounds.e_sndOpClose,
 				0.0f);
 			NGUITools.SetActive(gameObject, false);
 			// The teaching step advances only when this panel is closed while the step is 29.

@@ -45,7 +45,7 @@ public class exitGameWg : MonoBehaviour
 		switch (btn.name)
 		{
 		case "btnOK":
-			globalObject.Instance.playSnd((int)globalSounds.e_sndOpClick,
+			globalObject.Instance.playSnd(globalSounds.e_sndOpClick,
 				0.0f);
 			// Type 0 leaves stage mode. It clears this stage's star count and in-game
 			// achievements, then reloads through the loading scene into the lobby. Music is
@@ -70,7 +70,7 @@ public class exitGameWg : MonoBehaviour
 				Application.Quit();
 			break;
 		case "btnCancel":
-			globalObject.Instance.playSnd((int)globalSounds.e_sndOpClose,
+			globalObject.Instance.playSnd(globalSounds.e_sndOpClose,
 				0.0f);
 			NGUITools.SetActive(gameObject, false);
 			break;

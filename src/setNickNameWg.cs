@@ -70,7 +70,7 @@ public class setNickNameWg : MonoBehaviour {
                 }
                 break;
             case "btnClose":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 NGUITools.SetActive(gameObject, false);
                 break;
         }

@@ -162,7 +162,7 @@ public class shopItem : MonoBehaviour {
         switch (go.name)
         {
             case "btnOK":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BUY);
+                globalObject.Instance.playSnd(GAME_SOUND.BUY);
                 //buy
                 if (m_curCurrencyType == CURRENCY_TYPE.PEARL)
                 {
@@ -239,7 +239,7 @@ public class shopItem : MonoBehaviour {
                 this.m_delayShowAniTimer = Time.time + 0.8f;
                 break;
             case "btnCancel":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 NGUITools.SetActive(m_shopConfirmWg, false);
                 break;
         }
@@ -257,12 +257,12 @@ public class shopItem : MonoBehaviour {
         switch (go.name)
         {
             case "btnBuyPearl":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CLICK);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 globalObject.Instance.mainLobbyLogic.showIAPWidget();
                 NGUITools.SetActive(m_shopConfirmWg, false);
                 break;
             case "btnCancel":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 NGUITools.SetActive(m_shopConfirmWg, false);
                 break;
         }
@@ -293,7 +293,7 @@ public class shopItem : MonoBehaviour {
             return;
         }
 
-        globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
         NGUITools.SetActive(m_shopConfirmWg, false);
     }
 
@@ -320,7 +320,7 @@ public class shopItem : MonoBehaviour {
         }
 
         m_curCurrencyType = CURRENCY_TYPE.PEARL;
-        globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CLICK);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
         showShopConfirmWg(this.Id);
 
         //teach
@@ -348,7 +348,7 @@ public class shopItem : MonoBehaviour {
         }
 
         m_curCurrencyType = CURRENCY_TYPE.MEDAL;
-        globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CLICK);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
         showShopConfirmWg(this.Id);
     }
 

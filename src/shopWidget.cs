@@ -233,7 +233,7 @@ public class shopWidget : MonoBehaviour {
         {
             //Close
             case "btnClose":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CANCEL);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 NGUITools.SetActive(gameObject, false);
                 // Every item holds the same confirm widget, so this also closes any dialog left
                 // open.
@@ -243,7 +243,7 @@ public class shopWidget : MonoBehaviour {
                 }
                 break;
             case "btnIAPShop":
-                globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CLICK);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 globalObject.Instance.mainLobbyLogic.showIAPWidget();
                 break;
         }
@@ -252,7 +252,7 @@ public class shopWidget : MonoBehaviour {
     //tab button click sound
     void onTabBtnClick(GameObject btn)
     {
-        globalObject.Instance.playSnd((int)GAME_SOUND.BTN_CLICK);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
     }
     //tab change page
     public void changePage(int idx)

@@ -183,7 +183,7 @@ public class startPage : MonoBehaviour
 			m_mainStep = STEP.WAIT_LOADING;
 			m_delayTimer = Time.time +0.3f;
 
-			globalObject.Instance.playSnd ((int)GAME_SOUND.BTN_CLICK, 0);
+			globalObject.Instance.playSnd (GAME_SOUND.BTN_CLICK, 0);
 			break;
 
 		case "btnReset":

@@ -146,7 +146,7 @@ public class unlockItemWg : MonoBehaviour
 		m_isCheckNext = isCheckNext;
 		if (isIn)
 		{
-			globalObject.Instance.playSnd ((int)GAME_SOUND.GET_ITEM, 0);
+			globalObject.Instance.playSnd (GAME_SOUND.GET_ITEM, 0);
 			transform.localPosition = new Vector3 (1280, 0, 0);
 			gameObject.GetComponent <TweenPosition> ().from = transform.localPosition;
 			gameObject.GetComponent <TweenPosition> ().to [0] = 0;
