@@ -37,12 +37,12 @@ public class comboEffect : MonoBehaviour {
         if (m_curComboEffectObject != null)
         {
             //pickup bonus
-            if (m_curComboEffectObject.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
+            if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
             {
                 return;
             }
             //store stock/estate effect
-            if (m_curComboEffectObject.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
+            if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
             {
                 // m_effectPlayTimer is armed one second after a STORE effect starts and reset to 0
                 // after firing, so the burst effect plays once per combo.
@@ -84,7 +84,7 @@ public class comboEffect : MonoBehaviour {
     /// </summary>
     void onComboEffectPlayFinished(TweenAlpha twAlpha)
     {
-        if (m_curComboEffectObject.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
+        if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
         {
             // For the STORE type, tipString must not be null, since Length is read here.
             if (m_curComboEffectObject.tipString.Length > 0)
@@ -101,7 +101,7 @@ public class comboEffect : MonoBehaviour {
     {
         m_curComboEffectObject = curCEObj;
         string spriteName=string.Empty;
-        if (m_curComboEffectObject.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
+        if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
         {
             switch (m_curComboEffectObject.effectWordFlag)
             {
@@ -115,7 +115,7 @@ public class comboEffect : MonoBehaviour {
             }
             m_wordSmall.GetComponent<UISprite>().spriteName = spriteName;
         }
-        else if (m_curComboEffectObject.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
+        else if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
         {
             switch (m_curComboEffectObject.effectWordFlag)
             {
@@ -144,7 +144,7 @@ public class comboEffect : MonoBehaviour {
     {
         getCurComboType(curCEObj);
         NGUITools.SetActive(gameObject, true);
-        if (curCEObj.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
+        if (curCEObj.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
         {
             // Height is set to 0 after Reset so the word grows from nothing. The alpha callback is
             // re-registered on every play.
@@ -166,7 +166,7 @@ public class comboEffect : MonoBehaviour {
             m_light.GetComponent<TweenPosition>().Reset();
             m_light.GetComponent<TweenPosition>().PlayForward();
         }
-        else if (curCEObj.wordEffectType == (int)PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
+        else if (curCEObj.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
         {
             gameObject.GetComponent<TweenScale>().Reset();
             gameObject.GetComponent<TweenScale>().PlayForward();

@@ -155,7 +155,7 @@ public class negotiationWg : MonoBehaviour {
 		// doubling is applied again when the payment is made in runFadeout.
 		int payView=m_curPay;
 		if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+				TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 			payView*=2;
 			m_double.SetActive(true);
 		}else{
@@ -460,7 +460,7 @@ public class negotiationWg : MonoBehaviour {
 					payOut=m_spendAfterDiscount;
 				}
 				if(roleBase.curActRole.trickEffects.ContainsKey(
-						(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+						TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 					payOut*=2;
 				}
 				// The same amount is added to the seller and taken from the buyer, so the cash
@@ -503,7 +503,7 @@ public class negotiationWg : MonoBehaviour {
 		if(tile.buildingCtrlOnBlk==null){
 			payOut=tile.landCost;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
-					(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+					TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 				payOut*=2;
 			}
 			if(roleBase.curActRole.cash<payOut){
@@ -513,7 +513,7 @@ public class negotiationWg : MonoBehaviour {
 		}
 		payOut=(int)(tile.buildingCtrlOnBlk.info.cost[tile.buildingCtrlOnBlk.curLevel]*1.5f);
 		if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+				TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 			payOut*=2;
 		}
 		if(roleBase.curActRole.cash<payOut){
@@ -541,7 +541,7 @@ public class negotiationWg : MonoBehaviour {
 
 			int payView=curPayAdd;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+				TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 				payView*=2;
 				m_double.SetActive(true);
 			}else{

@@ -161,8 +161,8 @@ public class plCtrlWg : MonoBehaviour {
         globalObject.Instance.mainGameLogic.diceStopCnts = 0;        
         globalObject.Instance.mainGameLogic.SendMessage("onDiceStop", diceValue, SendMessageOptions.DontRequireReceiver);
         globalObject.Instance.mainGameLogic.SendMessage("runCardInOut", false, SendMessageOptions.DontRequireReceiver);
-        globalObject.Instance.mainGameLogic.onControlUIVisible((int)ACTION_BAR_POSITION.ROLE_ACT_AFTER, false);        
-        globalObject.Instance.mainGameLogic.onControlUIVisible((int)ACTION_BAR_POSITION.ROLE_ACT_BEFORE, false);  
+        globalObject.Instance.mainGameLogic.onControlUIVisible(ACTION_BAR_POSITION.ROLE_ACT_AFTER, false);        
+        globalObject.Instance.mainGameLogic.onControlUIVisible(ACTION_BAR_POSITION.ROLE_ACT_BEFORE, false);  
         NGUITools.SetActive(m_uiPlControls["actBeforeWg"], false);
     }
 
@@ -220,13 +220,13 @@ public class plCtrlWg : MonoBehaviour {
                 {
                     switch (globalObject.Instance.mainGameLogic.teachStep)
                     {                        
-                        case (int)TEACH_UI_CTRL.TURN_ON_PLAYER_SKILL:
-                        case (int)TEACH_UI_CTRL.TURN_ON_PLAYER_SKILL1:
-                        case (int)TEACH_UI_CTRL.CLICK_LEFT_THROW_BTN:
-                        case (int)TEACH_UI_CTRL.CLICK_BTN_THR_SMALL_CITY:
+                        case TEACH_UI_CTRL.TURN_ON_PLAYER_SKILL:
+                        case TEACH_UI_CTRL.TURN_ON_PLAYER_SKILL1:
+                        case TEACH_UI_CTRL.CLICK_LEFT_THROW_BTN:
+                        case TEACH_UI_CTRL.CLICK_BTN_THR_SMALL_CITY:
                             globalObject.Instance.mainGameLogic.attachteachArrowOn(m_uiPlControls["actThrowDiceWg"].transform.FindChild("btnThrowDice1").gameObject);
                             break;                        
-                        case (int)TEACH_UI_CTRL.CLICK_BTN_SPECTRL2:
+                        case TEACH_UI_CTRL.CLICK_BTN_SPECTRL2:
                             globalObject.Instance.mainGameLogic.attachteachArrowOn(null);
                             break; 
                     }

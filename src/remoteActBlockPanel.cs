@@ -94,19 +94,19 @@ public class remoteActBlockPanel : MonoBehaviour {
         NGUITools.SetActive(gameObject, isShow);
         if (isShow) {
             switch (iType) {
-                case (int)REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_CANTLOAD_REMOTE:
+                case REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_CANTLOAD_REMOTE:
                     NGUITools.SetActive(m_tip1, true);
                     NGUITools.SetActive(m_tip2, false);
                     NGUITools.SetActive(m_tip3, false);
                     NGUITools.SetActive(m_tip4, false);
                     break;
-                case (int)REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_REMOTE_DATA_ABNORMAL:
+                case REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_REMOTE_DATA_ABNORMAL:
                     NGUITools.SetActive(m_tip2, true);
                     NGUITools.SetActive(m_tip1, false);
                     NGUITools.SetActive(m_tip3, false);
                     NGUITools.SetActive(m_tip4, false);
                     break;
-                case (int)REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_EXECUTE_ERR:
+                case REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_EXECUTE_ERR:
                     NGUITools.SetActive(m_tip3, true);
                     NGUITools.SetActive(m_tip1, false);
                     NGUITools.SetActive(m_tip2, false);
@@ -115,7 +115,7 @@ public class remoteActBlockPanel : MonoBehaviour {
                     // a button.
                     m_autocloseDelayTimer = Time.time + 3.0f;
                     break;
-                case (int)REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_SESSION_DATA_ERR:
+                case REMOTE_FAIL_TYPE.REMOTE_FAIL_TYPE_SESSION_DATA_ERR:
                     NGUITools.SetActive(m_tip4, true);
                     NGUITools.SetActive(m_tip1, false);
                     NGUITools.SetActive(m_tip2, false);
