@@ -742,7 +742,7 @@ public class buildingCtrl : MonoBehaviour {
 					m_popularBuf = 100;
 				}
 				else {
-					m_popularBuf = (int)m_blockOn.popular;
+					m_popularBuf = m_blockOn.popular;
 				}
 				return (int)((float)(m_buildingInfo.cost[m_curLevel] * profitFinal) * m_blockOn.popular/10000.0f);
 			}

@@ -224,7 +224,7 @@ public class cardEquipTable : MonoBehaviour
         {
             // m_innerPage is -1 before the first changeInnerPage, so in that state no tab is shown
             // as selected.
-            if (i == (int)m_innerPage)
+            if (i == m_innerPage)
             {
                 m_tabBtns[i].GetComponent<UIToggle>().value = true;
             }

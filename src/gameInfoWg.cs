@@ -99,7 +99,7 @@ public class gameInfoWg : MonoBehaviour
         m_specialskillGoldFrm = m_roleFace[0].transform.FindChild("goldFrame").gameObject;
         globalObject.addUIEventListenerOnClick(m_specialskillGoldFrm, onSpecialSkillCast);
 
-        m_specialskillGoldFrm.GetComponent<UISprite>().atlas = globalObject.Instance.roleAtlas[(int)(characters.infos[globalObject.Instance.plSelRoleIdx].atlasIdx)];
+        m_specialskillGoldFrm.GetComponent<UISprite>().atlas = globalObject.Instance.roleAtlas[characters.infos[globalObject.Instance.plSelRoleIdx].atlasIdx];
         m_specialskillGoldFrm.GetComponent<UISprite>().spriteName = characters.infos[globalObject.Instance.plSelRoleIdx].skillFrmSprite;
 
         activePlayerSpecialSkill(false);
@@ -544,7 +544,7 @@ public class gameInfoWg : MonoBehaviour
     }
 
     public void setPlFace(int order, characterInfo cinfo) {
-        m_roleFace[order].GetComponent<UISprite>().atlas = globalObject.Instance.roleAtlas[(int)cinfo.atlasIdx];
+        m_roleFace[order].GetComponent<UISprite>().atlas = globalObject.Instance.roleAtlas[cinfo.atlasIdx];
         m_roleFace[order].GetComponent<UISprite>().spriteName = cinfo.faceSpriteName;
     }
 

@@ -735,7 +735,7 @@ public class mainLobby : MonoBehaviour
 				if(btn.GetComponent<BoxCollider>()!=null)
 					btn.GetComponent<BoxCollider>().enabled = true;
 
-				m_teachArrowOnBtn.GetComponent<teachBntArrow>().attachon(btn,((int)(btn.GetComponent<UISprite>().height)),true);
+				m_teachArrowOnBtn.GetComponent<teachBntArrow>().attachon(btn,btn.GetComponent<UISprite>().height,true);
 
 				NGUITools.SetActive(m_teachArrowOnBtn,true);
 			}

@@ -149,7 +149,7 @@ public class negotiationWg : MonoBehaviour {
 		// doubling. For example, cost 400 gives m_curPay 600 and m_eachAdd 75.
 		m_curPay=(int)(m_curBdCtrl.info.cost[m_curBdCtrl.curLevel]*1.5f);
 
-		m_eachAdd=(int)(m_curPay/8);
+		m_eachAdd=m_curPay/8;
 		m_eachAddLab.text="+"+m_eachAdd.ToString();
 		// Only the shown figure is doubled for PURCHODBL. m_curPay stays undoubled, and the
 		// doubling is applied again when the payment is made in runFadeout.
@@ -537,7 +537,7 @@ public class negotiationWg : MonoBehaviour {
 			payNeed*=2;
 		}
 		if(roleBase.curActRole.cash>payNeed){
-			m_eachAdd=(int)(curPayAdd/8);
+			m_eachAdd=curPayAdd/8;
 
 			int payView=curPayAdd;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
@@ -550,7 +550,7 @@ public class negotiationWg : MonoBehaviour {
 			m_pay.text=payView.ToString();
 			m_eachAddLab.text="+"+m_eachAdd.ToString();
 
-			int nextPay=curPayAdd+(int)(curPayAdd/8);
+			int nextPay=curPayAdd+curPayAdd/8;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
 				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 				nextPay*=2;

@@ -155,7 +155,7 @@ public class roleSpeakWg : MonoBehaviour {
             case MAIN_STEP.WAIT_FINISH:
                 NGUITools.SetActive(gameObject, false);
                 if (onSpeakFinish != null) {
-                    onSpeakFinish((int)(m_speakInfoListIdxArr[m_curSpeakIdx]));
+                    onSpeakFinish(m_speakInfoListIdxArr[m_curSpeakIdx]);
                 }
                 break;
         }
