@@ -704,7 +704,7 @@ public partial class gameScnLogic : MonoBehaviour
 				}
 
 				// 骰子結果乘以角色的骰子倍數
-				m_diceTotalPt = (uint)( (float)m_diceTotalPt * roleBase.curActRole.specDiceMutiple );
+				m_diceTotalPt = (uint)( m_diceTotalPt * roleBase.curActRole.specDiceMutiple );
 				// 一定要走，所以骰子結果如果未滿1則改為1
 				if( roleBase.curActRole.specDiceMutiple < 1 && m_diceTotalPt < 1 )
 				{

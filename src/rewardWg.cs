@@ -272,9 +272,9 @@ public class rewardWg : MonoBehaviour {
 			if(m_expShow != m_expTarget){
 				globalObject.Instance.playSnd(7, 0);
 				if((long)m_expTarget - m_expShow > 20){
-					m_expShow = (int)Mathf.MoveTowards((float)m_expShow, (float)m_expTarget, (m_expTarget - m_expShow)/4);
+					m_expShow = (int)Mathf.MoveTowards(m_expShow, m_expTarget, (m_expTarget - m_expShow)/4);
 				}else{
-					m_expShow = (int)Mathf.MoveTowards((float)m_expShow, (float)m_expTarget, 1);
+					m_expShow = (int)Mathf.MoveTowards(m_expShow, m_expTarget, 1);
 				}
 				if(m_expShow == m_expTarget){
 					m_subStep++;

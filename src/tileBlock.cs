@@ -2642,7 +2642,7 @@ public class tileBlock : MonoBehaviour {
 				// Below 100 the price still rises, by half the shortfall rounded toward zero:
 				// popularity 51 gives CeilToInt(-49 / 2f) = -24, so landPriceBase + 24. Popularity
 				// 100 sits exactly at landPriceBase.
-				m_landCost = buildingInfo.landPriceBase - Mathf.CeilToInt( ((float)m_popular - 100f) / 2f);
+				m_landCost = buildingInfo.landPriceBase - Mathf.CeilToInt( (m_popular - 100f) / 2f);
 			}
 
 			if( m_textPopular)

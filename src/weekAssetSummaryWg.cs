@@ -371,7 +371,7 @@ public class weekAssetSummaryWg : MonoBehaviour
         // Only reached after lights were added, so Count is at least 1 here. The big orb grows
         // from half to full size and fades in, e.g. 2 hits of 4 give a scale of 0.75 and an alpha
         // of 0.5.
-        float percent = (float)m_hitCnts / (float)m_allLightBallList.Count;
+        float percent = (float)m_hitCnts / m_allLightBallList.Count;
 
         /// big circle effect
         m_bigLightBallContainer.transform.localScale = new Vector3(0.5f + 0.5f * percent, 0.5f + 0.5f * percent, 0.5f + 0.5f * percent);
