@@ -1070,7 +1070,7 @@ public class roleEnemy : roleBase
 		}
 		int iComboStreet = m_curBlock.atStreet;
 
-		List<tileBlock> curStreetBlks = (List<tileBlock>)tileBlock.streetsContainer[iComboStreet];
+		List<tileBlock> curStreetBlks = tileBlock.streetsContainer[iComboStreet];
 		int score = 0;
 		// +50 when the role has exactly 7 of this type without a monopoly and no building of this
 		// modal yet.

@@ -317,7 +317,7 @@ public class card : MonoBehaviour
                     transform.Rotate(Vector3.down * Random.Range(1, 359));
                     break;
                 case CARD_ST.INHAND_SMALL:
-                    m_surfaceTrans.GetComponent<Renderer>().material.SetColor("_Color", new Color32(146, 146, 146, (byte)255));
+                    m_surfaceTrans.GetComponent<Renderer>().material.SetColor("_Color", new Color32(146, 146, 146, 255));
                     
                     // The small-hand position is saved when a card goes from small to big and
                     // restored when it goes back, so each hand card returns to its own place.
@@ -522,7 +522,7 @@ public class card : MonoBehaviour
             else
             {
                 //原始色
-                m_surfaceTrans.GetComponent<Renderer>().material.SetColor("_Color", new Color32(146, 146, 146, (byte)255));
+                m_surfaceTrans.GetComponent<Renderer>().material.SetColor("_Color", new Color32(146, 146, 146, 255));
             }
         }
 
@@ -546,7 +546,7 @@ public class card : MonoBehaviour
             else
             {
                 //原始色
-                m_surfaceTrans.GetComponent<Renderer>().material.SetColor("_Color", new Color32(146, 146, 146, (byte)255));
+                m_surfaceTrans.GetComponent<Renderer>().material.SetColor("_Color", new Color32(146, 146, 146, 255));
             }
         }
     }

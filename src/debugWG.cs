@@ -16,7 +16,7 @@ public class debugWG : MonoBehaviour {
 	void Start () {
 		// Later instances keep the existing binding. If the bound object is destroyed, Unity's
 		// null check fails and the next Start rebinds.
-		if ((bool)!m_debugInfo){
+		if (!m_debugInfo){
 			m_debugInfo = transform.FindChild("labDebug").gameObject;
 			m_debugLabel = transform.FindChild("labDebug").FindChild("Label").GetComponent<UITextList>();
 		}
