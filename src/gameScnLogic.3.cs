@@ -142,7 +142,7 @@ public partial class gameScnLogic : MonoBehaviour
                     tmpUser.onStart();
                     globalObject.Instance.leadingRole = tmpUser;
                     tmpUser.onControlUIVisible = onControlUIVisible;
-                    m_rolesArr.Add(tmpUser as roleBase);
+                    m_rolesArr.Add(tmpUser);
                 }
             }
             
@@ -151,7 +151,7 @@ public partial class gameScnLogic : MonoBehaviour
                 if (t.name.IndexOf("enemy") != -1)
                 {
                     t.GetComponent<roleEnemy>().onStart();
-                    m_rolesArr.Add(t.GetComponent<roleEnemy>() as roleBase);
+                    m_rolesArr.Add(t.GetComponent<roleEnemy>());
                 }
                 else if (t.name.IndexOf("character") != -1)
                 {
@@ -160,7 +160,7 @@ public partial class gameScnLogic : MonoBehaviour
                         MonoBehaviour.Destroy(t.GetComponent<roleUser>());
                     }
                     t.GetComponent<roleEnemy>().onStart();
-                    m_rolesArr.Add(t.GetComponent<roleEnemy>() as roleBase);
+                    m_rolesArr.Add(t.GetComponent<roleEnemy>());
                 }
             }
 			

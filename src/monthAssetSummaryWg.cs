@@ -224,7 +224,7 @@ public class monthAssetSummaryWg : MonoBehaviour {
 	
 	void	onSortBtnClick( GameObject btn ){
 
-		switch( (btn as GameObject).name ){
+		switch( btn.name ){
 
 			case "btnSortBuilding":
 				if( m_sortType == ASSETITEM_SORTTYPE.SORT_BY_BUILDING_UD

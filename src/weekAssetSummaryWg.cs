@@ -64,14 +64,14 @@ public class weekAssetSummaryWg : MonoBehaviour
 
     public void initWg()
     {
-        m_lightBallTmp = transform.FindChild("lightBallTmp").gameObject as GameObject;
-        m_hudTextTmp = transform.FindChild("hudTextTmp").gameObject as GameObject;
-        m_numBG = transform.FindChild("numBG").gameObject as GameObject;
-        m_numGrid = m_numBG.transform.FindChild("finalNumGrid").gameObject as GameObject;
-        m_plusImg = m_numGrid.transform.FindChild("add").gameObject as GameObject;
+        m_lightBallTmp = transform.FindChild("lightBallTmp").gameObject;
+        m_hudTextTmp = transform.FindChild("hudTextTmp").gameObject;
+        m_numBG = transform.FindChild("numBG").gameObject;
+        m_numGrid = m_numBG.transform.FindChild("finalNumGrid").gameObject;
+        m_plusImg = m_numGrid.transform.FindChild("add").gameObject;
 
-        m_bigLightBallContainer = transform.FindChild("bigLightBallContainer").gameObject as GameObject;
-        m_bigLightBall = transform.FindChild("bigLightBallContainer/bigLightBall").gameObject as GameObject;
+        m_bigLightBallContainer = transform.FindChild("bigLightBallContainer").gameObject;
+        m_bigLightBall = transform.FindChild("bigLightBallContainer/bigLightBall").gameObject;
 
         // The tweens report back by method name, so renaming onBigLightBallMoveFinish or
         // onNumScaleFinish breaks them silently.
@@ -85,7 +85,7 @@ public class weekAssetSummaryWg : MonoBehaviour
         // sprite.
         m_numImg = new GameObject[5];
         for (int i = 0; i < m_numImg.Length; ++i) {
-            m_numImg[i] = m_numGrid.transform.FindChild("num" + (i + 1).ToString() ).gameObject as GameObject;
+            m_numImg[i] = m_numGrid.transform.FindChild("num" + (i + 1).ToString() ).gameObject;
         }
 
         NGUITools.SetActive(m_numBG, false);
