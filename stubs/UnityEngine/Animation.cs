@@ -24,7 +24,7 @@ namespace UnityEngine
         // Notices the component being switched on (plays then) or off (stops).
         void Refresh()
         {
-            bool on = enabled && (Object)gameObject != null && gameObject.activeInHierarchy;
+            bool on = enabled && gameObject != null && gameObject.activeInHierarchy;
             if (on && !m_wasOn)
             {
                 m_playing = true;
@@ -104,7 +104,7 @@ namespace UnityEngine
         // Every particle system attached below this one (placeholders are not given new ones).
         void ForChildren(Action<ParticleSystem> act)
         {
-            if ((Object)gameObject != null) Below(transform, act);
+            if (gameObject != null) Below(transform, act);
         }
 
         static void Below(Transform parent, Action<ParticleSystem> act)

@@ -25,7 +25,7 @@ namespace UnityEngine
 
         public void PlayDelayed(float delay)
         {
-            if ((Object)clip == null)
+            if (clip == null)
             {
                 m_playing = false;
                 return;

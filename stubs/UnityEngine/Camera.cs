@@ -42,17 +42,17 @@ namespace UnityEngine
         {
             get
             {
-                s_cameras.RemoveAll(c => (Object)c == null);
+                s_cameras.RemoveAll(c => c == null);
                 foreach (Camera c in s_cameras)
                 {
                     GameObject go = c.gameObject;
-                    if ((Object)go == null || !c.enabled || !go.activeInHierarchy) continue;
+                    if (go == null || !c.enabled || !go.activeInHierarchy) continue;
                     if (go.name == "Main Camera" || go.name == "MainCamera") return c;
                 }
                 GameObject root = Engine.Find("Main Camera") ?? Engine.Find("MainCamera");
-                if ((Object)root == null) root = Engine.NewSceneRoot("Main Camera");
+                if (root == null) root = Engine.NewSceneRoot("Main Camera");
                 Camera cam = root.GetComponent<Camera>();
-                if ((Object)cam == null) cam = root.AddComponent<Camera>();
+                if (cam == null) cam = root.AddComponent<Camera>();
                 return cam.enabled && root.activeInHierarchy ? cam : null;
             }
         }

@@ -53,13 +53,13 @@ namespace UnityEngine
         {
             foreach (Rigidbody body in s_awake.ToArray())
             {
-                if ((Object)body == null || body.m_sleeping)
+                if (body == null || body.m_sleeping)
                 {
                     s_awake.RemoveAll(b => ReferenceEquals(b, body));
                     continue;
                 }
                 GameObject go = body.gameObject;
-                if ((Object)go == null || !go.activeInHierarchy) continue;
+                if (go == null || !go.activeInHierarchy) continue;
                 if (--body.m_framesLeft > 0) continue;
                 body.Settle();
                 body.Sleep();

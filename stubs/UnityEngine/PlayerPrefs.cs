@@ -30,9 +30,9 @@ namespace UnityEngine
             {
                 JsonObject root = JsonNode.Parse(File.ReadAllText(FilePath)) as JsonObject;
                 if (root == null) return;
-                Read(root, "ints", n => (object)n.GetValue<int>());
-                Read(root, "floats", n => (object)n.GetValue<float>());
-                Read(root, "strings", n => (object)n.GetValue<string>());
+                Read(root, "ints", n => n.GetValue<int>());
+                Read(root, "floats", n => n.GetValue<float>());
+                Read(root, "strings", n => n.GetValue<string>());
             }
             catch (System.Exception e) { Debug.LogError("PlayerPrefs file unreadable: " + e.Message); }
         }

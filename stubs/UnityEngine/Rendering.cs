@@ -10,7 +10,7 @@ namespace UnityEngine
         public static Shader Find(string name)
         {
             Shader shader;
-            if (!s_found.TryGetValue(name, out shader) || (Object)shader == null)
+            if (!s_found.TryGetValue(name, out shader) || shader == null)
             {
                 shader = new Shader();
                 shader.name = name;
@@ -95,7 +95,7 @@ namespace UnityEngine
         {
             get
             {
-                if ((Object)m_mesh == null)
+                if (m_mesh == null)
                 {
                     m_mesh = new Mesh();
                     m_mesh.name = gameObject != null ? gameObject.name : "Mesh";
@@ -154,7 +154,7 @@ namespace UnityEngine
             get
             {
                 Material m = sharedMaterial;
-                if ((Object)m == null) return null;
+                if (m == null) return null;
                 Material own = Own(m);
                 if (!ReferenceEquals(own, m)) sharedMaterial = own;
                 return own;
@@ -164,7 +164,7 @@ namespace UnityEngine
 
         Material Own(Material m)
         {
-            if ((Object)m == null || ReferenceEquals(m.owner, this)) return m;
+            if (m == null || ReferenceEquals(m.owner, this)) return m;
             Material copy = new Material(m);
             copy.name = m.name + " (Instance)";
             copy.owner = this;

@@ -225,7 +225,7 @@ namespace UnityEngine
             {
                 get
                 {
-                    if ((Object)m_image == null) m_image = new Texture2D();
+                    if (m_image == null) m_image = new Texture2D();
                     return m_image;
                 }
             }
