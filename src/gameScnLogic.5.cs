@@ -22,7 +22,7 @@ public partial class gameScnLogic : MonoBehaviour
                         }
                     }
                 }
-                globalObject.Instance.playSnd((int)GAME_SOUND.POPULAR_ADD, 0.0f);
+                globalObject.Instance.playSnd(GAME_SOUND.POPULAR_ADD, 0.0f);
                 m_delayTimer = Time.time + 2.0f;
                 m_subStep++;
             }
@@ -92,7 +92,7 @@ public partial class gameScnLogic : MonoBehaviour
             if (Time.time > m_delayTimer && Time.time > m_delayTimer)
             {
                 int idxDelay = 0;
-                globalObject.Instance.playSnd((int)GAME_SOUND.MOVECARD, 0.0f);
+                globalObject.Instance.playSnd(GAME_SOUND.MOVECARD, 0.0f);
                 foreach (GameObject go in m_initGetCards)
                 {
                     go.GetComponent<TweenPosition>().from = Vector3.zero;
@@ -161,8 +161,8 @@ public partial class gameScnLogic : MonoBehaviour
                 }
                 // These two characters start with four special dice and wait for a choice before
                 // acting.
-                if (roleBase.curActRole.selCharacterInfo.idx == (int)CHARACTER_IDX.EVIL_MOLEY || 
-                    roleBase.curActRole.selCharacterInfo.idx == (int)CHARACTER_IDX.EVIL_SELF)
+                if (roleBase.curActRole.selCharacterInfo.idx == CHARACTER_IDX.EVIL_MOLEY || 
+                    roleBase.curActRole.selCharacterInfo.idx == CHARACTER_IDX.EVIL_SELF)
                 {
                     roleBase.curActRole.specDiceCnts = 4;
                     roleBase.curActRole.setActStep(ROLE_ACT_STEP.ROLE_WAIT_SELECT_BEFORE);
@@ -196,7 +196,7 @@ public partial class gameScnLogic : MonoBehaviour
         {
             if (Time.time > m_delayTimer)
             {
-                globalObject.Instance.playSnd((int)GAME_SOUND.HITWALL, 0.0f);
+                globalObject.Instance.playSnd(GAME_SOUND.HITWALL, 0.0f);
                 m_initCardsPackage.GetComponent<TweenPosition>().from[2] = 0;
                 m_initCardsPackage.GetComponent<TweenPosition>().to[2] = 3;
                 m_initCardsPackage.GetComponent<TweenPosition>().delay = 0.3f;
@@ -236,7 +236,7 @@ public partial class gameScnLogic : MonoBehaviour
             if (Time.time > m_delayTimer)
             {
                 int idxDelay = 0;
-                globalObject.Instance.playSnd((int)GAME_SOUND.MOVECARD, 0.0f);
+                globalObject.Instance.playSnd(GAME_SOUND.MOVECARD, 0.0f);
                 foreach (GameObject go in m_initGetCards)
                 {
                     go.GetComponent<TweenPosition>().from = Vector3.zero;
@@ -262,7 +262,7 @@ public partial class gameScnLogic : MonoBehaviour
                 {
                     // Flip sounds are staggered 0.3 s apart per card: 0, 0.3 and 0.6 s for three
                     // cards.
-                    globalObject.Instance.playSnd((int)GAME_SOUND.FLIPTRICKCARD, idxDelay * 0.3f);
+                    globalObject.Instance.playSnd(GAME_SOUND.FLIPTRICKCARD, idxDelay * 0.3f);
                     go.GetComponent<TweenRotation>().enabled = true;
                     go.GetComponent<TweenRotation>().Reset();
                     go.GetComponent<TweenRotation>().PlayForward();
@@ -388,15 +388,15 @@ public partial class gameScnLogic : MonoBehaviour
                     case "gameStart_wg":
                         switch (globalObject.Instance.mapStageInfo.mapId)
                         {
-                            case (int)SELECTMAP_ID.BOSS_1004:
+                            case SELECTMAP_ID.BOSS_1004:
                                 (m_rolesArr[(int)ROLE_TYPE.AI1] as roleEnemy).runBossAIByTurn(0);
                                 setGameStep(GAME_STEP.GAME_STEP_MAX);
                                 break;
-                            case (int)SELECTMAP_ID.BOSS_1005:
+                            case SELECTMAP_ID.BOSS_1005:
                                 (m_rolesArr[(int)ROLE_TYPE.AI1] as roleEnemy).runBossAIByTurn(0);
                                 setGameStep(GAME_STEP.GAME_STEP_MAX);
                                 break;
-                            case (int)SELECTMAP_ID.BOSS_1006:
+                            case SELECTMAP_ID.BOSS_1006:
                                 (m_rolesArr[(int)ROLE_TYPE.AI1] as roleEnemy).runBossAIByTurn(0);
                                 setGameStep(GAME_STEP.GAME_STEP_MAX);
                                 break;
@@ -506,7 +506,7 @@ public partial class gameScnLogic : MonoBehaviour
                 if (m_trickCardLogic.curTrickCard.type == TRICK_CARD_TYPE.ATTACK)//卡牌作用于其他角色
                 {
                     m_trickCardLogic.curEffectRole.playCardEffectOn(0);
-                    globalObject.Instance.playSnd((int)GAME_SOUND.CARD_RUN, 0.0f);
+                    globalObject.Instance.playSnd(GAME_SOUND.CARD_RUN, 0.0f);
                 }
                 else if(m_trickCardLogic.curTrickCard.type == TRICK_CARD_TYPE.DEFENCE)
                 {
@@ -515,7 +515,7 @@ public partial class gameScnLogic : MonoBehaviour
                     if (m_trickCardLogic.curTrickCard.serNum == 3008 || m_trickCardLogic.curTrickCard.serNum == 3009)
                     {
                         m_trickCardLogic.curEffectRole.playCardEffectOn(0);
-                        globalObject.Instance.playSnd((int)GAME_SOUND.CARD_RUN, 0.0f);
+                        globalObject.Instance.playSnd(GAME_SOUND.CARD_RUN, 0.0f);
                     }
                 }
                 m_subStep++;
@@ -630,7 +630,7 @@ public partial class gameScnLogic : MonoBehaviour
                         {
                             // The next card to run after OK is forced to the rebuy card for the
                             // indemnified role that was found.
-                            m_trickCardIdxAfterOK = (int)TRICK_EFFECT_TYPE.SNO_REBUY;
+                            m_trickCardIdxAfterOK = TRICK_EFFECT_TYPE.SNO_REBUY;
                             m_roleWhoUseCard.cameraFocusOn();
                             useDefenceCard();
                         }
@@ -674,7 +674,7 @@ public partial class gameScnLogic : MonoBehaviour
                     if (role.isIndemnity)
                     {
                         m_trickCardLogic.curEffectRole = role;
-                        m_trickCardIdxAfterOK = (int)TRICK_EFFECT_TYPE.SNO_REBUY;
+                        m_trickCardIdxAfterOK = TRICK_EFFECT_TYPE.SNO_REBUY;
                         m_roleWhoUseCard = role;
                         m_roleWhoUseCard.cameraFocusOn();
                         useDefenceCard();
@@ -754,7 +754,7 @@ public partial class gameScnLogic : MonoBehaviour
                 if (m_trickCardLogic.curTrickCard.serNum != 3001 && m_trickCardLogic.curTrickCard.serNum != 3010)//重地抵消特殊处理
                 {
                     m_roleWhoUseCard.playCardEffectOn(1);
-                    globalObject.Instance.playSnd((int)GAME_SOUND.CARD_USESPECCARD, 0.0f);
+                    globalObject.Instance.playSnd(GAME_SOUND.CARD_USESPECCARD, 0.0f);
                 }
                 m_cardBig.GetComponent<TweenPosition>().delay = 0.4f;
                 m_delayTimer = Time.time + 0.7f;
@@ -791,21 +791,21 @@ public partial class gameScnLogic : MonoBehaviour
                 }
                 // The checks use ==, so each achievement fires once, at the exact moment its count
                 // reaches the goal.
-                if (m_eachTypeCardsUseCnts[0] == (int)GOALS_CNTS.NICE_TRICKS_GOAL)
+                if (m_eachTypeCardsUseCnts[0] == GOALS_CNTS.NICE_TRICKS_GOAL)
                 {
-                    clItems.infos[(int)ACHIEVELISTID.NICE_TRICKS_CLID].onConditionFinish();
+                    clItems.infos[ACHIEVELISTID.NICE_TRICKS_CLID].onConditionFinish();
                 }
-                if(m_eachTypeCardsUseCnts[1] == (int)GOALS_CNTS.MANAGE_TRICKS_GOAL)
+                if(m_eachTypeCardsUseCnts[1] == GOALS_CNTS.MANAGE_TRICKS_GOAL)
                 {
-                    clItems.infos[(int)ACHIEVELISTID.MANAGE_TRICKS_CLID].onConditionFinish();
+                    clItems.infos[ACHIEVELISTID.MANAGE_TRICKS_CLID].onConditionFinish();
                 }
-                if (m_eachTypeCardsUseCnts[2] == (int)GOALS_CNTS.MOVE_TRICKS_GOAL)
+                if (m_eachTypeCardsUseCnts[2] == GOALS_CNTS.MOVE_TRICKS_GOAL)
                 {
-                    clItems.infos[(int)ACHIEVELISTID.MOVE_TRICKS_CLID].onConditionFinish();
+                    clItems.infos[ACHIEVELISTID.MOVE_TRICKS_CLID].onConditionFinish();
                 }
-                if (m_eachTypeCardsUseCnts[3] == (int)GOALS_CNTS.DEFENCE_TRICKS_GOAL)
+                if (m_eachTypeCardsUseCnts[3] == GOALS_CNTS.DEFENCE_TRICKS_GOAL)
                 {
-                    clItems.infos[(int)ACHIEVELISTID.DEFENCE_TRICKS_CLID].onConditionFinish();
+                    clItems.infos[ACHIEVELISTID.DEFENCE_TRICKS_CLID].onConditionFinish();
                 }
             }
         }
@@ -822,7 +822,7 @@ public partial class gameScnLogic : MonoBehaviour
                 }
                 if (!moveTrick)
                 {
-                    globalObject.Instance.playSnd((int)GAME_SOUND.CARD_SPEC, 0.0f);
+                    globalObject.Instance.playSnd(GAME_SOUND.CARD_SPEC, 0.0f);
                     NGUITools.SetActive(m_cardUseEffect, true);
                     m_cardUseEffect.GetComponent<ParticleSystem>().Play();
                 }
@@ -831,7 +831,7 @@ public partial class gameScnLogic : MonoBehaviour
                 {
                     switch (teachStep)
                     {
-                        case (int)TEACH_UI_CTRL.TEACH_PLAYCARD:
+                        case TEACH_UI_CTRL.TEACH_PLAYCARD:
                             teachStep++;
                             // In teach mode a sub-step of 999 matches no branch, so the step stops
                             // here until the tutorial moves it on.
@@ -871,7 +871,7 @@ public partial class gameScnLogic : MonoBehaviour
                 {
                     switch (teachStep)
                     {
-                        case (int)TEACH_UI_CTRL.TEACH_CARDRUN:
+                        case TEACH_UI_CTRL.TEACH_CARDRUN:
                             teachStep++;
                             m_subStep = 999;
                             return;
@@ -896,7 +896,7 @@ public partial class gameScnLogic : MonoBehaviour
             m_cardBig.GetComponent<TweenPosition>().Reset();
             m_cardBig.GetComponent<TweenPosition>().PlayForward();
             m_delayTimer = Time.time + 0.2f;
-            globalObject.Instance.playSnd((int)GAME_SOUND.MOVECARD, 0.0f);
+            globalObject.Instance.playSnd(GAME_SOUND.MOVECARD, 0.0f);
             showCardDesc(false, string.Empty, string.Empty,0, string.Empty);
         }
         if (m_subStep == 1)
@@ -935,7 +935,7 @@ public partial class gameScnLogic : MonoBehaviour
         {
             if (Time.time > m_delayTimer)
             {
-                globalObject.Instance.playSnd((int)GAME_SOUND.FLIPTRICKCARD, 0.0f);
+                globalObject.Instance.playSnd(GAME_SOUND.FLIPTRICKCARD, 0.0f);
                 m_cardBig.GetComponent<TweenRotation>().Reset();
                 m_cardBig.GetComponent<TweenRotation>().PlayForward();
                 m_delayTimer = Time.time + 0.3f;
@@ -950,13 +950,13 @@ public partial class gameScnLogic : MonoBehaviour
                 // neither list.
                 if (destinyCards.badCardsSno.Contains(m_destinyLogic.curDestinyCard.serNum))
                 {
-                    globalObject.Instance.playSnd((int)GAME_SOUND.DESTINY_BAD, 0.0f);
+                    globalObject.Instance.playSnd(GAME_SOUND.DESTINY_BAD, 0.0f);
                 }
                 else if (destinyCards.neutralCardsSno.Contains(m_destinyLogic.curDestinyCard.serNum))
                 {
-                    globalObject.Instance.playSnd((int)GAME_SOUND.DESTINY_NORMAL, 0.0f);
+                    globalObject.Instance.playSnd(GAME_SOUND.DESTINY_NORMAL, 0.0f);
                 }
-                else globalObject.Instance.playSnd((int)GAME_SOUND.DESTINY_GOOD, 0.0f);
+                else globalObject.Instance.playSnd(GAME_SOUND.DESTINY_GOOD, 0.0f);
                 showCardDesc(true, m_destinyLogic.curDestinyCard.title, m_destinyLogic.curDestinyCard.desc, 0, string.Empty);
                 showOKBtn(true, 0);
                 // The step machine goes idle until the OK button is pressed.
