@@ -192,7 +192,7 @@ public class negotiationWg : MonoBehaviour {
 		enableFuncBtn(true);
 		int addNeed=m_curPay+m_eachAdd;
 		if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+				TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 			addNeed*=2;
 		}
 		if (roleBase.curActRole.cash < addNeed) {
@@ -533,7 +533,7 @@ public class negotiationWg : MonoBehaviour {
 		int curPayAdd=m_curPay+m_eachAdd;
 		int payNeed=curPayAdd;
 		if(roleBase.curActRole.trickEffects.ContainsKey(
-			(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+			TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 			payNeed*=2;
 		}
 		if(roleBase.curActRole.cash>payNeed){
@@ -552,7 +552,7 @@ public class negotiationWg : MonoBehaviour {
 
 			int nextPay=curPayAdd+curPayAdd/8;
 			if(roleBase.curActRole.trickEffects.ContainsKey(
-				(int)TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
+				TRICK_EFFECT_TYPE.BUY_LAND_COST_X2)){
 				nextPay*=2;
 			}
 			bool canAddMore=true;
