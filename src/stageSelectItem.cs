@@ -59,12 +59,12 @@ public class stageSelectItem : MonoBehaviour
 		m_stageName 		= transform.FindChild ("infoBG/stageName").GetComponent<UILabel> ();
 		Transform temp 		= transform.FindChild ("infoBG/condition/labText");
 		m_conditionForPass	= transform.FindChild ("infoBG/condition/labText").GetComponent<UILabel> ();
-		Transform temp2 		= transform.FindChild ("enemyInfo");
-		if (temp2 != null)
+		Transform enemyInfo 		= transform.FindChild ("enemyInfo");
+		if (enemyInfo != null)
 		{
-			m_enemyFace 		= temp2.FindChild ("faceImg").GetComponent<UISprite>		();
-			m_enemyName 		= temp2.FindChild ("nickName").GetComponent<UILabel> 		();
-			NGUITools.SetActive (temp2.gameObject, false);
+			m_enemyFace 		= enemyInfo.FindChild ("faceImg").GetComponent<UISprite>		();
+			m_enemyName 		= enemyInfo.FindChild ("nickName").GetComponent<UILabel> 		();
+			NGUITools.SetActive (enemyInfo.gameObject, false);
 		}
 		if (!m_isCanSelect)
 		{
