@@ -10,8 +10,8 @@ public class weekAssetSummaryWgOld : MonoBehaviour {
 
 	public delegate void VoidDelegate(int roleOrder, string name);
 	public VoidDelegate onWidgetStop;
-	public delegate void VoidDelegate2(buildingCtrl buildingCtrl);
-	public VoidDelegate2 onAssetItemClick;
+	public delegate void BuildingDelegate(buildingCtrl buildingCtrl);
+	public BuildingDelegate onAssetItemClick;
 
 	/// <summary>
 	/// UD and DU are the two directions of each sort key; btnSwitchUD flips between the two members
