@@ -97,7 +97,7 @@ public class comboEffect : MonoBehaviour {
         globalObject.Instance.mainGameLogic.onWordComboEffectFinish(m_curComboEffectObject.wordEffectType);
     }
 
-    void getCurComboType(COMBO_EFFECT_OBJECT curCEObj)
+    void setCurComboType(COMBO_EFFECT_OBJECT curCEObj)
     {
         m_curComboEffectObject = curCEObj;
         string spriteName=string.Empty;
@@ -142,7 +142,7 @@ public class comboEffect : MonoBehaviour {
 
     public void playComboEffect(COMBO_EFFECT_OBJECT curCEObj)
     {
-        getCurComboType(curCEObj);
+        setCurComboType(curCEObj);
         NGUITools.SetActive(gameObject, true);
         if (curCEObj.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
         {
