@@ -626,72 +626,72 @@ public class roleEnemy : roleBase
 	// 在分叉口选择路线的操作
 	protected virtual void runSelectMoveWay()
 	{
-		int iTemp = 0;
+		int pathIdx = 0;
 		// Route priority: a branch to own land that can be built on or upgraded, then unowned
 		// land, then any own land. After that come the special rules below, then a random branch.
 		m_curPathSelected = -1;
 
 		if (m_curPathSelected == -1)
 		{
-			iTemp = 0;
-			List<int> cantPath = new List<int>();
+			pathIdx = 0;
+			List<int> candidatePaths = new List<int>();
 			foreach (tileBlock item in m_destTileMove)	// 自己能升级的地皮
 			{
 				if (item.owner == this)
 				{
 					if (item.buildingCtrlOnBlk == null)
 					{
-						cantPath.Add(iTemp);
+						candidatePaths.Add(pathIdx);
 					}
 					else if (item.buildingCtrlOnBlk.curLevel < 2)
 					{
-						cantPath.Add(iTemp);
+						candidatePaths.Add(pathIdx);
 					}
 				}
-				iTemp++;
+				pathIdx++;
 			}
-			if (cantPath.Count > 0)
+			if (candidatePaths.Count > 0)
 			{
-				utilityFunc.randomIntList(ref cantPath);
-				m_curPathSelected = cantPath[0];
+				utilityFunc.randomIntList(ref candidatePaths);
+				m_curPathSelected = candidatePaths[0];
 			}
 		}
 
 		if (m_curPathSelected == -1)
 		{
-			iTemp = 0;
-			List<int> cantPath = new List<int>();
+			pathIdx = 0;
+			List<int> candidatePaths = new List<int>();
 			foreach (tileBlock item in m_destTileMove)	// 无主地
 			{
 				if (item.owner == null)
 				{
-					cantPath.Add(iTemp);
+					candidatePaths.Add(pathIdx);
 				}
-				iTemp++;
+				pathIdx++;
 			}
-			if (cantPath.Count > 0)
+			if (candidatePaths.Count > 0)
 			{
-				utilityFunc.randomIntList(ref cantPath);
-				m_curPathSelected = cantPath[0];
+				utilityFunc.randomIntList(ref candidatePaths);
+				m_curPathSelected = candidatePaths[0];
 			}
 		}
 
 		if (m_curPathSelected == -1)
 		{
-			iTemp = 0;
-			List<int> cantPath = new List<int>();
+			pathIdx = 0;
+			List<int> candidatePaths = new List<int>();
 			foreach (tileBlock item in m_destTileMove)	// 自己的地皮
 			{
 				if (item.owner == this)
 				{
-					cantPath.Add(iTemp);
+					candidatePaths.Add(pathIdx);
 				}
-				iTemp++;
+				pathIdx++;
 			}
-			if (cantPath.Count > 0)
+			if (candidatePaths.Count > 0)
 			{
-				utilityFunc.randomIntList(ref cantPath);
-				m_curPathSelected = cantPath[0];
+				utilityFunc.randomIntList(ref candidatePaths);
+				m_curPathSelected = candidatePaths[0];
 			}
 		}
 
