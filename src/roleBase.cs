@@ -1408,8 +1408,7 @@ public class roleBase : MonoBehaviour
                 int num = 0;
                 while (num < array2.Length)
                 {
-                    bool flag3 = array2[num];
-                    if (!flag3)
+                    if (!array2[num])
                     {
                         flag2 = false;
                         break;
@@ -1493,8 +1492,7 @@ public class roleBase : MonoBehaviour
             int num3 = 0;
             while (num3 < array4.Length)
             {
-                bool flag5 = array4[num3];
-                if (!flag5)
+                if (!array4[num3])
                 {
                     flag4 = false;
                     break;
@@ -1828,8 +1826,7 @@ public class roleBase : MonoBehaviour
 
         if (m_subStep == 1 && !m_isTakeOff)
         {
-            BLOCK_TYPE blockType = m_tileDirectMoveTo.blockType;
-            if (blockType != BLOCK_TYPE.BT_JAIL)
+            if (m_tileDirectMoveTo.blockType != BLOCK_TYPE.BT_JAIL)
             {
                 base.transform.position = m_tileDirectMoveTo.posRoleOn;
             }
@@ -2016,8 +2013,7 @@ public class roleBase : MonoBehaviour
         // A streetIdx of -1 checks all streets.
         if (streetIdx == -1)
         {
-            Dictionary<BUILDING_TYPE, PROFIT_COMBO_FLAG>[] array = m_comboFlagBdTypeInEachStreet;
-            foreach (Dictionary<BUILDING_TYPE, PROFIT_COMBO_FLAG> dictionary in array)
+            foreach (Dictionary<BUILDING_TYPE, PROFIT_COMBO_FLAG> dictionary in m_comboFlagBdTypeInEachStreet)
             {
                 if (dictionary.ContainsKey(bdType) && (dictionary[bdType] & flag) != 0)
                 {
