@@ -1296,8 +1296,8 @@ public class roleBase : MonoBehaviour
     {
         if (!isRemove)
         {
-            bool flag = false;
-            List<buildingCtrl> list = new List<buildingCtrl>();
+            bool isChainFormed = false;
+            List<buildingCtrl> comboBuildings = new List<buildingCtrl>();
             // Example: a 3rd copy flags all 3 buildings, while a 4th copy flags only itself.
             if (m_eachBuildingCnts.ContainsKey(bdCtrlUpdated.info.modal) && m_eachBuildingCnts[bdCtrlUpdated.info.modal] > 2)
             {
@@ -1309,8 +1309,8 @@ public class roleBase : MonoBehaviour
                         if ((bool)ownBlocks.buildingCtrlOnBlk && bdCtrlUpdated.info.modal == ownBlocks.buildingCtrlOnBlk.info.modal)
                         {
                             ownBlocks.buildingCtrlOnBlk.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, true);
-                            list.Add(ownBlocks.buildingCtrlOnBlk);
-                            flag = true;
+                            comboBuildings.Add(ownBlocks.buildingCtrlOnBlk);
+                            isChainFormed = true;
                         }
                     }
 
@@ -1322,7 +1322,7 @@ public class roleBase : MonoBehaviour
                 else
                 {
                     bdCtrlUpdated.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, true);
-                    list.Add(bdCtrlUpdated);
+                    comboBuildings.Add(bdCtrlUpdated);
                     if (this == globalObject.Instance.leadingRole)
                     {
                         if (m_eachBuildingCnts[bdCtrlUpdated.info.modal] == 5)
@@ -1345,19 +1345,19 @@ public class roleBase : MonoBehaviour
                 }
             }
 
-            if (flag)
+            if (isChainFormed)
             {
                 globalObject.Instance.mainGameLogic.situationTip.setTipText("{0}開了三間以上，達成了連鎖店，每間的收益率都增加2%", bdCtrlUpdated.info.name);
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, list, 2);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, comboBuildings, 2);
             }
-            else if (list.Count > 0)
+            else if (comboBuildings.Count > 0)
             {
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, list, 1);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, comboBuildings, 1);
             }
         }
         else
         {
-            bool flag2 = false;
+            bool isChainBroken = false;
             // Each call to pathFind or pathFindPrev extends the first branch's list in place. At
             // each fork it copies the prefix for every further branch and recurses with one step
             // fewer. m_destTileMove collects every tile reached on the last step. Example: 3
@@ -1367,12 +1367,12 @@ public class roleBase : MonoBehaviour
             {
                 if ((bool)ownBlocks2.buildingCtrlOnBlk && ownBlocks2.buildingCtrlOnBlk.isHaveProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_CHAINS) && m_eachBuildingCnts[ownBlocks2.buildingCtrlOnBlk.info.modal] < 3)
                 {
-                    flag2 = true;
+                    isChainBroken = true;
                     ownBlocks2.buildingCtrlOnBlk.removeProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_CHAINS);
                 }
             }
 
-            if (flag2)
+            if (isChainBroken)
             {
                 globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("{0}的連鎖效果已被破壞", nickname);
             }
@@ -1386,16 +1386,16 @@ public class roleBase : MonoBehaviour
     public void checkBuildingAffiliates(buildingCtrl bdCtrlUpdated, int streetIdx, bool isRemove)
     {
         List<tileBlock> list = tileBlock.streetsContainer[streetIdx];
-        List<buildingCtrl> list2 = new List<buildingCtrl>();
+        List<buildingCtrl> comboBuildings = new List<buildingCtrl>();
         if (!isRemove)
         {
-            bool flag = false;
+            bool isAffiliateFormed = false;
             // Once the street already has the flag, a new building only needs the bonus added to
             // itself.
             if ((m_comboFlagInEachStreet[streetIdx] & PROFIT_COMBO_FLAG.FLAG_AFFILIATES) == 0)
             {
                 bool[] array = new bool[4];
-                bool flag2 = true;
+                bool hasAllTypes = true;
                 foreach (tileBlock item in list)
                 {
                     if (item.owner == this && (bool)item.buildingCtrlOnBlk && item.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
@@ -1410,38 +1410,38 @@ public class roleBase : MonoBehaviour
                 {
                     if (!array2[num])
                     {
-                        flag2 = false;
+                        hasAllTypes = false;
                         break;
                     }
 
                     num++;
                 }
 
-                if (flag2)
+                if (hasAllTypes)
                 {
                     m_comboFlagInEachStreet[streetIdx] |= PROFIT_COMBO_FLAG.FLAG_AFFILIATES;
-                    int num2 = 0;
+                    int affiliateStreetCnts = 0;
                     // Counts the streets of this role that now have the affiliate flag. The first,
                     // second and third such street each finish a condition for the leading role.
                     for (int i = 0; i < m_comboFlagInEachStreet.Length; i++)
                     {
                         if ((m_comboFlagInEachStreet[i] & PROFIT_COMBO_FLAG.FLAG_AFFILIATES) != 0)
                         {
-                            num2++;
+                            affiliateStreetCnts++;
                         }
                     }
 
                     if (this == globalObject.Instance.leadingRole)
                     {
-                        if (num2 == 1)
+                        if (affiliateStreetCnts == 1)
                         {
                             clItems.infos[10].onConditionFinish();
                         }
-                        else if (num2 == 2)
+                        else if (affiliateStreetCnts == 2)
                         {
                             clItems.infos[11].onConditionFinish();
                         }
-                        else if (num2 == 3)
+                        else if (affiliateStreetCnts == 3)
                         {
                             clItems.infos[12].onConditionFinish();
                         }
@@ -1453,8 +1453,8 @@ public class roleBase : MonoBehaviour
                         if ((bool)item2.buildingCtrlOnBlk && item2.owner == this)
                         {
                             item2.buildingCtrlOnBlk.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, true);
-                            list2.Add(item2.buildingCtrlOnBlk);
-                            flag = true;
+                            comboBuildings.Add(item2.buildingCtrlOnBlk);
+                            isAffiliateFormed = true;
                         }
                     }
                 }
@@ -1462,22 +1462,22 @@ public class roleBase : MonoBehaviour
             else
             {
                 bdCtrlUpdated.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, true);
-                list2.Add(bdCtrlUpdated);
+                comboBuildings.Add(bdCtrlUpdated);
             }
 
-            if (flag)
+            if (isAffiliateFormed)
             {
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, list2, 2);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, comboBuildings, 2);
             }
-            else if (list2.Count > 0)
+            else if (comboBuildings.Count > 0)
             {
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, list2, 1);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, comboBuildings, 1);
             }
         }
         else if ((m_comboFlagInEachStreet[streetIdx] & PROFIT_COMBO_FLAG.FLAG_AFFILIATES) != 0)
         {
             bool[] array3 = new bool[4];
-            bool flag4 = true;
+            bool hasAllTypes = true;
             foreach (tileBlock item3 in list)
             {
                 // The building being removed is skipped, so the check looks at what is left after
@@ -1494,14 +1494,14 @@ public class roleBase : MonoBehaviour
             {
                 if (!array4[num3])
                 {
-                    flag4 = false;
+                    hasAllTypes = false;
                     break;
                 }
 
                 num3++;
             }
 
-            if (!flag4)
+            if (!hasAllTypes)
             {
                 m_comboFlagInEachStreet[streetIdx] &= ~PROFIT_COMBO_FLAG.FLAG_AFFILIATES;
                 globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("{0}的關係企業效果已被破壞", nickname);
