@@ -777,14 +777,14 @@ public class roleBase : MonoBehaviour
 
     private void pathFindPrev(uint stepCnts, int pathIdx = 0)
     {
-        uint num = stepCnts;
-        List<tileBlock> list = null;
-        int num2 = 0;
+        uint initStepCnts = stepCnts;
+        List<tileBlock> path = null;
+        int backPathStart = 0;
         if (pathIdx == 0)
         {
-            // Backward paths start after the forward ones already in m_allMovePath. num2 is that
-            // offset, so the extra first-level branches further down are found at num2 + k.
-            num2 = m_allMovePath.Count;
+            // Backward paths start after the forward ones already in m_allMovePath. backPathStart is that
+            // offset, so the extra first-level branches further down are found at backPathStart + k.
+            backPathStart = m_allMovePath.Count;
             for (int i = 0; i < m_curBlock.preBlocks.Count; i++)
             {
                 tileBlock tileBlock = m_curBlock.preBlocks[i];
@@ -798,14 +798,14 @@ public class roleBase : MonoBehaviour
                     m_isPathPassJail = true;
                 }
 
-                List<tileBlock> list2 = new List<tileBlock>();
-                list2.Add(tileBlock);
-                m_allMovePath.Add(list2);
+                List<tileBlock> newPath = new List<tileBlock>();
+                newPath.Add(tileBlock);
+                m_allMovePath.Add(newPath);
                 // Only the first predecessor's list is walked by the loop below. The other
                 // first-level predecessors are expanded by the recursive calls at the end.
-                if (list == null)
+                if (path == null)
                 {
-                    list = list2;
+                    path = newPath;
                 }
 
                 if (stepCnts == 1)
@@ -825,30 +825,30 @@ public class roleBase : MonoBehaviour
 
         if (pathIdx != 0)
         {
-            list = m_allMovePath[pathIdx];
+            path = m_allMovePath[pathIdx];
         }
 
         while (stepCnts > 0)
         {
-            tileBlock tileBlock2 = list[list.Count - 1];
-            List<tileBlock> list3 = null;
+            tileBlock lastTile = path[path.Count - 1];
+            List<tileBlock> prefix = null;
             // The prefix is copied before the first branch extends the list in place. That keeps
             // the copy free of the tile added for branch 0.
-            if (tileBlock2.preBlocks.Count > 1)
+            if (lastTile.preBlocks.Count > 1)
             {
-                list3 = new List<tileBlock>();
-                list3.AddRange(list);
+                prefix = new List<tileBlock>();
+                prefix.AddRange(path);
             }
 
-            for (int j = 0; j < tileBlock2.preBlocks.Count; j++)
+            for (int j = 0; j < lastTile.preBlocks.Count; j++)
             {
-                tileBlock tileBlock3 = tileBlock2.preBlocks[j];
-                if (tileBlock3.blockType == BLOCK_TYPE.BT_START)
+                tileBlock preTile = lastTile.preBlocks[j];
+                if (preTile.blockType == BLOCK_TYPE.BT_START)
                 {
                     m_isPathPassStart = true;
                 }
 
-                if (tileBlock3.blockType == BLOCK_TYPE.BT_JAIL)
+                if (preTile.blockType == BLOCK_TYPE.BT_JAIL)
                 {
                     m_isPathPassJail = true;
                 }
@@ -857,16 +857,16 @@ public class roleBase : MonoBehaviour
                 // the prefix and is walked recursively with the remaining steps.
                 if (j == 0)
                 {
-                    list.Add(tileBlock3);
+                    path.Add(preTile);
                 }
                 else
                 {
-                    List<tileBlock> list4 = new List<tileBlock>();
-                    list4.AddRange(list3);
-                    list4.Add(tileBlock3);
-                    if (!m_allMovePath.Contains(list4))
+                    List<tileBlock> branch = new List<tileBlock>();
+                    branch.AddRange(prefix);
+                    branch.Add(preTile);
+                    if (!m_allMovePath.Contains(branch))
                     {
-                        m_allMovePath.Add(list4);
+                        m_allMovePath.Add(branch);
                         if (stepCnts > 1)
                         {
                             pathFindPrev(stepCnts - 1, m_allMovePath.Count - 1);
@@ -876,7 +876,7 @@ public class roleBase : MonoBehaviour
 
                 if (stepCnts == 1)
                 {
-                    m_destTileMove.Add(tileBlock3);
+                    m_destTileMove.Add(preTile);
                 }
             }
 
@@ -889,14 +889,14 @@ public class roleBase : MonoBehaviour
         {
             for (int k = 1; k < m_curBlock.preBlocks.Count; k++)
             {
-                pathFindPrev(num - 1, num2 + k);
+                pathFindPrev(initStepCnts - 1, backPathStart + k);
             }
         }
     }
 
     private void pathFind(uint stepCnts, int pathIdx = 0)
     {
-        uint num = stepCnts;
+        uint initStepCnts = stepCnts;
         if (pathIdx == 0)
         {
             for (int i = 0; i < m_curBlock.nextBlocks.Count; i++)
@@ -912,9 +912,9 @@ public class roleBase : MonoBehaviour
                     m_isPathPassJail = true;
                 }
 
-                List<tileBlock> list = new List<tileBlock>();
-                list.Add(tileBlock);
-                m_allMovePath.Add(list);
+                List<tileBlock> newPath = new List<tileBlock>();
+                newPath.Add(tileBlock);
+                m_allMovePath.Add(newPath);
                 if (stepCnts == 1)
                 {
                     m_destTileMove.Add(tileBlock);
@@ -931,42 +931,42 @@ public class roleBase : MonoBehaviour
 
         // With pathIdx 0 this walks the path of the first next block. Recursive calls pass the
         // index of the branch they just added.
-        List<tileBlock> list2 = m_allMovePath[pathIdx];
+        List<tileBlock> path = m_allMovePath[pathIdx];
         while (stepCnts > 0)
         {
-            tileBlock tileBlock2 = list2[list2.Count - 1];
-            List<tileBlock> list3 = null;
-            if (tileBlock2.nextBlocks.Count > 1)
+            tileBlock lastTile = path[path.Count - 1];
+            List<tileBlock> prefix = null;
+            if (lastTile.nextBlocks.Count > 1)
             {
-                list3 = new List<tileBlock>();
-                list3.AddRange(list2);
+                prefix = new List<tileBlock>();
+                prefix.AddRange(path);
             }
 
-            for (int j = 0; j < tileBlock2.nextBlocks.Count; j++)
+            for (int j = 0; j < lastTile.nextBlocks.Count; j++)
             {
-                tileBlock tileBlock3 = tileBlock2.nextBlocks[j];
-                if (tileBlock3.blockType == BLOCK_TYPE.BT_START)
+                tileBlock nextTile = lastTile.nextBlocks[j];
+                if (nextTile.blockType == BLOCK_TYPE.BT_START)
                 {
                     m_isPathPassStart = true;
                 }
 
-                if (tileBlock3.blockType == BLOCK_TYPE.BT_JAIL)
+                if (nextTile.blockType == BLOCK_TYPE.BT_JAIL)
                 {
                     m_isPathPassJail = true;
                 }
 
                 if (j == 0)
                 {
-                    list2.Add(tileBlock3);
+                    path.Add(nextTile);
                 }
                 else
                 {
-                    List<tileBlock> list4 = new List<tileBlock>();
-                    list4.AddRange(list3);
-                    list4.Add(tileBlock3);
-                    if (!m_allMovePath.Contains(list4))
+                    List<tileBlock> branch = new List<tileBlock>();
+                    branch.AddRange(prefix);
+                    branch.Add(nextTile);
+                    if (!m_allMovePath.Contains(branch))
                     {
-                        m_allMovePath.Add(list4);
+                        m_allMovePath.Add(branch);
                         if (stepCnts > 1)
                         {
                             pathFind(stepCnts - 1, m_allMovePath.Count - 1);
@@ -976,7 +976,7 @@ public class roleBase : MonoBehaviour
 
                 if (stepCnts == 1)
                 {
-                    m_destTileMove.Add(tileBlock3);
+                    m_destTileMove.Add(nextTile);
                 }
             }
 
@@ -989,7 +989,7 @@ public class roleBase : MonoBehaviour
         {
             for (int k = 1; k < m_curBlock.nextBlocks.Count; k++)
             {
-                pathFind(num - 1, k);
+                pathFind(initStepCnts - 1, k);
             }
         }
     }
