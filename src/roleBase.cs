@@ -1590,39 +1590,39 @@ public class roleBase : MonoBehaviour
     /// <summary>
     /// Keeps the role inside a viewport box of x 0.45 to 0.55 and y 0.31 to 0.41. When the role
     /// leaves the box, the camera moves so the role sits 0.05 back inside the edge it crossed.
-    /// vector3 holds the camera's offset from the (0.5, 0.36) aim point so that offset is kept.
+    /// camOffset holds the camera's offset from the (0.5, 0.36) aim point so that offset is kept.
     /// </summary>
     public void runCameraFollow()
     {
-        bool flag = false;
-        Vector3 vector = Camera.main.WorldToViewportPoint(base.transform.position);
-        Vector3 vector2 = new Vector3(0.5f, 0.36f, vector.z);
-        Vector3 vector3 = Camera.main.transform.position - Camera.main.ViewportToWorldPoint(vector2);
-        if (vector[0] < 0.45f)
+        bool isOutOfBox = false;
+        Vector3 roleViewPos = Camera.main.WorldToViewportPoint(base.transform.position);
+        Vector3 aimViewPos = new Vector3(0.5f, 0.36f, roleViewPos.z);
+        Vector3 camOffset = Camera.main.transform.position - Camera.main.ViewportToWorldPoint(aimViewPos);
+        if (roleViewPos[0] < 0.45f)
         {
-            flag = true;
-            vector2[0] = vector[0] + 0.05f;
+            isOutOfBox = true;
+            aimViewPos[0] = roleViewPos[0] + 0.05f;
         }
-        else if (vector[0] > 0.55f)
+        else if (roleViewPos[0] > 0.55f)
         {
-            flag = true;
-            vector2[0] = vector[0] - 0.05f;
-        }
-
-        if (vector[1] < 0.31f)
-        {
-            flag = true;
-            vector2[1] = vector[1] + 0.05f;
-        }
-        else if (vector[1] > 0.41f)
-        {
-            flag = true;
-            vector2[1] = vector[1] - 0.05f;
+            isOutOfBox = true;
+            aimViewPos[0] = roleViewPos[0] - 0.05f;
         }
 
-        if (flag)
+        if (roleViewPos[1] < 0.31f)
         {
-            Camera.main.transform.position = Camera.main.ViewportToWorldPoint(vector2) + vector3;
+            isOutOfBox = true;
+            aimViewPos[1] = roleViewPos[1] + 0.05f;
+        }
+        else if (roleViewPos[1] > 0.41f)
+        {
+            isOutOfBox = true;
+            aimViewPos[1] = roleViewPos[1] - 0.05f;
+        }
+
+        if (isOutOfBox)
+        {
+            Camera.main.transform.position = Camera.main.ViewportToWorldPoint(aimViewPos) + camOffset;
         }
     }
 
