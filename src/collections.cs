@@ -321,7 +321,7 @@ public class collections : MonoBehaviour
             NGUITools.SetActive(m_page3, false);
             NGUITools.SetActive(m_page1, true);
 
-            globalObject.Instance.playSnd(1, 0);
+            globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
         }
     }
 
@@ -338,7 +338,7 @@ public class collections : MonoBehaviour
             if (globalObject.isTeachMode)
                 globalObject.Instance.mainLobbyLogic.setMainStep(LOBBY_STEP.TEACH_STEP_10);
 
-            globalObject.Instance.playSnd(1, 0);
+            globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
         }
     }
 
@@ -351,7 +351,7 @@ public class collections : MonoBehaviour
             NGUITools.SetActive(m_page2, false);
             NGUITools.SetActive(m_page3, true);
 
-            globalObject.Instance.playSnd(1, 0);
+            globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
         }
     }
 
@@ -519,9 +519,9 @@ public class collections : MonoBehaviour
 
         //有新item sfx
         if (buildingIcon.GetComponent<buildingIcon>().isNewGet)
-            globalObject.Instance.playSnd(6, 0);
+            globalObject.Instance.playSnd(GAME_SOUND.GET_ITEM, 0);
         else
-            globalObject.Instance.playSnd(1, 0);
+            globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0);
 
         //嘗試刪掉people list
         buildingIcon.GetComponent<buildingIcon>().isNewGet = false;

@@ -57,7 +57,7 @@ public class completeItem : MonoBehaviour
         if (state == 0)
         {
             //sfx
-            globalObject.Instance.playSnd(6, 0);
+            globalObject.Instance.playSnd(GAME_SOUND.GET_ITEM, 0);
             //遮罩
             globalObject.Instance.mainLobbyLogic.attachGetItemAniOn(go);
 

@@ -201,7 +201,7 @@ public class gameFinal : MonoBehaviour
         {
             case "btnOK":
                 {
-                    globalObject.Instance.playSnd(1, 0f);
+                    globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0f);
                     // Disabling the collider blocks repeat clicks from starting the scene change
                     // more than once.
                     m_btnOK.GetComponent<BoxCollider>().enabled = false;

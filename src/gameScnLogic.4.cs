@@ -667,7 +667,7 @@ public partial class gameScnLogic : MonoBehaviour
 					//sound
 					if (popularValue > 0) 
 					{
-						globalObject.Instance.playSnd(45);
+						globalObject.Instance.playSnd(GAME_SOUND.POPULAR_ADD);
 					}
 					else 
 					{

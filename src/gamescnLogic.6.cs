@@ -43,7 +43,7 @@ public partial class gameScnLogic : MonoBehaviour {
 			// skip the 1.2s reveal, so their drawn card stays face down.
 			if( roleBase.curActRole == globalObject.Instance.leadingRole )
 			{
-				globalObject.Instance.playSnd( 25 );
+				globalObject.Instance.playSnd( GAME_SOUND.FLIPTRICKCARD );
 				m_cardBig.GetComponent<TweenRotation>().Reset();
 				m_cardBig.GetComponent<TweenRotation>().PlayForward();
 				m_cardBig.GetComponent<card>().title = m_curCard.title;
@@ -90,7 +90,7 @@ public partial class gameScnLogic : MonoBehaviour {
 				m_cardBig.GetComponent<TweenPosition>().delay 	 = 0.0f;
 				m_cardBig.GetComponent<TweenPosition>().duration = 0.3f ;
 			}
-			globalObject.Instance.playSnd(11);
+			globalObject.Instance.playSnd(GAME_SOUND.MOVECARD);
 			m_cardBig.GetComponent<TweenScale>().enabled = true;
 			m_cardBig.GetComponent<TweenScale>().Reset();
 			m_cardBig.GetComponent<TweenScale>().PlayForward();
@@ -515,7 +515,7 @@ public partial class gameScnLogic : MonoBehaviour {
 		switch( btnName )
 		{
 		case "btnCancelAll":
-			globalObject.Instance.playSnd( 2 );
+			globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
 			cancelCardUseState();
 			onControlUIVisible( 0,true );
 			NGUITools.SetActive( m_cardUseDesc,false ) ;
@@ -525,7 +525,7 @@ public partial class gameScnLogic : MonoBehaviour {
 			// Discarding needs a selected card. Without one the button press does nothing.
 			if( m_curSelectCard )
 			{
-				globalObject.Instance.playSnd( 1 );
+				globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );
 				utilityFunc.btnEnableStaus( m_btnDropCard,false );
 				NGUITools.SetActive( m_cardUseDesc,false ) ;
 				setGameStep( GAME_STEP.ROLE_DROP_CARD ); 	
@@ -836,7 +836,7 @@ public partial class gameScnLogic : MonoBehaviour {
 			m_delegateFuncAfterOK()	 ;
 			break ;
 		}
-		globalObject.Instance.playSnd( 1 );	
+		globalObject.Instance.playSnd( GAME_SOUND.BTN_CLICK );	
 		showOKBtn( false );
 	}
 	private void afterComboEffectWordFinish()

@@ -145,14 +145,14 @@ public class lbSystemMenuWg : MonoBehaviour
 		switch (btn.name)
 		{
 			case "menuItem1" :
-				globalObject.Instance.playSnd(1, 0f);
+				globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0f);
 				// Nick네임 표시
 				NGUITools.SetActive(m_optSetWg.gameObject, false);
 				NGUITools.SetActive(m_ruleDescWg.gameObject, false); 
 				NGUITools.SetActive(m_setNickNameWg.gameObject, true); 
 				break;
 			case "menuItem2" :
-				globalObject.Instance.playSnd(1, 0f);	
+				globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0f);	
 				// 규칙설명 표시
 				NGUITools.SetActive(m_optSetWg.gameObject, false);
 				NGUITools.SetActive(m_setNickNameWg.gameObject, false);
@@ -161,7 +161,7 @@ public class lbSystemMenuWg : MonoBehaviour
 				m_ruleDescWg.initState();
 				break;
 			case "menuItem3" :
-				globalObject.Instance.playSnd(1, 0f);
+				globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0f);
 				// 옵션설정 표시
 				NGUITools.SetActive(m_ruleDescWg.gameObject, false);
 				NGUITools.SetActive(m_setNickNameWg.gameObject, false);
@@ -217,7 +217,7 @@ public class lbSystemMenuWg : MonoBehaviour
 		if (m_isMainMenuOut == true)
 			return;
 			
-		globalObject.Instance.playSnd(1, 0f);
+		globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0f);
 		m_isOnMove = true;
 		m_isMainMenuOut = true;
 		m_mainMenuAniDir = 1;
@@ -256,7 +256,7 @@ public class lbSystemMenuWg : MonoBehaviour
 		if (m_isMainMenuOut == false)
 			return;
 
-		globalObject.Instance.playSnd(2, 0f);
+		globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL, 0f);
 		m_isOnMove = true;
 		m_isMainMenuOut = false;
 		m_mainMenuAniDir = 1;

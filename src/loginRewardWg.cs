@@ -59,7 +59,7 @@ public class loginRewardWg : MonoBehaviour
             // masked, and 0.2 s later the reward is granted and saved.
             if (m_aniStep == 1 && Time.time > m_delayTimer)
             {
-                globalObject.Instance.playSnd(6, 0f);
+                globalObject.Instance.playSnd(GAME_SOUND.GET_ITEM, 0f);
                 // The effect is attached through whichever of the lobby or game logic is present;
                 // with neither, only the sound plays.
                 if (globalObject.Instance.mainLobbyLogic != null)

@@ -847,7 +847,7 @@ public class mainLobby : MonoBehaviour
 			{
 				if(m_mapSelectWg.GetComponent<mapSelect>().innerPage==1)
 				{
-					globalObject.Instance.playSnd(1);
+					globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 					m_mapSelectWg.GetComponent<mapSelect>().innerPage = 0;
 				}
 			}
@@ -882,7 +882,7 @@ public class mainLobby : MonoBehaviour
 					case "btn1":
 						if(m_curAreaIdx!=0)
 						{
-							globalObject.Instance.playSnd(1);
+							globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 							onWidgitMove();
 							if(m_curAreaIdx==1)
 							{
@@ -902,7 +902,7 @@ public class mainLobby : MonoBehaviour
 					case "btn2":
 						if(m_curAreaIdx!=1)
 						{
-							globalObject.Instance.playSnd(1);
+							globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 							onWidgitMove();
 							if(m_curAreaIdx==0)
 							{
@@ -921,7 +921,7 @@ public class mainLobby : MonoBehaviour
 					case "btn3":
 						if(m_curAreaIdx!=2)
 						{
-							globalObject.Instance.playSnd(1);
+							globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 							onWidgitMove();
 							if(m_curAreaIdx==0)
 							{
@@ -973,14 +973,14 @@ public class mainLobby : MonoBehaviour
 			}
 			NGUITools.SetActive(m_shopWg,true);
 			m_shopWg.GetComponent<shopWidget>().init();
-			globalObject.Instance.playSnd(1);
+			globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 			break;
 		case "btnPearlAdd":
-			globalObject.Instance.playSnd(1);
+			globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 			showIAPWidget();
 			break;
 		case "btnMaxCntsAdd":
-			globalObject.Instance.playSnd(1);
+			globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 			if(!globalObject.Instance.plInfo.ownShopItemList.Contains(1))
 			{
 				m_shopWg.GetComponent<shopWidget>().showWgAndSetPage(2);
@@ -999,7 +999,7 @@ public class mainLobby : MonoBehaviour
 	/// </summary>
 	private void onOK(GameObject btn)
 	{
-		globalObject.Instance.playSnd(1);
+		globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 		NGUITools.SetActive(m_btnOK,false);
 
 		switch(m_mainStep)

@@ -523,13 +523,13 @@ public class mapSelect : MonoBehaviour {
                 break;
         }
 
-        globalObject.Instance.playSnd(1);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
     }
 
     // for switch btn
     private void onStageAreaSelectClick(GameObject btn)
     {
-        globalObject.Instance.playSnd(1);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 
         switch (btn.name)
         {
@@ -815,7 +815,7 @@ public class mapSelect : MonoBehaviour {
 
                     globalObject.Instance.mainLobbyLogic.onWidgitMove();
                     setMainStep(STEP.PAGE2_TO_PAGE1);
-                    globalObject.Instance.playSnd( 2 );
+                    globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
                 }
                 break;
 
@@ -844,7 +844,7 @@ public class mapSelect : MonoBehaviour {
                         }
                     }
 
-                    globalObject.Instance.playSnd(1);
+                    globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 }
                 break;
         }
@@ -863,7 +863,7 @@ public class mapSelect : MonoBehaviour {
             m_curListGrid.GetComponent<UICenterOnChild>().centeredObject != btn)
             return;
 
-        globalObject.Instance.playSnd(1);
+        globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
 
 
         // World position, so page 2's preview can start exactly over the clicked button.

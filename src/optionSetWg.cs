@@ -69,7 +69,7 @@ public class optionSetWg : MonoBehaviour
         switch (btn.name)
         {
             case "btnClose":
-                globalObject.Instance.playSnd(2);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 NGUITools.SetActive(this.gameObject, false);
                 break;
             case "att_off":
@@ -100,7 +100,7 @@ public class optionSetWg : MonoBehaviour
 
     void OnSoundVolumeDragFinished()
    {
-       globalObject.Instance.playSnd(1);                      
+       globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);                      
    }
 
    public void onMusicVolumeChange()

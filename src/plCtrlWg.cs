@@ -172,7 +172,7 @@ public class plCtrlWg : MonoBehaviour {
         { 
 
             case "btnAction":
-                globalObject.Instance.playSnd(1);                
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);                
                 globalObject.Instance.mainGameLogic.enablePlayerSpecialSkill(false);
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnAction").gameObject, false);
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnCheck").gameObject, false);
@@ -237,7 +237,7 @@ public class plCtrlWg : MonoBehaviour {
                 break;
 
             case "btnCheck":
-                globalObject.Instance.playSnd(1);                
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);                
                 globalObject.Instance.mainGameLogic.enablePlayerSpecialSkill(false);
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnAction").gameObject, false);
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnCheck").gameObject, false);
@@ -250,14 +250,14 @@ public class plCtrlWg : MonoBehaviour {
             // Both map buttons share this path; btnSmallMap2 lies inside the buy-estate widget.
             case "btnSmallMap":
             case "btnSmallMap2":
-                globalObject.Instance.playSnd(1);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 NGUITools.SetActive(m_btnSmallMap, false);
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnCancelCheck").gameObject, false);
                 globalObject.Instance.mainGameLogic.showSmallMap();
                 break;
             case "btnCancelAction":
             case "btnCancelCheck":
-                globalObject.Instance.playSnd(2);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 globalObject.Instance.mainGameLogic.checkAndEnablePlayerSpecialSkill();
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnAction").gameObject, true);
                 NGUITools.SetActive(m_uiPlControls["actBeforeWg"].transform.FindChild("btnCheck").gameObject, true);
@@ -295,7 +295,7 @@ public class plCtrlWg : MonoBehaviour {
                 m_buyEstateWgCtrl.buyCurBuilding();
                 m_buyEstateWgCtrl.resetWidgetState();
                 globalObject.Instance.mainGameLogic.attachteachArrowOn(null);
-                globalObject.Instance.playSnd(1);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                 break;
             case "btnCancel":
                 m_buyEstateWgCtrl.resetWidgetState();
@@ -318,7 +318,7 @@ public class plCtrlWg : MonoBehaviour {
                     }
                     this.showWidget("actAfterWg", true);                    
                 }
-                globalObject.Instance.playSnd(2);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 break;
             default:
                 break;

@@ -100,7 +100,7 @@ public class roleStatusWg : MonoBehaviour {
     private void onBtnClick(GameObject btn) {
         switch (btn.name) {
             case "btnClose": {
-                globalObject.Instance.playSnd(2);
+                globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL);
                 NGUITools.SetActive(gameObject, false);
                 break;
             }
@@ -118,7 +118,7 @@ public class roleStatusWg : MonoBehaviour {
                     if (_i == _i2) {
                         if (m_tables[_i2].activeSelf == false) {
                             NGUITools.SetActive(m_tables[_i2], true);
-                            globalObject.Instance.playSnd(1);
+                            globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK);
                         }
                     }
                     else {

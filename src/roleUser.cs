@@ -363,7 +363,7 @@ public class roleUser : roleBase
             // becomes 37 + 7.
             int popularAdd = (int)(curBlock.popular * 20 / 100.0f);
 
-            globalObject.Instance.playSnd(45);
+            globalObject.Instance.playSnd(GAME_SOUND.POPULAR_ADD);
 
             curBlock.addPopular(popularAdd);
             curBlock.otherBlockPopupValueChange(true, 1.2f);

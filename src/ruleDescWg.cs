@@ -138,14 +138,14 @@ public class ruleDescWg : MonoBehaviour {
 	private void onBtnClick(UnityEngine.GameObject btn){
 		switch(btn.name){
 		case "btnClose":
-			globalObject.Instance.playSnd(2, 0.0f);
+			globalObject.Instance.playSnd(GAME_SOUND.BTN_CANCEL, 0.0f);
 			NGUITools.SetActive(gameObject, false);
 			break;
 		case "btnPagePre":
 			// Paging stays within 0..m_totalPage-1. A click past either end is ignored and plays
 			// no sound.
 			if(m_pageIdx > 0){
-				globalObject.Instance.playSnd(1, 0.0f);
+				globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0.0f);
 				m_pageIdx--;
 				m_curPageNum.text = (m_pageIdx + 1).ToString();
 				
@@ -164,7 +164,7 @@ public class ruleDescWg : MonoBehaviour {
 			break;
 		case "btnPageNext":
 			if(m_pageIdx < m_totalPage - 1){
-				globalObject.Instance.playSnd(1, 0.0f);
+				globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0.0f);
 				m_pageIdx++;
 				m_curPageNum.text = (m_pageIdx + 1).ToString();
 				
@@ -186,7 +186,7 @@ public class ruleDescWg : MonoBehaviour {
 	
 	//--
 	private void onTabBtnClick(GameObject btn){
-		globalObject.Instance.playSnd(1, 0.0f);
+		globalObject.Instance.playSnd(GAME_SOUND.BTN_CLICK, 0.0f);
 	}
 	
 	//--

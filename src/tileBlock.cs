@@ -1323,7 +1323,7 @@ public class tileBlock : MonoBehaviour {
 				break;
 			}
 			
-			globalObject.Instance.playSnd(6);
+			globalObject.Instance.playSnd(GAME_SOUND.GET_ITEM);
 			buildingCtrlOnBlk.playRingEffect();
 			if( roleBase.curActRole.checkIsSpecialSkillFlag(6) || roleBase.curActRole.checkIsSpecialSkillFlag(1004))
 			{

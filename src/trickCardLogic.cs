@@ -903,7 +903,7 @@ public class trickCardLogic
 			}
 			break;
 		case 1011://搶救收容所
-			globalObject.Instance.playSnd(45);
+			globalObject.Instance.playSnd(GAME_SOUND.POPULAR_ADD);
 			roleBase.curActRole.curBlock.addPopular(trick.bufNum);
 			globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText(trick.tipInfo1, 1.6f);
 			globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
@@ -2074,7 +2074,7 @@ public class trickCardLogic
 				{
 					m_effectRole.cameraFocusOn();
 					m_effectRole.playCardEffectOn(1);
-					globalObject.Instance.playSnd(36);
+					globalObject.Instance.playSnd(GAME_SOUND.CARD_USESPECCARD);
                     setOccurTip(3007, BUILDING_TYPE.ALL);
 					globalObject.Instance.mainGameLogic.situationTip.showTipText(1.6f, 0, true);
 					globalObject.Instance.mainGameLogic.roleCashAdd(m_effectRole, -300);
