@@ -370,7 +370,7 @@ public class roleEnemy : roleBase
 					// Tutorial step 21 forces card 2001 using the first owned card.
 					case 21:
 						m_curUseCard = m_cardsOwn[0];
-						m_curUseCard.trickCardInfo = new trickCardInfo(trickCardLogic.getTrickCardInfo(2001));
+						m_curUseCard.trickCardInfo = new trickCardInfo(trickCardLogic.getTrickCardInfo(TRICK_EFFECT_TYPE.GET_DESTINY_BAD));
 						m_actType = ACT_TYPE.USE_CARD;
 						break;
 				}
@@ -557,7 +557,7 @@ public class roleEnemy : roleBase
 			else	// 收取过路费
 			{
 				int payFee = curBlock.landCost;
-				if (trickEffects.ContainsKey(2014))
+				if (trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 				{
 					payFee *= 2;
 				}
@@ -580,7 +580,7 @@ public class roleEnemy : roleBase
 			if (curBlock.buildingCtrlOnBlk.info.type == BUILDING_TYPE.SPEC)	//纪念建筑
 			{
 				// Map 1005, or effect 2014 on this role, skips memorial purchases.
-				if (globalObject.Instance.mapStageInfo.mapId == 1005 || trickEffects.ContainsKey(2014))
+				if (globalObject.Instance.mapStageInfo.mapId == 1005 || trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 				{
 					globalObject.Instance.mainGameLogic.changeToNextRole();
 				}

@@ -577,7 +577,7 @@ public class buyEstateWg : MonoBehaviour
         // by comparing the two. For example, 800 becomes 1600 and shows "x2"; a zero cost never
         // shows "x2".
         int bdCostCash = bdCost;
-        if (roleBase.curActRole.trickEffects.ContainsKey(2014))
+        if (roleBase.curActRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
         {
             bdCost *= 2;
         }

@@ -786,7 +786,7 @@ public class destinyLogic
 						for (int i = 0; i < cardsOwn.Length; i++)
 						{
 							card ownedCard = cardsOwn[i];
-							if (ownedCard.trickCardInfo != null && ownedCard.trickCardInfo.serNum == 3010)
+							if (ownedCard.trickCardInfo != null && ownedCard.trickCardInfo.serNum == TRICK_EFFECT_TYPE.SNO_REBUY)
 							{
 								roleBase.curActRole.isIndemnity = true;
 								break;
@@ -866,7 +866,7 @@ public class destinyLogic
 							for (int j = 0; j < cardsOwn.Length; j++)
 							{
 								card ownedCard = cardsOwn[j];
-								if (ownedCard.trickCardInfo != null && ownedCard.trickCardInfo.serNum == 3010)
+								if (ownedCard.trickCardInfo != null && ownedCard.trickCardInfo.serNum == TRICK_EFFECT_TYPE.SNO_REBUY)
 								{
 									role.isIndemnity = true;
 									break;
@@ -906,7 +906,7 @@ public class destinyLogic
 						for (int j = 0; j < cardsOwn.Length; j++)
 						{
 							card ownedCard = cardsOwn[j];
-							if (ownedCard.trickCardInfo != null && ownedCard.trickCardInfo.serNum == 3010)
+							if (ownedCard.trickCardInfo != null && ownedCard.trickCardInfo.serNum == TRICK_EFFECT_TYPE.SNO_REBUY)
 							{
 								role.isIndemnity = true;
 								break;

@@ -746,12 +746,12 @@ public partial class gameScnLogic : MonoBehaviour
             case GAME_STEP.RUN_ROLE_ROUND:
                 this.m_delayTimer = Time.time + 0.2f;
                 //步数是否被限制
-                if (roleBase.curActRole.trickEffects.ContainsKey(2008) == true)
+                if (roleBase.curActRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY) == true)
                 {
                     roleBase.curActRole.stepLock = 0;
                     showFootStepLeft(true, 0);
                 }
-                else if (roleBase.curActRole.trickEffects.ContainsKey(2007) == true)
+                else if (roleBase.curActRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE) == true)
                 {
                     roleBase.curActRole.stepLock = 1;
                     showFootStepLeft(true, 1);

@@ -248,7 +248,7 @@ public partial class gameScnLogic : MonoBehaviour
 			if (m_roleWhoUseCard.atkCardSelectCnts == 2) 
 			{
 				m_roleWhoUseCard.canSelect2AtkCards = false;
-				removeBuffIcon(m_roleWhoUseCard, ICON_TYPE.TRICK, 2023);
+				removeBuffIcon(m_roleWhoUseCard, ICON_TYPE.TRICK, TRICK_EFFECT_TYPE.GIRLS_HAS_DIFFERENT_ROLL_DICE);
 			}
 		}
 		setGameStep(GAME_STEP.ROLE_USE_CARD);

@@ -593,7 +593,7 @@ public partial class gameScnLogic : MonoBehaviour
                 {
                     setRoleRest(m_roleWhoUseCard.otherRole);
                 }
-                else if (m_trickCardLogic.curTrickCard.serNum == 3010)
+                else if (m_trickCardLogic.curTrickCard.serNum == TRICK_EFFECT_TYPE.SNO_REBUY)
                 {
                     // A role whose order is the last index has no later role to hand the rebuy to,
                     // so play resumes directly.
@@ -751,7 +751,7 @@ public partial class gameScnLogic : MonoBehaviour
                 // Defence cards other than 3001 and 3010 play a use effect on the user. All
                 // defence cards wait longer before the next sub-step, so the card appears after
                 // that effect.
-                if (m_trickCardLogic.curTrickCard.serNum != 3001 && m_trickCardLogic.curTrickCard.serNum != 3010)//重地抵消特殊处理
+                if (m_trickCardLogic.curTrickCard.serNum != 3001 && m_trickCardLogic.curTrickCard.serNum != TRICK_EFFECT_TYPE.SNO_REBUY)//重地抵消特殊处理
                 {
                     m_roleWhoUseCard.playCardEffectOn(1);
                     globalObject.Instance.playSnd(GAME_SOUND.CARD_USESPECCARD, 0.0f);
@@ -817,7 +817,7 @@ public partial class gameScnLogic : MonoBehaviour
                 bool moveTrick = false;
                 if (m_trickCardLogic.curTrickCard.type == TRICK_CARD_TYPE.DEFENCE)
                 {
-                    if (m_trickCardLogic.curTrickCard.serNum != 3001 && m_trickCardLogic.curTrickCard.serNum != 3010)//重地抵消特殊处理
+                    if (m_trickCardLogic.curTrickCard.serNum != 3001 && m_trickCardLogic.curTrickCard.serNum != TRICK_EFFECT_TYPE.SNO_REBUY)//重地抵消特殊处理
                         moveTrick = true;
                 }
                 if (!moveTrick)

@@ -207,13 +207,13 @@ public class plCtrlWg : MonoBehaviour {
                     globalObject.Instance.mainGameLogic.SendMessage("onDiceStop", roleBase.curActRole.stepLock, SendMessageOptions.DontRequireReceiver);
                     roleBase.curActRole.stepLock = -1;
                     // When both effects are present, only the tip for 2008 is shown.
-                    if (roleBase.curActRole.trickEffects.ContainsKey(2008))
+                    if (roleBase.curActRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
                     {
-                        globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText(trickCardLogic.getTrickCardInfo(2008).tipInfo1, 1.7f);
+                        globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText(trickCardLogic.getTrickCardInfo(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY).tipInfo1, 1.7f);
                     }
-                    else if (roleBase.curActRole.trickEffects.ContainsKey(2007))
+                    else if (roleBase.curActRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
                     {
-                        globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText(trickCardLogic.getTrickCardInfo(2007).tipInfo1, 1.7f);
+                        globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText(trickCardLogic.getTrickCardInfo(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE).tipInfo1, 1.7f);
                     }
                 }
                 if (globalObject.isTeachMode)

@@ -349,12 +349,12 @@ public class roleBase : MonoBehaviour
             return true;
         }
 
-        if (trickEffects.ContainsKey(2007))
+        if (trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
         {
             return true;
         }
 
-        if (trickEffects.ContainsKey(2008))
+        if (trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
         {
             return true;
         }

@@ -96,7 +96,7 @@ public class specBuildingBuyWg : UnityEngine.MonoBehaviour
 
         // 如果支付者有 五福齐天 词条，后，价格变成双倍
         m_totalPrice = bdCtrl.info.cost[0] + bdCtrl.blockOn.landCost;
-        if (roleBase.curActRole.trickEffects.ContainsKey(2014))
+        if (roleBase.curActRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
         {
             m_totalPrice *= 2;
         }

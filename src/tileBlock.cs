@@ -810,7 +810,7 @@ public class tileBlock : MonoBehaviour {
 					globalObject.Instance.mainGameLogic.removeBuffIcon( role, ICON_TYPE.TRICK, 5003);
 					role.trickEffects.Remove(5003);
 				}
-				else if( role.trickEffects.ContainsKey(2014))
+				else if( role.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 				{
 					// Trick 2014 doubles the new cost before the refund is subtracted: cost 400
 					// and old level cost 300 give 2*400 - 150 = 650.
@@ -827,7 +827,7 @@ public class tileBlock : MonoBehaviour {
 				globalObject.Instance.mainGameLogic.removeBuffIcon( role, ICON_TYPE.TRICK, 5003);
 				role.trickEffects.Remove(5003);
 			}
-			else if( role.trickEffects.ContainsKey(2014))
+			else if( role.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 			{
 				spend = 2 * bdIf.cost[buildingCtrlOnBlk.curLevel] - sellPrice;
 			}
@@ -982,7 +982,7 @@ public class tileBlock : MonoBehaviour {
 				buildingCtrlOnBlk.priceBuy = bdIf.cost[0] + landCost;
 			}
 
-			if( role.trickEffects.ContainsKey(2014))
+			if( role.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 			{
 				buildingCtrlOnBlk.priceBuy *= 2;
 			}
@@ -1022,7 +1022,7 @@ public class tileBlock : MonoBehaviour {
 			}
 			
 			int price = landCost;
-			if( role.trickEffects.ContainsKey(2014))
+			if( role.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 			{
 				price *= 2;
 			}
@@ -1210,7 +1210,7 @@ public class tileBlock : MonoBehaviour {
 		if( buildingCtrlOnBlk)
 		{
 			int investCost = buildingCtrlOnBlk.info.spend[0];
-			if( owner.trickEffects.ContainsKey(2014))
+			if( owner.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 			{
 				investCost *= 2;
 			}
@@ -1356,7 +1356,7 @@ public class tileBlock : MonoBehaviour {
 				globalObject.Instance.mainGameLogic.removeBuffIcon( owner, ICON_TYPE.TRICK, 5003);
 				owner.trickEffects.Remove(5003);
 			}
-			else if( owner.trickEffects.ContainsKey(2014))
+			else if( owner.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 			{
 				costUpgrade *= 2;
 			}

@@ -1318,13 +1318,13 @@ public class trickCardLogic
 				break;
 			}
 			// A new rest replaces the delays 2007 and 2008.
-			if(m_effectRole.trickEffects.ContainsKey(2007))
+			if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
 			{
-				removeRoleTrickEffect(m_effectRole, 2007);
+				removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 			}
-			if(m_effectRole.trickEffects.ContainsKey(2008))
+			if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
 			{
-				removeRoleTrickEffect(m_effectRole, 2008);
+				removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
 			}
 			m_effectRole.restTimes = 1;
 			m_effectRole.restPassTimes = 0;
@@ -1349,12 +1349,12 @@ public class trickCardLogic
 		case 2007://行政拖延
 			if(m_effectRole.restTimes > 0)
 			{
-				removeRoleTrickEffect(m_effectRole, 2007);
+				removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方坐牢或休息中，卡片將不會有作用",1.6f);
 				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
 				break;
 			}
-			if(m_effectRole.trickEffects.ContainsKey(2008))
+			if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
 			{
 				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方受到捕獸夾作用中，卡片將不會有作用",1.6f);
 				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
@@ -1375,7 +1375,7 @@ public class trickCardLogic
 		case 2008://捕獸夾
 			if(m_effectRole.restTimes > 0)
 			{
-				removeRoleTrickEffect(m_effectRole, 2008);
+				removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
 				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方坐牢或休息中，卡片將不會有作用",1.6f);
 				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
 				break;
@@ -1386,9 +1386,9 @@ public class trickCardLogic
 				{
 					break;
 				}
-				if(m_effectRole.trickEffects.ContainsKey(2007))
+				if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
 				{
-					removeRoleTrickEffect(m_effectRole, 2007);
+					removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 				}
 				addTrickEffectOnRole(trick,true);
 				m_cashPayByTrickCard = 0;
@@ -1547,13 +1547,13 @@ public class trickCardLogic
 					{
 						break;
 					}
-					if (m_effectRole.trickEffects.ContainsKey(2007))
+					if (m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
 					{
-						removeRoleTrickEffect(m_effectRole, 2007);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 					}
-					if (m_effectRole.trickEffects.ContainsKey(2008))
+					if (m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
 					{
-						removeRoleTrickEffect(m_effectRole, 2008);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
 					}
 					m_effectRole.restTimes = 1;
 					m_effectRole.restPassTimes = 0;
@@ -1581,13 +1581,13 @@ public class trickCardLogic
 					{
 						break;
 					}
-					if (m_effectRole.trickEffects.ContainsKey(2007))
+					if (m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
 					{
-						removeRoleTrickEffect(m_effectRole, 2007);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 					}
-					if (m_effectRole.trickEffects.ContainsKey(2008))
+					if (m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
 					{
-						removeRoleTrickEffect(m_effectRole, 2008);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
 					}
 					m_effectRole.restTimes = 1;
 					m_effectRole.restPassTimes = 0;
@@ -1729,13 +1729,13 @@ public class trickCardLogic
 					{
 						break;
 					}
-					if(m_effectRole.trickEffects.ContainsKey(2007))
+					if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
 					{
-						removeRoleTrickEffect(m_effectRole, 2007);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 					}
-					if(m_effectRole.trickEffects.ContainsKey(2008))
+					if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
 					{
-						removeRoleTrickEffect(m_effectRole, 2008);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
 					}
 					m_effectRole.restTimes = m_dicePt;
 					m_effectRole.restPassTimes = 0;
@@ -1777,13 +1777,13 @@ public class trickCardLogic
 					{
 						break;
 					}
-					if(m_effectRole.trickEffects.ContainsKey(2007))
+					if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE))
 					{
-						removeRoleTrickEffect(m_effectRole, 2007);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
 					}
-					if(m_effectRole.trickEffects.ContainsKey(2008))
+					if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
 					{
-						removeRoleTrickEffect(m_effectRole, 2008);
+						removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
 					}
 					m_effectRole.restTimes = 2;
 					m_effectRole.restPassTimes = 0;
@@ -1867,7 +1867,7 @@ public class trickCardLogic
                 {
                     foreach (card c in tile.owner.cardsOwn)
                     {
-                        if (c.trickCardInfo != null && c.trickCardInfo.serNum == 3010)
+                        if (c.trickCardInfo != null && c.trickCardInfo.serNum == TRICK_EFFECT_TYPE.SNO_REBUY)
                         {
                             tile.owner.isIndemnity = true;
                             break;
