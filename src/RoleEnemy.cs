@@ -580,7 +580,7 @@ public class roleEnemy : roleBase
 			if (curBlock.buildingCtrlOnBlk.info.type == BUILDING_TYPE.SPEC)	//纪念建筑
 			{
 				// Map 1005, or effect 2014 on this role, skips memorial purchases.
-				if (globalObject.Instance.mapStageInfo.mapId == 1005 || trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
+				if (globalObject.Instance.mapStageInfo.mapId == SELECTMAP_ID.BOSS_1005 || trickEffects.ContainsKey(TRICK_EFFECT_TYPE.BUY_LAND_COST_X2))
 				{
 					globalObject.Instance.mainGameLogic.changeToNextRole();
 				}

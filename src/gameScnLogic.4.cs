@@ -309,9 +309,9 @@ public partial class gameScnLogic : MonoBehaviour
 			switch (globalObject.Instance.mapStageInfo.mapId)
 			{
 				// On these maps the opponent's card count is hidden.
-				case 1004:
-				case 1005:
-				case 1006:
+				case SELECTMAP_ID.BOSS_1004:
+				case SELECTMAP_ID.BOSS_1005:
+				case SELECTMAP_ID.BOSS_1006:
 					m_enemyCardCnts.text = "x?";
 					break;
 				default:
