@@ -172,7 +172,7 @@ public partial class gameScnLogic : MonoBehaviour
             m_popupMsgDisappearTimer = 0f;
             // The pop-up is hidden before the stored callback runs, so a callback that opens a new
             // pop-up is not closed again here.
-            showPopupMsg(false, string.Empty, 1, null, null);
+            showPopupMsg(false, string.Empty, POPUP_MSG_MODE.ONE_BTN, null, null);
             if (m_delegateFuncAfterOK != null)
             {
                 m_delegateFuncAfterOK();
