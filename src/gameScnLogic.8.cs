@@ -543,7 +543,7 @@ public partial class gameScnLogic : MonoBehaviour
 	{
 		if (m_subStep == 0 && m_delayTimer < Time.time )
 		{
-			onControlUIVisible(1, false);
+			onControlUIVisible(ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING, false);
 			roleBase.curActRole.runRoleSpecialSkillResult();
 			m_subStep++;
 			setGameStep(GAME_STEP.GAME_STEP_MAX);

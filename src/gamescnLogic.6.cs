@@ -224,7 +224,7 @@ public partial class gameScnLogic : MonoBehaviour {
 			if( globalObject.Instance.leadingRole.cardsOwn.Count == 0 )
 			{
 				cancelCardUseState();
-				onControlUIVisible( 0,true );
+				onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_BEFORE,true );
 				setGameStep( GAME_STEP.GAME_STEP_MAX );
 			}
 			else
@@ -267,7 +267,7 @@ public partial class gameScnLogic : MonoBehaviour {
 				else if( !roleBase.curActRole.curBlock.owner )
 				{//地塊沒主人
 					m_uiPlControlWg.GetComponent<plCtrlWg>().setActAfterWgType( false,false );	
-					onControlUIVisible( 1,true );
+					onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING,true );
 					setGameStep( GAME_STEP.GAME_STEP_MAX );
 				}//地塊沒主人
 				else if( roleBase.curActRole.curBlock.owner == m_systemRole )
@@ -280,7 +280,7 @@ public partial class gameScnLogic : MonoBehaviour {
 					else
 					{		
 						m_uiPlControlWg.GetComponent<plCtrlWg>().setActAfterWgType( false,false );
-						onControlUIVisible( 1,true );
+						onControlUIVisible( ACTION_BAR_POSITION.ROLE_CAN_DO_SOMETHING,true );
 					}
 					setGameStep( GAME_STEP.GAME_STEP_MAX );
 				}//地塊是系統的
@@ -517,7 +517,7 @@ public partial class gameScnLogic : MonoBehaviour {
 		case "btnCancelAll":
 			globalObject.Instance.playSnd( GAME_SOUND.BTN_CANCEL );
 			cancelCardUseState();
-			onControlUIVisible( 0,true );
+			onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_BEFORE,true );
 			NGUITools.SetActive( m_cardUseDesc,false ) ;
 			setGameStep( GAME_STEP.GAME_STEP_MAX );
 			break ;
@@ -623,7 +623,7 @@ public partial class gameScnLogic : MonoBehaviour {
 			}
 
 			card.arrangePosCardBigInHand( m_cardsInRoleHand[0],cardsCnts );
-			onControlUIVisible( 0,false );
+			onControlUIVisible( ACTION_BAR_POSITION.ROLE_ACT_BEFORE,false );
 			if( cardsCnts == 1 )
 			{
 				m_curSelectCard = m_cardsInRoleHand[0][ 0 ].GetComponent<card>() ;

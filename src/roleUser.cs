@@ -75,7 +75,7 @@ public class roleUser : roleBase
                 // players' roles never open it on this client.
                 if (m_order == (int)globalObject.Instance.selfOrder)
                 {
-                    onControlUIVisible(0, true);
+                    onControlUIVisible(ACTION_BAR_POSITION.ROLE_ACT_BEFORE, true);
                 }
                 break;
             case ROLE_ACT_STEP.ROLE_PATH_SELECT:
@@ -345,7 +345,7 @@ public class roleUser : roleBase
         {
             m_isSpecialSkillOn = false;
             globalObject.Instance.mainGameLogic.showHandCards(false);
-            globalObject.Instance.mainGameLogic.onControlUIVisible(0, false);
+            globalObject.Instance.mainGameLogic.onControlUIVisible(ACTION_BAR_POSITION.ROLE_ACT_BEFORE, false);
             m_subStep++;
         }
 
