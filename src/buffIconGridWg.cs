@@ -38,7 +38,7 @@ public class buffIconGridWg : MonoBehaviour {
         if (m_showDescTimer != 0 && Time.time > m_showDescTimer) 
         {
             m_showDescTimer = 0;
-            globalObject.Instance.mainGameLogic.showCardDesc(true, m_curTitle, m_curDesc, 1, m_curLeftRnds);
+            globalObject.Instance.mainGameLogic.showCardDesc(true, m_curTitle, m_curDesc, STR_POS.CENTER, m_curLeftRnds);
         }
     }
 

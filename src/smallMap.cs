@@ -226,7 +226,7 @@ public class smallMap : UnityEngine.MonoBehaviour
     {
         // The frame and detail panel only react in status mode. In move mode, clicks are handled
         // by onTileClick.
-        if (m_smallMapType == 0)
+        if (m_smallMapType == SMALL_MAP.MINI_MAP)
         {
             m_frameSelect.transform.parent = go.transform.FindChild("buildingIcon");
             m_frameSelect.transform.localPosition = UnityEngine.Vector3.zero;
@@ -308,7 +308,7 @@ public class smallMap : UnityEngine.MonoBehaviour
         {
             m_smallMapType = value;
 
-            if (m_smallMapType == 0)
+            if (m_smallMapType == SMALL_MAP.MINI_MAP)
             {
                 NGUITools.SetActive(m_btnClose, true);
                 NGUITools.SetActive(m_anyMoveAskWg, false);
