@@ -251,7 +251,7 @@ public class roleEnemy : roleBase
 			globalObject.Instance.mainGameLogic.showMask = true;
 			m_nextSubStepTimer = Time.time + 0.3f;
 			// Skill 1005 holds the widget open longer before the AI acts.
-			if (checkIsSpecialSkillOn(1005))
+			if (checkIsSpecialSkillOn(CHARACTER_IDX.SPEC5))
 			{
 				m_nextSubStepTimer = Time.time + 2;
 			}
@@ -424,7 +424,7 @@ public class roleEnemy : roleBase
 					iNum = 1;
 				}
 
-				if (checkIsSpecialSkillOn(1005))
+				if (checkIsSpecialSkillOn(CHARACTER_IDX.SPEC5))
 				{
 					iNum = 1;
 				}
@@ -727,7 +727,7 @@ public class roleEnemy : roleBase
 		}
 		// Characters 1006 and 1007 always take branch 0 until they have passed the start tile
 		// once. This overrides every choice above.
-		if (selCharacterInfo.idx == 1006 || selCharacterInfo.idx == 1007 )
+		if (selCharacterInfo.idx == 1006 || selCharacterInfo.idx == CHARACTER_IDX.EVIL_SELF )
 		{
 			if (passStartTileTimes < 1)
 			{
@@ -866,7 +866,7 @@ public class roleEnemy : roleBase
 		{
 			return false;
 		}
-		if (checkIsSpecialSkillOn(1005))
+		if (checkIsSpecialSkillOn(CHARACTER_IDX.SPEC5))
 		{
 			return true;
 		}

@@ -24,7 +24,7 @@ public partial class gameScnLogic : MonoBehaviour
 			bool isFastRoll = false;
 			// Skill 1 grants an immediate extra move. It applies only when the role is neither
 			// resting nor jailed, otherwise it would move a role that must sit out.
-			if (roleBase.curActRole.checkIsSpecialSkillOn(1))
+			if (roleBase.curActRole.checkIsSpecialSkillOn(CHARACTER_IDX.KAFUKA))
 			{
 				globalObject.Instance.mainGameLogic.removeBuffIcon(roleBase.curActRole, ICON_TYPE.SPECIIALSKILL, 99999);
 				if (roleBase.curActRole.restTimes == 0 && roleBase.curActRole.isInJail == false)
@@ -98,7 +98,7 @@ public partial class gameScnLogic : MonoBehaviour
 				// The extra action is chosen by character index, not by which skill flag was on.
 				// If the character index matches neither branch, isFastRoll stays true and the
 				// turn never passes on.
-				if (roleBase.curActRole.selCharacterInfo.idx == 1)
+				if (roleBase.curActRole.selCharacterInfo.idx == CHARACTER_IDX.KAFUKA)
 				{
 					// A three-step move. If only one path exists it starts at once; otherwise the
 					// leading role zooms the camera out to pick a path, and other roles select a

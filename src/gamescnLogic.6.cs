@@ -909,7 +909,7 @@ public partial class gameScnLogic : MonoBehaviour {
 	{
 		// Skill 4 lets the role rethrow. It also clears the MOVE used-flag so a move card can be
 		// played afterwards.
-		if( roleBase.curActRole.checkIsSpecialSkillOn( 4 ) )
+		if( roleBase.curActRole.checkIsSpecialSkillOn( CHARACTER_IDX.HUMAN_LIGHT ) )
 		{
 			roleBase.curActRole.usedTypeFlagRemove( TRICK_CARD_TYPE.MOVE ); 
 			removeBuffIcon( roleBase.curActRole,ICON_TYPE.SPECIIALSKILL,99999);

@@ -43,7 +43,7 @@ public class roleBoss0 : roleEnemy
 
         // Skill 1005 spends the whole move-finish step: a free one-level upgrade replaces the base
         // handling only when the tile is ours, has a non-special building and is below level 2.
-        if (checkIsSpecialSkillOn(1005) == true)
+        if (checkIsSpecialSkillOn(CHARACTER_IDX.SPEC5) == true)
         {
             if (curBlock.owner == this && curBlock.buildingCtrlOnBlk != null
                 && curBlock.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC

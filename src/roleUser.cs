@@ -322,7 +322,7 @@ public class roleUser : roleBase
         setActStep(ROLE_ACT_STEP.ROLE_ACT_STEP_MAX);
 
         //r4 設定step=-1
-        if (selCharacterInfo.idx == 4)
+        if (selCharacterInfo.idx == CHARACTER_IDX.HUMAN_LIGHT)
         {
             stepLock = -1;
             usedTypeFlagAdd(TRICK_CARD_TYPE.MOVE);

@@ -48,7 +48,7 @@ public class specBuildingBuyWg : UnityEngine.MonoBehaviour
                 // With special skill flag 3, the purchase goes through runSSkillDiscount with the
                 // full total, and the cash change and ownership change below are not done here.
                 // Discount type 0 with no seller is used for buying from the bank.
-                if (roleBase.curActRole.checkIsSpecialSkillFlag(3))
+                if (roleBase.curActRole.checkIsSpecialSkillFlag(CHARACTER_IDX.STRONG_NEGOTIATION))
                 {
                     SSkillDiscountInfo sinfo = new SSkillDiscountInfo();
                     sinfo.buyer = globalObject.Instance.leadingRole;

@@ -780,7 +780,7 @@ public class tileBlock : MonoBehaviour {
 	
 	public void roleRebuildThis( roleBase role, buildingInfo bdIf, int spendAfterDiscount = -1)
 	{
-		if( roleBase.curActRole.checkIsSpecialSkillFlag(3))
+		if( roleBase.curActRole.checkIsSpecialSkillFlag(CHARACTER_IDX.STRONG_NEGOTIATION))
 		{
 			// 金錢折扣
 			SSkillDiscountInfo ssdTmp = new SSkillDiscountInfo();
@@ -919,7 +919,7 @@ public class tileBlock : MonoBehaviour {
 		if( bdIf.type != BUILDING_TYPE.NONE)
 		{
 			// 金錢折扣
-			if( role.checkIsSpecialSkillFlag(3))
+			if( role.checkIsSpecialSkillFlag(CHARACTER_IDX.STRONG_NEGOTIATION))
 			{
 				SSkillDiscountInfo ssdTmp = new SSkillDiscountInfo();
 				ssdTmp.buyer = role;
@@ -1003,7 +1003,7 @@ public class tileBlock : MonoBehaviour {
 		else
 		{
 			// 空地折扣
-			if( roleBase.curActRole.checkIsSpecialSkillFlag(3))
+			if( roleBase.curActRole.checkIsSpecialSkillFlag(CHARACTER_IDX.STRONG_NEGOTIATION))
 			{
 				SSkillDiscountInfo ssdTmp = new SSkillDiscountInfo();
 				ssdTmp.buyer = role;
