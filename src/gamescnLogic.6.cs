@@ -683,17 +683,17 @@ public partial class gameScnLogic : MonoBehaviour {
 			{//教學模式裡只能按教學的卡
 				switch( teachStep )
 				{
-				case 14:
+				case TEACH_UI_CTRL.TEACH_PLAYCARD:
 					if( cardObj.GetComponent<card>().trickCardInfo.serNum != 1003 )						
 					{
-						teachStep = 14;
+						teachStep = TEACH_UI_CTRL.TEACH_PLAYCARD;
 						return ;	
 					}
 						break ;
-				case 17:
+				case TEACH_UI_CTRL.TEACH_CARDRUN:
 					if( cardObj.GetComponent<card>().trickCardInfo.serNum != 4010 )						
 					{
-						teachStep = 17;
+						teachStep = TEACH_UI_CTRL.TEACH_CARDRUN;
 						return ;	
 					}
 					break ;
