@@ -215,7 +215,7 @@ public partial class gameScnLogic : MonoBehaviour
             this.m_cardsInRoleHand[0][0].transform.position = new Vector3(m_firstHandCardPos.x, m_firstHandCardPos.y, m_firstHandCardPos.z);
             this.m_handCardBasePos = m_cardsInRoleHand[0][0].transform.localPosition;
 
-            card.cameHandCards.depth = 3;
+            card.cameHandCards.depth = CARD_DEPTH.INHAND;
             //设置玩家手牌的事件及初始化
             for (int i = 0; i < this.m_cardsInRoleHand[0].Length; ++i)
             {
