@@ -483,7 +483,7 @@ public partial class gameScnLogic : MonoBehaviour
 		if (m_subStep == 0 && Time.time > m_delayTimer) 
 		{
 			COMBO_EFFECT_OBJECT comboEffectObject = new COMBO_EFFECT_OBJECT();
-			comboEffectObject.wordEffectType = 2;
+			comboEffectObject.wordEffectType = PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE;
 			comboEffectObject.effectWordFlag = PROFIT_COMBO_FLAG.FLAG_MAX;
 			comboEffectObject.tipString = string.Empty;
 			comboEffectObject.buildingList = null;
@@ -499,7 +499,7 @@ public partial class gameScnLogic : MonoBehaviour
 			// The head of m_comboEffectList is consumed here. The list must not be empty when this
 			// step is entered.
 			m_curComboEffectObject = m_comboEffectList[0] as COMBO_EFFECT_OBJECT;
-			if (m_curComboEffectObject.wordEffectType == 2) //flag word
+			if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE) //flag word
 			{
 				m_comboEffectBig.playComboEffect(m_curComboEffectObject);
 			}
@@ -513,7 +513,7 @@ public partial class gameScnLogic : MonoBehaviour
 		if (m_subStep == 0 && Time.time > m_delayTimer) 
 		{
 			m_curComboEffectObject = m_comboEffectList[0] as COMBO_EFFECT_OBJECT;
-			if (m_curComboEffectObject.wordEffectType == 1) //small word
+			if (m_curComboEffectObject.wordEffectType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP) //small word
 			{
 				m_comboEffectSmall.playComboEffect(m_curComboEffectObject);
 			}
@@ -548,7 +548,7 @@ public partial class gameScnLogic : MonoBehaviour
 			{
 				// Word entries (type above 1) and building entries are played by different steps.
 				// Re-entering the step handles each in turn until the list is empty.
-				if ((m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > 1) setGameStep(GAME_STEP.COMBOEFFECT_WORD);
+				if ((m_comboEffectList[0] as COMBO_EFFECT_OBJECT).wordEffectType > PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP) setGameStep(GAME_STEP.COMBOEFFECT_WORD);
 				else setGameStep(GAME_STEP.COMBOEFFECT_BUILDING);
 			}
 		}

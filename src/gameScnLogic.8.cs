@@ -706,7 +706,7 @@ public partial class gameScnLogic : MonoBehaviour
 		newComboObj.wordEffectType = wordEffectType;
 		// Word effect types above 1 take the buffered tip text and clear the buffer, so the tip is
 		// shown only once.
-		if (wordEffectType > 1)
+		if (wordEffectType > PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
 		{
 			newComboObj.tipString = m_situationTips.tipStringBuf;
 			m_situationTips.tipStringBuf = string.Empty; // clear old
@@ -715,7 +715,7 @@ public partial class gameScnLogic : MonoBehaviour
 
 		// For a background effect the combo is queued twice: first with its word type and tip,
 		// then as type 0 for the flying words.
-		if (wordEffectType > 1)
+		if (wordEffectType > PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
 		{
 			// if this obj use bg effect, it will have comboEffect twice, one for bg, one for words flying.
 			newComboObj = new COMBO_EFFECT_OBJECT();
@@ -748,11 +748,11 @@ public partial class gameScnLogic : MonoBehaviour
 	{
 		// Type 1 hides the small combo panel; type 2 ends the step and shows OK. The mission sound
 		// plays only if the step before was MISSION_COMPLATE.
-		if (effectWordType == 1)
+		if (effectWordType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP)
 		{
 			NGUITools.SetActive(m_comboEffectSmall.gameObject, false);
 		}
-		else if (effectWordType == 2)
+		else if (effectWordType == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
 		{
 			setGameStep(GAME_STEP.GAME_STEP_MAX);
 			if (m_lastGameStep == GAME_STEP.MISSION_COMPLATE)

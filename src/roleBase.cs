@@ -1348,11 +1348,11 @@ public class roleBase : MonoBehaviour
             if (isChainFormed)
             {
                 globalObject.Instance.mainGameLogic.situationTip.setTipText("{0}開了三間以上，達成了連鎖店，每間的收益率都增加2%", bdCtrlUpdated.info.name);
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, comboBuildings, 2);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, comboBuildings, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
             }
             else if (comboBuildings.Count > 0)
             {
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, comboBuildings, 1);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, comboBuildings, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP);
             }
         }
         else
@@ -1467,11 +1467,11 @@ public class roleBase : MonoBehaviour
 
             if (isAffiliateFormed)
             {
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, comboBuildings, 2);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, comboBuildings, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
             }
             else if (comboBuildings.Count > 0)
             {
-                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, comboBuildings, 1);
+                globalObject.Instance.mainGameLogic.addComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, comboBuildings, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP);
             }
         }
         else if ((m_comboFlagInEachStreet[streetIdx] & PROFIT_COMBO_FLAG.FLAG_AFFILIATES) != 0)

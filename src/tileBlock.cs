@@ -1852,7 +1852,7 @@ public class tileBlock : MonoBehaviour {
 				
 				bdCtrlUpdated.addProfitComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY, true);
 				chkBuildingArr.Add(bdCtrlUpdated);
-				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY, chkBuildingArr, 1);
+				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY, chkBuildingArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP);
 			}
 			
 			// 壟斷效果
@@ -1892,7 +1892,7 @@ public class tileBlock : MonoBehaviour {
 				tips.Add( buildingInfo.typeName[(int)buildings.getDownstreamType(bdCtrlUpdated.info.type)]);
 				globalObject.Instance.mainGameLogic.situationTip.setTipText( "整個城市湊足了8間{0}，造成壟斷。\n我方的{1}收益都增加3%，對方的{1}收益都減少3%", tips);
 
-				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY, chkBuildingArr, 2);
+				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY, chkBuildingArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
 				
 				chkBuildingArr = new List<buildingCtrl>();
 				foreach( Transform it in allTileList)
@@ -1952,7 +1952,7 @@ public class tileBlock : MonoBehaviour {
 					}
 					if( chkBuildingArr.Count > 0)
 					{
-						globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY_OPP, chkBuildingArr, 1);
+						globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY_OPP, chkBuildingArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP);
 						
 						chkBuildingArr = new List<buildingCtrl>();
 						bdCtrlUpdated.addProfitComboEffect( PROFIT_COMBO_FLAG.FLAG_MONOPOLY_OPP, true);
@@ -2105,14 +2105,14 @@ public class tileBlock : MonoBehaviour {
 					tips.Add( buildingInfo.typeName[(int)bdCtrlUpdated.info.type]);
 					tips.Add( buildingInfo.typeName[(int)buildings.getDownstreamType(bdCtrlUpdated.info.type)]);
 					globalObject.Instance.mainGameLogic.situationTip.setTipText( "這條街湊足了三間不同的{0}，獨佔了資源，對手在這條街的{1}收益率\n都變成一半，同時提攜整個城市裡的手下的{1}，使其月負擔都變成半額", tips);
-					globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT, bdCtrlArr, 2);
+					globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT, bdCtrlArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
 				}
 				else
 				{
 					tips.Add( buildingInfo.typeName[(int)bdCtrlUpdated.info.type]);
 					tips.Add( buildingInfo.typeName[(int)buildings.getDownstreamType(bdCtrlUpdated.info.type)]);
 					globalObject.Instance.mainGameLogic.situationTip.setTipText( "這條街湊足了三間不同的{0}，獨佔了資源，對手在這條街的{1}收益率\n都變成一半", tips);
-					globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT, bdCtrlArr, 2);
+					globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT, bdCtrlArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
 				}
 				
 				bdCtrlArr = new List<buildingCtrl>();
@@ -2226,7 +2226,7 @@ public class tileBlock : MonoBehaviour {
 				
 				if( bdCtrlArr.Count > 0)
 				{
-					globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT, bdCtrlArr, 1);
+					globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT, bdCtrlArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP);
 					
 					bdCtrlArr = new List<buildingCtrl>();
 					bdCtrlUpdated.addProfitComboEffect( PROFIT_COMBO_FLAG.FLAG_PREDOMINANT_OPP, true);
@@ -2276,7 +2276,7 @@ public class tileBlock : MonoBehaviour {
 			tips.Add( buildingInfo.typeName[(int)buildings.getDownstreamType(chkType)]);
 			globalObject.Instance.mainGameLogic.situationTip.setTipText( "因為{0}的提攜效果，整個城市裡的手下的{1}月負擔都變成半額", tips);
 			
-			globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_SUPPORT, bdCtrlArr, 2);
+			globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_SUPPORT, bdCtrlArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
 			curRole.setSupport( buildings.getDownstreamType(chkType), true);
 		}
 	}
@@ -2346,13 +2346,13 @@ public class tileBlock : MonoBehaviour {
 				tips.Add( buildingInfo.typeName[(int)bdCtrlUpdated.info.type]);
 				globalObject.Instance.mainGameLogic.situationTip.setTipText( "因為{0}的提攜效果，整個城市裡的手下的{1}月負擔都變成半額", tips);
 				
-				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_SUPPORT, bdCtrlArr, 2);
+				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_SUPPORT, bdCtrlArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE);
 			}
 			else
 			{
 				globalObject.Instance.mainGameLogic.situationTip.setTipText( "因為提攜效果，{0}的月負擔變成半額", bdCtrlUpdated.nameShowOut, false);
 				
-				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_SUPPORT, bdCtrlArr, 1);
+				globalObject.Instance.mainGameLogic.addComboEffect( PROFIT_COMBO_FLAG.FLAG_SUPPORT, bdCtrlArr, PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP);
 			}
 		}
 	}
@@ -2381,7 +2381,7 @@ public class tileBlock : MonoBehaviour {
 	{
 		List<buildingCtrl> contents = new List<buildingCtrl>();
 		bool doProcessing = false;
-		int type = 1;
+		int type = PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_PICKUP;
 		
 		// On an add, per-street counts are rebuilt from the tiles, so the incremental counts kept
 		// by onStreetTileBlockUpdate are overwritten here for this street. On a remove the
@@ -2406,7 +2406,7 @@ public class tileBlock : MonoBehaviour {
 						// without the tip.
 						if( eachBuildingCntsInStreet[streetIdx][bdCtrlUpdated.info.modal] == 3)
 						{
-							type = 2;
+							type = PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE;
 						}
 					}
 				}
@@ -2449,7 +2449,7 @@ public class tileBlock : MonoBehaviour {
 			}
 		}
 		
-		if( type == 2)
+		if( type == PROFIT_COMBO_TYPE.PROFIT_COMBO_TYPE_STORE)
 		{
 			ArrayList tips = new ArrayList();
 			tips.Add( bdCtrlUpdated.info.name);
