@@ -639,7 +639,7 @@ public class roleBase : MonoBehaviour
                 foreach (int item in list)
                 {
                     // Destiny effects 32 and 33 expire without removing a buff icon.
-                    if (item != 32 && item != 33)
+                    if (item != DESTINY_TYPE.MATCH_STICK_MAN && item != DESTINY_TYPE.METEOR)
                     {
                         globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.DESTINY, item);
                     }
