@@ -52,7 +52,7 @@ public class exitGameWg : MonoBehaviour
 			// stopped and its clip cleared before the scene change.
 			if (m_widgetType == 0)
 			{
-				globalObject.setSaveData("lastScene", 1);
+				globalObject.setSaveData("lastScene", (int)SCENE.LOBBY_SCN);
 				globalObject.Instance.mapStageInfo.curStarCnts = -1;
 				globalObject.Instance.plInfo.setCurStageStarCnts(-1);
 				// 離開闖關模式時，清除本局的成就紀錄。

@@ -439,7 +439,7 @@ public partial class gameScnLogic : MonoBehaviour
             else
             {
                 //设置关卡－－设置下一个游戏开局
-                globalObject.setSaveData("lastScene", 1);
+                globalObject.setSaveData("lastScene", (int)SCENE.LOBBY_SCN);
                 //各角色信息初始化
                 globalObject.isOnInitLoading = true;
 				// Saved role data is a JSON object keyed by role index as a string. An empty
@@ -565,7 +565,7 @@ public partial class gameScnLogic : MonoBehaviour
 
         //设置场景信息整合到globalObject:gameScnLogic初始化结束。
         globalObject.curScene = SCENE.GAME_SCN;
-		globalObject.setSaveData("lastScene", 2);
+		globalObject.setSaveData("lastScene", (int)SCENE.GAME_SCN);
 	}
 	
 	//根据按钮的状态，设置按钮的显示状态及布局。
@@ -889,7 +889,7 @@ public partial class gameScnLogic : MonoBehaviour
                 break;
 
             case GAME_STEP.GAME_SET:
-                globalObject.setSaveData("lastScene", 1);
+                globalObject.setSaveData("lastScene", (int)SCENE.LOBBY_SCN);
                 NGUITools.SetActive(this.m_gamesetWg, true);
                 m_gamesetWg.GetComponent<gamesetWg>().runGamesetWordsAni();
                 hidesystemMenuWg(true);

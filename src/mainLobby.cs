@@ -100,7 +100,7 @@ public class mainLobby : MonoBehaviour
 		}
 
 		// store game state
-		globalObject.setSaveData("lastScene",1);
+		globalObject.setSaveData("lastScene",(int)SCENE.LOBBY_SCN);
 
 		globalObject.Instance.mainLobbyLogic = this;
 
