@@ -72,7 +72,7 @@ public class achievementItemInfo
 
 		if (Application.isEditor && lobby != null)
 		{
-			lobby.onRemoteworkFinish(1);
+			lobby.onRemoteworkFinish(googlePlayManager.WORK_SAVE);
 		}
 	}
 }

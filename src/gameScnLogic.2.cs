@@ -561,7 +561,7 @@ public partial class gameScnLogic : MonoBehaviour
     {
         switch (workIdx)
         {
-            case 1: // 得到每日奖励后上传
+            case googlePlayManager.WORK_SAVE: // 得到每日奖励后上传
                 // The new-reward flag is cleared only if the reward widget is still showing when
                 // the upload completes.
                 if (m_loginRewardWg.activeSelf)

@@ -93,11 +93,11 @@ public class loginRewardWg : MonoBehaviour
                 {
                     if (globalObject.Instance.mainLobbyLogic != null)
                     {
-                        globalObject.Instance.mainLobbyLogic.onRemoteworkFinish(1);
+                        globalObject.Instance.mainLobbyLogic.onRemoteworkFinish(googlePlayManager.WORK_SAVE);
                     }
                     if (globalObject.Instance.mainGameLogic != null)
                     {
-                        globalObject.Instance.mainGameLogic.onRemoteworkFinish(1);
+                        globalObject.Instance.mainGameLogic.onRemoteworkFinish(googlePlayManager.WORK_SAVE);
                     }
                 }
             }

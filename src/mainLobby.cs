@@ -511,7 +511,7 @@ public class mainLobby : MonoBehaviour
 	{
 		switch(workIdx)
 		{
-		case 1: // Payment
+		case googlePlayManager.WORK_SAVE: // Payment
 			if(m_IAPWidget.activeSelf)
 			{
 				updatePearlCnts();

@@ -224,7 +224,7 @@ public class shopItem : MonoBehaviour {
                     //remotework finish
                     if (Application.isEditor)
                     {
-                        globalObject.Instance.mainLobbyLogic.onRemoteworkFinish(1);
+                        globalObject.Instance.mainLobbyLogic.onRemoteworkFinish(googlePlayManager.WORK_SAVE);
                     }
                 }
 

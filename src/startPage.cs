@@ -160,7 +160,7 @@ public class startPage : MonoBehaviour
 	{
 		switch (workIdx)
 		{
-		case 0:
+		case googlePlayManager.WORK_AUTHENTICATE:
 			if (m_isReset)
 			{
 				m_isReset = false;
