@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The achievement table. The entry at index i has idx i: the match code finishes them by index
-/// (roleBase, tileBlock, destinyLogic, gameScnLogic.5). Entries with isInit are listed on a new
+/// (roleBase, tileBlock, destinyLogic, gameScnLogic.CardDealAndUse). Entries with isInit are listed on a new
 /// save; the others stay hidden until the entry whose unlockIdx names them has been earned.
 /// playerInfo.initLoadPlayerData sets their state from the save.
 /// </summary>
@@ -52,7 +52,7 @@ public static class clItems
 		new achievementItemInfo(){ idx = 16, isInit = true, unlockIdx = 0, title = "生產類壟斷", content = "達成生產類壟斷。",
 			rewardType = CURRENCY_TYPE.MEDAL, rewardCnt = 200 },
 
-		//道具卡使用次數 gameScnLogic.5 (ACHIEVELISTID / GOALS_CNTS)
+		//道具卡使用次數 gameScnLogic.CardDealAndUse (ACHIEVELISTID / GOALS_CNTS)
 		new achievementItemInfo(){ idx = 17, isInit = true, unlockIdx = 0, title = "攻擊專家", content = "一場內使用" + GOALS_CNTS.NICE_TRICKS_GOAL + "張攻擊卡。",
 			rewardType = CURRENCY_TYPE.MEDAL, rewardCnt = 150 },
 		new achievementItemInfo(){ idx = 18, isInit = true, unlockIdx = 0, title = "經營專家", content = "一場內使用" + GOALS_CNTS.MANAGE_TRICKS_GOAL + "張經營卡。",
