@@ -231,6 +231,8 @@ public class MatchEndTests
             BuyBuilding(game);
             Until(() => roleBase.curActRole == Player && Shown(Action), 60f);
             int cash = Player.cash;
+            TestBoard.At(at).buildingCtrlOnBlk.investProfitBuf += 2;
+            int profit = TestBoard.At(at).buildingCtrlOnBlk.profitFinal;
 
             // The program ends mid-match and starts again: the loading scene picks the saved
             // match, and the board is handed over where it has set its (blank) models.
@@ -247,6 +249,7 @@ public class MatchEndTests
             Assert.Equal(cash, Player.cash);
             Assert.Same(Player, TestBoard.At(at).owner);
             Assert.Equal(1001, TestBoard.At(at).buildingCtrlOnBlk.info.number);
+            Assert.Equal(profit, TestBoard.At(at).buildingCtrlOnBlk.profitFinal);
         }
     }
 }
