@@ -607,17 +607,17 @@ public class roleBase : MonoBehaviour
         {
             case CARD_TYPE.DESTINY:
             {
-                List<int> list = new List<int>();
+                List<int> expiredDestinies = new List<int>();
                 foreach (KeyValuePair<int, destinyInfo> destinyEffect in destinyEffects)
                 {
                     if (destinyEffect.Value.effectRnds > 0 && destinyEffect.Value.effectRnds < 99999)
                     {
-                        destinyInfo value2 = destinyEffect.Value;
-                        int num2 = value2.effectRnds - 1;
-                        value2.effectRnds = num2;
-                        if (num2 == 0)
+                        destinyInfo effect = destinyEffect.Value;
+                        int remainRnds = effect.effectRnds - 1;
+                        effect.effectRnds = remainRnds;
+                        if (remainRnds == 0)
                         {
-                            list.Add(destinyEffect.Key);
+                            expiredDestinies.Add(destinyEffect.Key);
                             setRoleSaveData("destiny" + destinyEffect.Key, null);
                         }
                         else
@@ -636,32 +636,32 @@ public class roleBase : MonoBehaviour
                     }
                 }
 
-                foreach (int item in list)
+                foreach (int serNum in expiredDestinies)
                 {
                     // Destiny effects 32 and 33 expire without removing a buff icon.
-                    if (item != DESTINY_TYPE.MATCH_STICK_MAN && item != DESTINY_TYPE.METEOR)
+                    if (serNum != DESTINY_TYPE.MATCH_STICK_MAN && serNum != DESTINY_TYPE.METEOR)
                     {
-                        globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.DESTINY, item);
+                        globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.DESTINY, serNum);
                     }
 
-                    destinyEffects.Remove(item);
+                    destinyEffects.Remove(serNum);
                 }
 
                 break;
             }
             case CARD_TYPE.TRICK:
             {
-                List<int> list2 = new List<int>();
+                List<int> expiredTricks = new List<int>();
                 foreach (KeyValuePair<int, trickCardInfo> trickEffect in trickEffects)
                 {
                     if (trickEffect.Value.effectRnds > 0 && trickEffect.Value.effectRnds < 99999)
                     {
-                        trickCardInfo value = trickEffect.Value;
-                        int num = value.effectRnds - 1;
-                        value.effectRnds = num;
-                        if (num == 0)
+                        trickCardInfo effect = trickEffect.Value;
+                        int remainRnds = effect.effectRnds - 1;
+                        effect.effectRnds = remainRnds;
+                        if (remainRnds == 0)
                         {
-                            list2.Add(trickEffect.Key);
+                            expiredTricks.Add(trickEffect.Key);
                             setRoleSaveData("trick" + trickEffect.Key, null);
                         }
                         else
@@ -684,12 +684,12 @@ public class roleBase : MonoBehaviour
                     trickEffect.Value.passRnds++;
                 }
 
-                foreach (int item2 in list2)
+                foreach (int serNum in expiredTricks)
                 {
-                    globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.TRICK, item2);
-                    trickCardInfo value2 = trickCardLogic.getTrickCardInfo(item2);
-                    globalObject.Instance.mainGameLogic.trickcardlogic.setEndTip(item2, this);
-                    trickEffects.Remove(item2);
+                    globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.TRICK, serNum);
+                    trickCardInfo expiredTrick = trickCardLogic.getTrickCardInfo(serNum);
+                    globalObject.Instance.mainGameLogic.trickcardlogic.setEndTip(serNum, this);
+                    trickEffects.Remove(serNum);
                 }
 
                 break;
