@@ -504,13 +504,13 @@ public class roleBase : MonoBehaviour
         // return to, and any other value resumes nothing.
         if (this == curActRole)
         {
-            string text = "0";
+            string savedActStep = "0";
             if (m_roleSaveData.ContainsKey("actStep"))
             {
-                text = m_roleSaveData["actStep"];
+                savedActStep = m_roleSaveData["actStep"];
             }
 
-            switch (text)
+            switch (savedActStep)
             {
                 case "0":
                     isAfterMove = false;
@@ -544,13 +544,13 @@ public class roleBase : MonoBehaviour
 
         // Effects are rebuilt from fresh copies of the catalogue entries, with only the remaining
         // round count taken from the save.
-        foreach (destinyInfo value2 in destinyCards.infos)
+        foreach (destinyInfo destinyCard in destinyCards.infos)
         {
-            if (m_roleSaveData.ContainsKey("destiny" + value2.serNum))
+            if (m_roleSaveData.ContainsKey("destiny" + destinyCard.serNum))
             {
-                destinyInfo destinyInfo = new destinyInfo(value2);
-                destinyInfo.effectRnds = Convert.ToInt32(m_roleSaveData["destiny" + value2.serNum]);
-                m_destinyEffects.Add(value2.serNum, destinyInfo);
+                destinyInfo destinyInfo = new destinyInfo(destinyCard);
+                destinyInfo.effectRnds = Convert.ToInt32(m_roleSaveData["destiny" + destinyCard.serNum]);
+                m_destinyEffects.Add(destinyCard.serNum, destinyInfo);
                 globalObject.Instance.mainGameLogic.addBuffIcon(this, ICON_TYPE.DESTINY, destinyInfo);
             }
         }
