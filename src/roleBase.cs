@@ -1047,44 +1047,44 @@ public class roleBase : MonoBehaviour
             // with at most one in the street, and then any catering model.
             if (m_roleType == ROLE_TYPE.ENEMY)
             {
-                List<buildingInfo> list = new List<buildingInfo>();
-                foreach (buildingInfo item in buildings.buildingsCatering)
+                List<buildingInfo> candidates = new List<buildingInfo>();
+                foreach (buildingInfo cateringInfo in buildings.buildingsCatering)
                 {
-                    if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(item.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][item.modal] > 0)
+                    if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(cateringInfo.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][cateringInfo.modal] > 0)
                     {
                         continue;
                     }
 
-                    list.Add(item);
+                    candidates.Add(cateringInfo);
                 }
 
-                if (list.Count == 0)
+                if (candidates.Count == 0)
                 {
-                    foreach (buildingInfo item2 in buildings.buildingsCatering)
+                    foreach (buildingInfo cateringInfo in buildings.buildingsCatering)
                     {
-                        if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(item2.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][item2.modal] > 1)
+                        if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(cateringInfo.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][cateringInfo.modal] > 1)
                         {
                             continue;
                         }
 
-                        list.Add(item2);
+                        candidates.Add(cateringInfo);
                     }
                 }
 
-                if (list.Count == 0)
+                if (candidates.Count == 0)
                 {
-                    foreach (buildingInfo item3 in buildings.buildingsCatering)
+                    foreach (buildingInfo cateringInfo in buildings.buildingsCatering)
                     {
-                        list.Add(item3);
+                        candidates.Add(cateringInfo);
                     }
                 }
 
-                buildingInfo buildingInfo = list[0];
-                foreach (buildingInfo item4 in list)
+                buildingInfo buildingInfo = candidates[0];
+                foreach (buildingInfo candidate in candidates)
                 {
-                    if (item4.cost[0] < buildingInfo.cost[0])
+                    if (candidate.cost[0] < buildingInfo.cost[0])
                     {
-                        buildingInfo = item4;
+                        buildingInfo = candidate;
                     }
                 }
 
@@ -1092,59 +1092,59 @@ public class roleBase : MonoBehaviour
             }
             else
             {
-                List<buildingCtrl> list2 = new List<buildingCtrl>();
-                foreach (buildingCtrl item5 in ownBuildingsArr)
+                List<buildingCtrl> candidates = new List<buildingCtrl>();
+                foreach (buildingCtrl building in ownBuildingsArr)
                 {
-                    if (item5.info.type == BUILDING_TYPE.SPEC)
+                    if (building.info.type == BUILDING_TYPE.SPEC)
                     {
                         continue;
                     }
 
-                    if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(item5.info.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][item5.info.modal] > 0)
+                    if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(building.info.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][building.info.modal] > 0)
                     {
                         continue;
                     }
 
-                    list2.Add(item5);
+                    candidates.Add(building);
                 }
 
-                if (list2.Count == 0)
+                if (candidates.Count == 0)
                 {
-                    foreach (buildingCtrl item6 in ownBuildingsArr)
+                    foreach (buildingCtrl building in ownBuildingsArr)
                     {
-                        if (item6.info.type == BUILDING_TYPE.SPEC)
+                        if (building.info.type == BUILDING_TYPE.SPEC)
                         {
                             continue;
                         }
 
-                        if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(item6.info.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][item6.info.modal] > 1)
+                        if (tileBlock.eachBuildingCntsInStreet[onBlk.atStreet] != null && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet].ContainsKey(building.info.modal) && tileBlock.eachBuildingCntsInStreet[onBlk.atStreet][building.info.modal] > 1)
                         {
                             continue;
                         }
 
-                        list2.Add(item6);
+                        candidates.Add(building);
                     }
                 }
 
-                if (list2.Count == 0)
+                if (candidates.Count == 0)
                 {
-                    foreach (buildingCtrl item7 in ownBuildingsArr)
+                    foreach (buildingCtrl building in ownBuildingsArr)
                     {
-                        if (item7.info.type == BUILDING_TYPE.SPEC)
+                        if (building.info.type == BUILDING_TYPE.SPEC)
                         {
                             continue;
                         }
 
-                        list2.Add(item7);
+                        candidates.Add(building);
                     }
                 }
 
-                if (list2.Count > 0)
+                if (candidates.Count > 0)
                 {
                     // Other roles pick a random copy among their own buildings, preferring models
                     // not yet in the street.
-                    utilityFunc.randomObjecArrayList(ref list2);
-                    onBlk.roleBuyThis(this, list2[0].info);
+                    utilityFunc.randomObjecArrayList(ref candidates);
+                    onBlk.roleBuyThis(this, candidates[0].info);
                 }
                 else
                 {
