@@ -1163,7 +1163,7 @@ public class roleBase : MonoBehaviour
     /// </summary>
     private void updateAllOwnBuildingNameShowOut()
     {
-        Dictionary<string, int> dictionary = new Dictionary<string, int>();
+        Dictionary<string, int> copyCnts = new Dictionary<string, int>();
         foreach (buildingCtrl ownBuildings in m_ownBuildingsArr)
         {
             if ((bool)ownBuildings && ownBuildings.info.type != BUILDING_TYPE.SPEC)
@@ -1174,16 +1174,16 @@ public class roleBase : MonoBehaviour
                     continue;
                 }
 
-                if (!dictionary.ContainsKey(ownBuildings.info.modal))
+                if (!copyCnts.ContainsKey(ownBuildings.info.modal))
                 {
-                    dictionary.Add(ownBuildings.info.modal, 1);
+                    copyCnts.Add(ownBuildings.info.modal, 1);
                 }
                 else
                 {
-                    dictionary[ownBuildings.info.modal]++;
+                    copyCnts[ownBuildings.info.modal]++;
                 }
 
-                ownBuildings.nameShowOut = ownBuildings.info.name + m_orderChar[dictionary[ownBuildings.info.modal] - 1];
+                ownBuildings.nameShowOut = ownBuildings.info.name + m_orderChar[copyCnts[ownBuildings.info.modal] - 1];
             }
         }
     }
