@@ -1385,7 +1385,7 @@ public class roleBase : MonoBehaviour
     /// </summary>
     public void checkBuildingAffiliates(buildingCtrl bdCtrlUpdated, int streetIdx, bool isRemove)
     {
-        List<tileBlock> list = tileBlock.streetsContainer[streetIdx];
+        List<tileBlock> streetTiles = tileBlock.streetsContainer[streetIdx];
         List<buildingCtrl> comboBuildings = new List<buildingCtrl>();
         if (!isRemove)
         {
@@ -1394,27 +1394,27 @@ public class roleBase : MonoBehaviour
             // itself.
             if ((m_comboFlagInEachStreet[streetIdx] & PROFIT_COMBO_FLAG.FLAG_AFFILIATES) == 0)
             {
-                bool[] array = new bool[4];
+                bool[] ownedTypes = new bool[4];
                 bool hasAllTypes = true;
-                foreach (tileBlock item in list)
+                foreach (tileBlock tile in streetTiles)
                 {
-                    if (item.owner == this && (bool)item.buildingCtrlOnBlk && item.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
+                    if (tile.owner == this && (bool)tile.buildingCtrlOnBlk && tile.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
                     {
-                        array[(int)item.buildingCtrlOnBlk.info.type - 1] = true;
+                        ownedTypes[(int)tile.buildingCtrlOnBlk.info.type - 1] = true;
                     }
                 }
 
-                bool[] array2 = array;
-                int num = 0;
-                while (num < array2.Length)
+                bool[] typesToCheck = ownedTypes;
+                int typeIdx = 0;
+                while (typeIdx < typesToCheck.Length)
                 {
-                    if (!array2[num])
+                    if (!typesToCheck[typeIdx])
                     {
                         hasAllTypes = false;
                         break;
                     }
 
-                    num++;
+                    typeIdx++;
                 }
 
                 if (hasAllTypes)
@@ -1448,12 +1448,12 @@ public class roleBase : MonoBehaviour
                     }
 
                     globalObject.Instance.mainGameLogic.situationTip.setTipText("第{0}街湊足四種類達成了關係企業，這條街內的我方建物收益率都加5%", (streetIdx + 1).ToString());
-                    foreach (tileBlock item2 in list)
+                    foreach (tileBlock tile in streetTiles)
                     {
-                        if ((bool)item2.buildingCtrlOnBlk && item2.owner == this)
+                        if ((bool)tile.buildingCtrlOnBlk && tile.owner == this)
                         {
-                            item2.buildingCtrlOnBlk.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, true);
-                            comboBuildings.Add(item2.buildingCtrlOnBlk);
+                            tile.buildingCtrlOnBlk.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_AFFILIATES, true);
+                            comboBuildings.Add(tile.buildingCtrlOnBlk);
                             isAffiliateFormed = true;
                         }
                     }
@@ -1476,40 +1476,40 @@ public class roleBase : MonoBehaviour
         }
         else if ((m_comboFlagInEachStreet[streetIdx] & PROFIT_COMBO_FLAG.FLAG_AFFILIATES) != 0)
         {
-            bool[] array3 = new bool[4];
+            bool[] ownedTypes = new bool[4];
             bool hasAllTypes = true;
-            foreach (tileBlock item3 in list)
+            foreach (tileBlock tile in streetTiles)
             {
                 // The building being removed is skipped, so the check looks at what is left after
                 // it goes.
-                if (!(item3 == bdCtrlUpdated.blockOn) && item3.owner == this && (bool)item3.buildingCtrlOnBlk && item3.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
+                if (!(tile == bdCtrlUpdated.blockOn) && tile.owner == this && (bool)tile.buildingCtrlOnBlk && tile.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
                 {
-                    array3[(int)item3.buildingCtrlOnBlk.info.type - 1] = true;
+                    ownedTypes[(int)tile.buildingCtrlOnBlk.info.type - 1] = true;
                 }
             }
 
-            bool[] array4 = array3;
-            int num3 = 0;
-            while (num3 < array4.Length)
+            bool[] typesToCheck = ownedTypes;
+            int typeIdx = 0;
+            while (typeIdx < typesToCheck.Length)
             {
-                if (!array4[num3])
+                if (!typesToCheck[typeIdx])
                 {
                     hasAllTypes = false;
                     break;
                 }
 
-                num3++;
+                typeIdx++;
             }
 
             if (!hasAllTypes)
             {
                 m_comboFlagInEachStreet[streetIdx] &= ~PROFIT_COMBO_FLAG.FLAG_AFFILIATES;
                 globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("{0}的關係企業效果已被破壞", nickname);
-                foreach (tileBlock item4 in list)
+                foreach (tileBlock tile in streetTiles)
                 {
-                    if ((bool)item4.buildingCtrlOnBlk && item4.owner == this && item4.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
+                    if ((bool)tile.buildingCtrlOnBlk && tile.owner == this && tile.buildingCtrlOnBlk.info.type != BUILDING_TYPE.SPEC)
                     {
-                        item4.buildingCtrlOnBlk.removeProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_AFFILIATES);
+                        tile.buildingCtrlOnBlk.removeProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_AFFILIATES);
                     }
                 }
             }
