@@ -1879,26 +1879,26 @@ public class roleBase : MonoBehaviour
 
         if (m_subStep == 1 && Time.time > m_nextSubStepTimer)
         {
-            Vector3 vector = tileBlock.posRoleOn - base.transform.position;
+            Vector3 toTile = tileBlock.posRoleOn - base.transform.position;
             // The walk only starts once the facing direction equals the direction to the tile.
             // Until then it rotates a little each frame.
-            if (utilityFunc.V3Equal(m_moveDirection, vector))
+            if (utilityFunc.V3Equal(m_moveDirection, toTile))
             {
                 m_subStep++;
                 base.transform.GetComponent<Animator>().Play("j_move", -1, 0f);
             }
             else
             {
-                m_moveDirection = Vector3.RotateTowards(m_moveDirection, vector, Time.deltaTime * m_rotateSpeed, 2f);
+                m_moveDirection = Vector3.RotateTowards(m_moveDirection, toTile, Time.deltaTime * m_rotateSpeed, 2f);
                 base.transform.rotation = Quaternion.LookRotation(m_moveDirection);
             }
         }
 
         if (m_subStep == 2)
         {
-            Vector3 vector2 = Vector3.MoveTowards(base.transform.position, tileBlock.posRoleOn, 6f * Time.deltaTime);
+            Vector3 stepPos = Vector3.MoveTowards(base.transform.position, tileBlock.posRoleOn, 6f * Time.deltaTime);
             // Only x and z follow the tile, so the role keeps its current height while walking.
-            base.transform.position = new Vector3(vector2.x, base.transform.position.y, vector2.z);
+            base.transform.position = new Vector3(stepPos.x, base.transform.position.y, stepPos.z);
             if (utilityFunc.V3Equal(base.transform.position, tileBlock.posRoleOn))
             {
                 globalObject.Instance.playSnd(13);
@@ -1930,22 +1930,22 @@ public class roleBase : MonoBehaviour
             {
                 // A flat 30 cash per tile walked; for example 4 tiles gives 120. Effect 17 below
                 // takes the same amount away.
-                int num = 30 * m_totalMoveFootStep;
-                globalObject.Instance.mainGameLogic.roleCashAdd(this, num);
-                ArrayList arrayList = new ArrayList();
-                arrayList.Add(m_totalMoveFootStep.ToString());
-                arrayList.Add(num.ToString());
-                globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，獲得{1}資金", arrayList);
+                int cashGain = 30 * m_totalMoveFootStep;
+                globalObject.Instance.mainGameLogic.roleCashAdd(this, cashGain);
+                ArrayList tipArgs = new ArrayList();
+                tipArgs.Add(m_totalMoveFootStep.ToString());
+                tipArgs.Add(cashGain.ToString());
+                globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，獲得{1}資金", tipArgs);
             }
 
             if (m_destinyEffects.ContainsKey(17))
             {
-                int num2 = 30 * m_totalMoveFootStep;
-                globalObject.Instance.mainGameLogic.roleCashAdd(this, -num2);
-                ArrayList arrayList2 = new ArrayList();
-                arrayList2.Add(m_totalMoveFootStep.ToString());
-                arrayList2.Add(num2.ToString());
-                globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，損失{1}資金", arrayList2);
+                int cashLoss = 30 * m_totalMoveFootStep;
+                globalObject.Instance.mainGameLogic.roleCashAdd(this, -cashLoss);
+                ArrayList tipArgs = new ArrayList();
+                tipArgs.Add(m_totalMoveFootStep.ToString());
+                tipArgs.Add(cashLoss.ToString());
+                globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，損失{1}資金", tipArgs);
             }
 
             // The bonus adds to passSkillAdd and passCashAdd, which may already hold amounts
@@ -1970,11 +1970,11 @@ public class roleBase : MonoBehaviour
                 m_isSpecialSkillOn = false;
                 globalObject.Instance.mainGameLogic.roleSkillAdd(this, passSkillAdd);
                 globalObject.Instance.mainGameLogic.roleCashAdd(this, passCashAdd);
-                ArrayList arrayList3 = new ArrayList();
-                arrayList3.Add(m_totalMoveFootStep.ToString());
-                arrayList3.Add(passSkillAdd.ToString());
-                arrayList3.Add(passCashAdd.ToString());
-                globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，共獲得{1}技數點以及{2}資金", arrayList3);
+                ArrayList tipArgs = new ArrayList();
+                tipArgs.Add(m_totalMoveFootStep.ToString());
+                tipArgs.Add(passSkillAdd.ToString());
+                tipArgs.Add(passCashAdd.ToString());
+                globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("走了{0}步，共獲得{1}技數點以及{2}資金", tipArgs);
                 globalObject.Instance.mainGameLogic.removeBuffIcon(curActRole, ICON_TYPE.SPECIIALSKILL, 99999);
             }
 
