@@ -2289,13 +2289,13 @@ public class roleBase : MonoBehaviour
     {
         get
         {
-            int num = 0;
+            int totalSpend = 0;
             foreach (buildingCtrl ownBuildings in ownBuildingsArr)
             {
-                num += ownBuildings.info.spend[ownBuildings.curLevel];
+                totalSpend += ownBuildings.info.spend[ownBuildings.curLevel];
             }
 
-            return num;
+            return totalSpend;
         }
     }
 
@@ -2698,16 +2698,16 @@ public class roleBase : MonoBehaviour
     {
         get
         {
-            int num = 0;
+            int storeCnts = 0;
             foreach (buildingCtrl ownBuildings in ownBuildingsArr)
             {
                 if (ownBuildings.info.type != BUILDING_TYPE.SPEC)
                 {
-                    num++;
+                    storeCnts++;
                 }
             }
 
-            return num;
+            return storeCnts;
         }
     }
 
