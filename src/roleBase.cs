@@ -1164,26 +1164,26 @@ public class roleBase : MonoBehaviour
     private void updateAllOwnBuildingNameShowOut()
     {
         Dictionary<string, int> copyCnts = new Dictionary<string, int>();
-        foreach (buildingCtrl ownBuildings in m_ownBuildingsArr)
+        foreach (buildingCtrl ownBuilding in m_ownBuildingsArr)
         {
-            if ((bool)ownBuildings && ownBuildings.info.type != BUILDING_TYPE.SPEC)
+            if ((bool)ownBuilding && ownBuilding.info.type != BUILDING_TYPE.SPEC)
             {
-                if (m_eachBuildingCnts[ownBuildings.info.modal] == 1)
+                if (m_eachBuildingCnts[ownBuilding.info.modal] == 1)
                 {
-                    ownBuildings.nameShowOut = ownBuildings.info.name;
+                    ownBuilding.nameShowOut = ownBuilding.info.name;
                     continue;
                 }
 
-                if (!copyCnts.ContainsKey(ownBuildings.info.modal))
+                if (!copyCnts.ContainsKey(ownBuilding.info.modal))
                 {
-                    copyCnts.Add(ownBuildings.info.modal, 1);
+                    copyCnts.Add(ownBuilding.info.modal, 1);
                 }
                 else
                 {
-                    copyCnts[ownBuildings.info.modal]++;
+                    copyCnts[ownBuilding.info.modal]++;
                 }
 
-                ownBuildings.nameShowOut = ownBuildings.info.name + m_orderChar[copyCnts[ownBuildings.info.modal] - 1];
+                ownBuilding.nameShowOut = ownBuilding.info.name + m_orderChar[copyCnts[ownBuilding.info.modal] - 1];
             }
         }
     }
@@ -1304,12 +1304,12 @@ public class roleBase : MonoBehaviour
                 if (m_eachBuildingCnts[bdCtrlUpdated.info.modal] == 3)
                 {
                     m_isAnyChain = true;
-                    foreach (tileBlock ownBlocks in m_ownBlocksArr)
+                    foreach (tileBlock ownBlock in m_ownBlocksArr)
                     {
-                        if ((bool)ownBlocks.buildingCtrlOnBlk && bdCtrlUpdated.info.modal == ownBlocks.buildingCtrlOnBlk.info.modal)
+                        if ((bool)ownBlock.buildingCtrlOnBlk && bdCtrlUpdated.info.modal == ownBlock.buildingCtrlOnBlk.info.modal)
                         {
-                            ownBlocks.buildingCtrlOnBlk.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, true);
-                            comboBuildings.Add(ownBlocks.buildingCtrlOnBlk);
+                            ownBlock.buildingCtrlOnBlk.addProfitComboEffect(PROFIT_COMBO_FLAG.FLAG_CHAINS, true);
+                            comboBuildings.Add(ownBlock.buildingCtrlOnBlk);
                             isChainFormed = true;
                         }
                     }
@@ -1363,12 +1363,12 @@ public class roleBase : MonoBehaviour
             // fewer. m_destTileMove collects every tile reached on the last step. Example: 3
             // steps, one next tile, then a fork of two. Path 0 grows to [a,b1,c], and a new path
             // [a,b2] recurses with 1 step left to end at [a,b2,c2].
-            foreach (tileBlock ownBlocks2 in m_ownBlocksArr)
+            foreach (tileBlock ownBlock in m_ownBlocksArr)
             {
-                if ((bool)ownBlocks2.buildingCtrlOnBlk && ownBlocks2.buildingCtrlOnBlk.isHaveProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_CHAINS) && m_eachBuildingCnts[ownBlocks2.buildingCtrlOnBlk.info.modal] < 3)
+                if ((bool)ownBlock.buildingCtrlOnBlk && ownBlock.buildingCtrlOnBlk.isHaveProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_CHAINS) && m_eachBuildingCnts[ownBlock.buildingCtrlOnBlk.info.modal] < 3)
                 {
                     isChainBroken = true;
-                    ownBlocks2.buildingCtrlOnBlk.removeProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_CHAINS);
+                    ownBlock.buildingCtrlOnBlk.removeProfitComboFlags(PROFIT_COMBO_FLAG.FLAG_CHAINS);
                 }
             }
 
@@ -2290,9 +2290,9 @@ public class roleBase : MonoBehaviour
         get
         {
             int totalSpend = 0;
-            foreach (buildingCtrl ownBuildings in ownBuildingsArr)
+            foreach (buildingCtrl ownBuilding in ownBuildingsArr)
             {
-                totalSpend += ownBuildings.info.spend[ownBuildings.curLevel];
+                totalSpend += ownBuilding.info.spend[ownBuilding.curLevel];
             }
 
             return totalSpend;
@@ -2699,9 +2699,9 @@ public class roleBase : MonoBehaviour
         get
         {
             int storeCnts = 0;
-            foreach (buildingCtrl ownBuildings in ownBuildingsArr)
+            foreach (buildingCtrl ownBuilding in ownBuildingsArr)
             {
-                if (ownBuildings.info.type != BUILDING_TYPE.SPEC)
+                if (ownBuilding.info.type != BUILDING_TYPE.SPEC)
                 {
                     storeCnts++;
                 }
