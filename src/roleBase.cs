@@ -234,9 +234,9 @@ public class roleBase : MonoBehaviour
 
         effectTransform = m_cardGuard.transform.FindChild("card_attack_guarded");
         effectTransform.GetComponent<ParticleSystem>().playbackSpeed = 5f;
-        foreach (Transform child2 in effectTransform)
+        foreach (Transform child in effectTransform)
         {
-            child2.GetComponent<ParticleSystem>().playbackSpeed = 5f;
+            child.GetComponent<ParticleSystem>().playbackSpeed = 5f;
         }
 
         NGUITools.SetActive(m_cardHit, false);
@@ -555,13 +555,13 @@ public class roleBase : MonoBehaviour
             }
         }
 
-        foreach (KeyValuePair<int, trickCardInfo> allTrickCards in trickCardInfo.allTrickCardsDictionary)
+        foreach (KeyValuePair<int, trickCardInfo> trickCard in trickCardInfo.allTrickCardsDictionary)
         {
-            if (m_roleSaveData.ContainsKey("trick" + allTrickCards.Value.serNum))
+            if (m_roleSaveData.ContainsKey("trick" + trickCard.Value.serNum))
             {
-                trickCardInfo trickCardInfo = new trickCardInfo(allTrickCards.Value);
-                trickCardInfo.effectRnds = Convert.ToInt32(m_roleSaveData["trick" + allTrickCards.Value.serNum]);
-                m_trickEffects.Add(allTrickCards.Value.serNum, trickCardInfo);
+                trickCardInfo trickCardInfo = new trickCardInfo(trickCard.Value);
+                trickCardInfo.effectRnds = Convert.ToInt32(m_roleSaveData["trick" + trickCard.Value.serNum]);
+                m_trickEffects.Add(trickCard.Value.serNum, trickCardInfo);
                 globalObject.Instance.mainGameLogic.addBuffIcon(this, ICON_TYPE.TRICK, trickCardInfo);
             }
         }
@@ -2013,9 +2013,9 @@ public class roleBase : MonoBehaviour
         // A streetIdx of -1 checks all streets.
         if (streetIdx == -1)
         {
-            foreach (Dictionary<BUILDING_TYPE, PROFIT_COMBO_FLAG> dictionary in m_comboFlagBdTypeInEachStreet)
+            foreach (Dictionary<BUILDING_TYPE, PROFIT_COMBO_FLAG> streetFlags in m_comboFlagBdTypeInEachStreet)
             {
-                if (dictionary.ContainsKey(bdType) && (dictionary[bdType] & flag) != 0)
+                if (streetFlags.ContainsKey(bdType) && (streetFlags[bdType] & flag) != 0)
                 {
                     return true;
                 }
