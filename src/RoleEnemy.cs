@@ -69,8 +69,8 @@ public class roleEnemy : roleBase
 		{
 			// Random.Range with int arguments excludes the upper bound, so this picks 1 to 4, one
 			// of the four buildable business types.
-			int iTemp = UnityEngine.Random.Range(1, 5);
-			globalObject.Instance.mapStageInfo.bdTypeMajor = (BUILDING_TYPE)(iTemp);
+			int majorType = UnityEngine.Random.Range(1, 5);
+			globalObject.Instance.mapStageInfo.bdTypeMajor = (BUILDING_TYPE)(majorType);
 		}
 	}
 
@@ -1089,9 +1089,9 @@ public class roleEnemy : roleBase
 				{
 					if (m_roleOwnEachBuildingCntsInStreet[curBlock.atStreet] != null && !m_roleOwnEachBuildingCntsInStreet[iComboStreet].ContainsKey(bdif.modal))
 					{
-						foreach (buildingCtrl item2 in ownBuildingsArr)
+						foreach (buildingCtrl ownBuilding in ownBuildingsArr)
 						{
-							if (item2.info.type == buildings.getDownstreamType(bdif.type))
+							if (ownBuilding.info.type == buildings.getDownstreamType(bdif.type))
 							{
 								score += 8;
 							}
