@@ -69,8 +69,7 @@ public class roleEnemy : roleBase
 		{
 			// Random.Range with int arguments excludes the upper bound, so this picks 1 to 4, one
 			// of the four buildable business types.
-			int majorType = UnityEngine.Random.Range(1, 5);
-			globalObject.Instance.mapStageInfo.bdTypeMajor = (BUILDING_TYPE)(majorType);
+			globalObject.Instance.mapStageInfo.bdTypeMajor = (BUILDING_TYPE)UnityEngine.Random.Range(1, 5);
 		}
 	}
 

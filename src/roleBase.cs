@@ -687,7 +687,6 @@ public class roleBase : MonoBehaviour
                 foreach (int serNum in expiredTricks)
                 {
                     globalObject.Instance.mainGameLogic.removeBuffIcon(this, ICON_TYPE.TRICK, serNum);
-                    trickCardInfo expiredTrick = trickCardLogic.getTrickCardInfo(serNum);
                     globalObject.Instance.mainGameLogic.trickcardlogic.setEndTip(serNum, this);
                     trickEffects.Remove(serNum);
                 }
@@ -1404,11 +1403,10 @@ public class roleBase : MonoBehaviour
                     }
                 }
 
-                bool[] typesToCheck = ownedTypes;
                 int typeIdx = 0;
-                while (typeIdx < typesToCheck.Length)
+                while (typeIdx < ownedTypes.Length)
                 {
-                    if (!typesToCheck[typeIdx])
+                    if (!ownedTypes[typeIdx])
                     {
                         hasAllTypes = false;
                         break;
@@ -1488,11 +1486,10 @@ public class roleBase : MonoBehaviour
                 }
             }
 
-            bool[] typesToCheck = ownedTypes;
             int typeIdx = 0;
-            while (typeIdx < typesToCheck.Length)
+            while (typeIdx < ownedTypes.Length)
             {
-                if (!typesToCheck[typeIdx])
+                if (!ownedTypes[typeIdx])
                 {
                     hasAllTypes = false;
                     break;
