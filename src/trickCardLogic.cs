@@ -538,7 +538,8 @@ public class trickCardLogic
 			// The role and building context must be set before replaying their effects, because
 			// the card handlers read m_effectRole and m_effectBuilding and not a parameter.
 			m_effectRole = rb;
-			foreach(KeyValuePair<int, trickCardInfo> roleTrickSet in rb.trickEffects)
+			// A copy is walked, as a resting role's 2007 and 2008 remove themselves on replay.
+			foreach(KeyValuePair<int, trickCardInfo> roleTrickSet in new Dictionary<int, trickCardInfo>(rb.trickEffects))
 			{
 				runCardLogicByType(roleTrickSet.Value, false);
 			}
@@ -976,7 +977,7 @@ public class trickCardLogic
 			}
 			break;
 		case 1014://營造企業形象
-			if(roleBase.curActRole.ownStoreCnts == 0)
+			if(isFirstTime && roleBase.curActRole.ownStoreCnts == 0)
 			{
 				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("手上沒有任何產業建物，營造企業形象卡片沒有作用", 1.6f);
 				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
@@ -1350,8 +1351,11 @@ public class trickCardLogic
 			if(m_effectRole.restTimes > 0)
 			{
 				removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_CANT_BE_MOVE);
-				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方坐牢或休息中，卡片將不會有作用",1.6f);
-				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
+				if(isFirstTime)
+				{
+					globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方坐牢或休息中，卡片將不會有作用",1.6f);
+					globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
+				}
 				break;
 			}
 			if(m_effectRole.trickEffects.ContainsKey(TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY))
@@ -1376,8 +1380,11 @@ public class trickCardLogic
 			if(m_effectRole.restTimes > 0)
 			{
 				removeRoleTrickEffect(m_effectRole, TRICK_EFFECT_TYPE.ROLE_KIPPING_NOMONEY);
-				globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方坐牢或休息中，卡片將不會有作用",1.6f);
-				globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
+				if(isFirstTime)
+				{
+					globalObject.Instance.mainGameLogic.situationTip.setAndShowTipText("對方坐牢或休息中，卡片將不會有作用",1.6f);
+					globalObject.Instance.mainGameLogic.delaySetGameStep(gameScnLogic.GAME_STEP.RUN_ROLE_ROUND, 1.7f);
+				}
 				break;
 			}
 			if(isFirstTime)

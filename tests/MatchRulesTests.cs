@@ -203,6 +203,34 @@ public class MatchRulesTests
         }
     }
 
+    [Fact]
+    public void AStoreBuffLastsThroughATurnOverActedByARoleWithoutStores()
+    {
+        using (TestGame game = new TestGame())
+        {
+            gameScnLogic g = StartMatch(game, 0);
+            Engine.Run(0.5f);
+            TestBoard.ClearCards();
+            roleBase player = PlayerTurn(g);
+            tileBlock tile = TestBoard.At(3);
+            tile.addBuildingOn(player, buildingInfo.getBuildingInfobyNum(1001), false);
+            tile.updateBuildingCombo(player, tile.buildingCtrlOnBlk, false, false);
+            Use(game, g, player, 1014);   // manage: a store of each type +2% for 8 turns
+            Use(game, g, player, 2005);   // attack: the enemy, with no stores, rests a turn
+            StepOntoTile1(game, g, player);
+            Until(() => Shown(After + "btnEnd"));
+            game.Click(After + "btnEnd");
+            int leastBuf = 2;
+            Until(() =>
+            {
+                leastBuf = Math.Min(leastBuf, tile.buildingCtrlOnBlk.trickProfitBuf);
+                return g.curTurns == 2 && Shown(Action);
+            });
+            Assert.Equal(2, leastBuf);
+            Assert.Equal(0, player.otherRole.ownStoreCnts);   // resting, it had no round to buy one
+        }
+    }
+
     // The player's first turn, stepping onto destiny card sno laid on tile 1 and opening it with the main OK.
     static roleBase OpenDestiny(TestGame game, int sno)
     {
@@ -248,6 +276,36 @@ public class MatchRulesTests
                 case 33: Assert.True(player.isMeteor); Assert.Equal(1, player.restTimes); Assert.True(player.destinyEffects.ContainsKey(33)); break;
                 case 32: Assert.True(player.isKidnapped); Assert.True(player.destinyEffects.ContainsKey(32)); break;
             }
+        }
+    }
+
+    [Fact]
+    public void AJailedRoleLosesItsHoldAndTheOtherRoleMovesOnceATurn()
+    {
+        using (TestGame game = new TestGame())
+        {
+            gameScnLogic g = StartMatch(game, 0, true);
+            Engine.Run(0.5f);
+            TestBoard.ClearCards();
+            Lay(1, "cardSernumOn", 21);   // no 400 to pay: jail for 2 turns
+            roleBase player = PlayerTurn(g), enemy = player.otherRole;
+            StepOntoTile1(game, g, player);
+            player.trickEffects.Add(2007, new trickCardInfo(trickCardInfo.allTrickCardsDictionary[2007]));   // one step a turn for 3 turns
+            Engine.Run(2f);
+            game.Click(OK);
+            const string RestOK = "gameUIRoot/popupWg/textMsg/btnGrp1/btnOK";
+            Until(() => !player.isFirstRoundRest);   // the jail popup is up
+            game.Click(RestOK);
+            int enemyMoves = 0;
+            bool moving = false;
+            Until(() =>
+            {
+                if (enemy.actStep == ROLE_ACT_STEP.ROLE_MOVE && !moving) enemyMoves++;
+                moving = enemy.actStep == ROLE_ACT_STEP.ROLE_MOVE;
+                return g.curTurns == 2;
+            });
+            Assert.Equal(1, enemyMoves);
+            Assert.False(player.trickEffects.ContainsKey(2007));
         }
     }
 
